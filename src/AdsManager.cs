@@ -237,7 +237,7 @@ public class AdsManager: ELSingleton<AdsManager>
         else if (this.interstitialAdType == AdsManager.InterstitialAdType.Next)
         {
             ELSingleton<AudioManager>.Instance.ResumeMusic();
-            ELSingleton<GameWindow>.Instance.LevelSuccessPopUpNextButtonExecute();
+            ELSingleton<GameWindow>.Instance.LevelSuccessPopUpNextButtonExecute(false);
         }
     }
 
@@ -257,7 +257,7 @@ public class AdsManager: ELSingleton<AdsManager>
         else if (this.interstitialAdType == AdsManager.InterstitialAdType.Next)
         {
             ELSingleton<AudioManager>.Instance.ResumeMusic();
-            ELSingleton<GameWindow>.Instance.LevelSuccessPopUpNextButtonExecute();
+            ELSingleton<GameWindow>.Instance.LevelSuccessPopUpNextButtonExecute(true);
         }
     }
 
@@ -410,7 +410,7 @@ public class AdsManager: ELSingleton<AdsManager>
 
     // Methods
 
-    public bool ShowRewardedVideoAdAtHint(int aWorldIndex, int aPackIndex, int aLevelIndex, bool aIsExecute)
+    public bool ShowRewardedVideoAdAtHint(int aWorldIndex, int aPackIndex, int aLevelIndex, bool aIsExecute = false)
     {
         int worldIndex = ELSingleton<ApplicationLiveXmlSettings>.Instance.rewardedVideoHintConfig.world - 1;
         int packIndex = ELSingleton<ApplicationLiveXmlSettings>.Instance.rewardedVideoHintConfig.pack - 1;
@@ -444,7 +444,7 @@ public class AdsManager: ELSingleton<AdsManager>
         return false;
     }
 
-    public bool ShowRewardedVideoAdAtDailyBonus(bool aIsExecute)
+    public bool ShowRewardedVideoAdAtDailyBonus(bool aIsExecute = false)
     {
         int attempts = ELSingleton<ApplicationLiveXmlSettings>.Instance.rewardedVideoDailyBonusConfig.attempts;
 
@@ -548,9 +548,9 @@ public class AdsManager: ELSingleton<AdsManager>
             int packIndex = ELSingleton<ApplicationLiveXmlSettings>.Instance.adsNextConfig.trigger[i].pack;
             int levelIndex = ELSingleton<ApplicationLiveXmlSettings>.Instance.adsNextConfig.trigger[i].level;
 
-            if ((aType == LevelType.Word && currentAdsNextType == ApplicationLiveXmlSettings.AdsNextType.Word) ||
+            if ((aType == LevelType.Normal && currentAdsNextType == ApplicationLiveXmlSettings.AdsNextType.Classic) ||
                 (aType == LevelType.Crossword && currentAdsNextType == ApplicationLiveXmlSettings.AdsNextType.Crossy) ||
-                ((aType == LevelType.Word || aType == LevelType.Crossword) && currentAdsNextType == ApplicationLiveXmlSettings.AdsNextType.All))
+                ((aType == LevelType.Normal || aType == LevelType.Crossword) && currentAdsNextType == ApplicationLiveXmlSettings.AdsNextType.All))
             {
                 if (worldIndex == -1 || worldIndex - 1 == aWorldIndex)
                 {

@@ -43,7 +43,7 @@ public class ApplicationLevelsSettings : ELSingleton<ApplicationLevelsSettings>
 		this.compleateInvoke = compleateInvoke;
 		this.compleateInvokeMethod = compleateInvokeMethod;
 		
-		if (ELSingleton<ApplicationSettings>.Instance.deploymentEnviroment == DeploymentEnviroment.Alpha)
+		if (ELSingleton<ApplicationSettings>.Instance.deploymentEnviroment == DeploymentEnviroment.Development)
 		{
 			string titleUrl = url + "WorldAll.csv";
 			DebugWindow.StaticLog("Downloading: " + titleUrl);

@@ -181,12 +181,12 @@ public class ApplicationLiveXmlSettings : ELXmlConfig<ApplicationLiveXmlSettings
             TutorialConfig tutorialConfig;
             tutorialConfig = new TutorialConfig();
             string type = StringXPathed(string.Format("/live_application/tutorial[{0}]/@type", i + 1));
-            // Case-sensitive match; any unlisted or misspelled name becomes TutorialType.Invalid
+            // Case-sensitive match; any unlisted or misspelled name becomes TutorialType.None
             // rather than failing.
             tutorialConfig.type = string.Equals(type, "swipe") ? TutorialManager.TutorialType.Swipe : string.Equals(type, "inspire") ? TutorialManager.TutorialType.Inspire : string.Equals(type, "shuffle") ? TutorialManager.TutorialType.Shuffle :
                                   string.Equals(type, "diploma") ? TutorialManager.TutorialType.Diploma : string.Equals(type, "dictionary") ? TutorialManager.TutorialType.Dictionary : string.Equals(type, "alphabet") ? TutorialManager.TutorialType.Alphabet :
                                   string.Equals(type, "alphabet2") ? TutorialManager.TutorialType.Alphabet2 : string.Equals(type, "rewarded_video_hint") ? TutorialManager.TutorialType.RewardedVideoHint : string.Equals(type, "choice") ? TutorialManager.TutorialType.Choice :
-                                  string.Equals(type, "wizard") ? TutorialManager.TutorialType.Wizard : string.Equals(type, "reveal") ? TutorialManager.TutorialType.Reveal : TutorialManager.TutorialType.Invalid;
+                                  string.Equals(type, "wizard") ? TutorialManager.TutorialType.Wizard : string.Equals(type, "reveal") ? TutorialManager.TutorialType.Reveal : TutorialManager.TutorialType.None;
             // Always Normal; the document has no attribute for the level type.
             tutorialConfig.levelType = LevelType.Normal;
             tutorialConfig.world = IntXPathed(string.Format("/live_application/tutorial[{0}]/@world", i + 1));
@@ -239,12 +239,12 @@ public class ApplicationLiveXmlSettings : ELXmlConfig<ApplicationLiveXmlSettings
             QuestConfig questConfig;
             questConfig = new QuestConfig();
             string type = StringXPathed(string.Format("/live_application/quest[{0}]/@type", i + 1));
-            // Case-sensitive match; unknown quest names become QuestType.Invalid.
+            // Case-sensitive match; unknown quest names become QuestType.None.
             questConfig.type = string.Equals(type, "perfectionist") ? QuestManager.QuestType.Perfectionist : string.Equals(type, "jumbo_combo") ? QuestManager.QuestType.JumboCombo : string.Equals(type, "bonus_master") ? QuestManager.QuestType.BonusMaster :
                                string.Equals(type, "crossroads") ? QuestManager.QuestType.Crossroads : string.Equals(type, "the_graduate") ? QuestManager.QuestType.TheGraduate : string.Equals(type, "three_pointer") ? QuestManager.QuestType.ThreePointer :
                                string.Equals(type, "four_corners") ? QuestManager.QuestType.FourCorners : string.Equals(type, "five_star") ? QuestManager.QuestType.FiveStar : string.Equals(type, "six_shooter") ? QuestManager.QuestType.SixShooter :
                                string.Equals(type, "brainiac") ? QuestManager.QuestType.Brainiac : string.Equals(type, "genius") ? QuestManager.QuestType.Genius : string.Equals(type, "social_butterfly") ? QuestManager.QuestType.SocialButterfly :
-                               string.Equals(type, "good_vibes") ? QuestManager.QuestType.GoodVibes : string.Equals(type, "perfect_attendance") ? QuestManager.QuestType.PerfectAttendance : string.Equals(type, "high_twenty_fives") ? QuestManager.QuestType.HighTwentyFives : QuestManager.QuestType.Invalid;
+                               string.Equals(type, "good_vibes") ? QuestManager.QuestType.GoodVibes : string.Equals(type, "perfect_attendance") ? QuestManager.QuestType.PerfectAttendance : string.Equals(type, "high_twenty_fives") ? QuestManager.QuestType.HighTwentyFives : QuestManager.QuestType.None;
             questConfig.initial = IntXPathed(string.Format("/live_application/quest[{0}]/@initial", i + 1));
             questConfig.increase = IntXPathed(string.Format("/live_application/quest[{0}]/@increase", i + 1));
             questConfig.priority = IntXPathed(string.Format("/live_application/quest[{0}]/@priority", i + 1));
@@ -275,9 +275,9 @@ public class ApplicationLiveXmlSettings : ELXmlConfig<ApplicationLiveXmlSettings
             HintConfig hintConfig;
             hintConfig = new HintConfig();
             string type = StringXPathed(string.Format("/live_application/hint[{0}]/@type", i + 1));
-            // Case-sensitive match; unknown hint names become HintType.Invalid.
+            // Case-sensitive match; unknown hint names become HintType.None.
             hintConfig.type = string.Equals(type, "inspire") ? HintManager.HintType.Inspire : string.Equals(type, "choice") ? HintManager.HintType.Choice :
-                              string.Equals(type, "wizard") ? HintManager.HintType.Wizard : string.Equals(type, "reveal") ? HintManager.HintType.Reveal : HintManager.HintType.Invalid;
+                              string.Equals(type, "wizard") ? HintManager.HintType.Wizard : string.Equals(type, "reveal") ? HintManager.HintType.Reveal : HintManager.HintType.None;
             hintConfig.coins = IntXPathed(string.Format("/live_application/hint[{0}]/@coins", i + 1));
             hintConfig.initial = IntXPathed(string.Format("/live_application/hint[{0}]/@initial", i + 1));
             hintConfig.world = IntXPathed(string.Format("/live_application/hint[{0}]/@world", i + 1));
@@ -292,7 +292,7 @@ public class ApplicationLiveXmlSettings : ELXmlConfig<ApplicationLiveXmlSettings
 
     public string GetPathVersion(string xPath)
     {
-        return (ELSingleton<ApplicationSettings>.Instance.shopVersion == ShopVersion.Apple ? "/live_application/game_version_ios" : (ELSingleton<ApplicationSettings>.Instance.shopVersion == ShopVersion.GooglePlay ? "/live_application/game_version_google_play" : (ELSingleton<ApplicationSettings>.Instance.shopVersion == ShopVersion.Amazon ? "/live_application/game_version_amazon" : string.Empty))) + xPath;
+        return (ELSingleton<ApplicationSettings>.Instance.shopVersion == ShopVersion.IOS ? "/live_application/game_version_ios" : (ELSingleton<ApplicationSettings>.Instance.shopVersion == ShopVersion.GooglePlay ? "/live_application/game_version_google_play" : (ELSingleton<ApplicationSettings>.Instance.shopVersion == ShopVersion.Amazon ? "/live_application/game_version_amazon" : string.Empty))) + xPath;
     }
 
     /// <summary>

@@ -89,7 +89,7 @@ public class ConferenceWindow : ELWindow<ConferenceWindow>
 
 	public void ShowWindow( eConferenceWindowAnimation animation = eConferenceWindowAnimation.CONFERENCE_WINDOW_ANIMATION_NONE )
 	{
-		ShowWindow();
+		base.ShowWindow();
 
 		foreach( Transform items in this.content.transform )
 		{

@@ -154,7 +154,7 @@ public class FacebookManager : ELSingleton<FacebookManager>
     /// </summary>
     public void FBSynchroLog(string msg, bool finish, bool error) {
         Debug.Log("FacebookManager: " + msg);
-		if(ELSingleton<ApplicationSettings>.Instance.deploymentEnviroment != ApplicationSettings.ApplicationDeploymentEnviroment.Production) {
+		if(ELSingleton<ApplicationSettings>.Instance.deploymentEnviroment != DeploymentEnviroment.Live) {
             // In non-production builds the log accumulates without limit for StageDebug to send by
             // mail.
             fbLog = fbLog + msg + "\n";
@@ -211,7 +211,7 @@ public class FacebookManager : ELSingleton<FacebookManager>
         yield return www.SendWebRequest();
 
 		if (www.isNetworkError || www.isHttpError) {
-            if(ELSingleton<ApplicationSettings>.Instance.deploymentEnviroment == ApplicationSettings.ApplicationDeploymentEnviroment.Production) {
+            if(ELSingleton<ApplicationSettings>.Instance.deploymentEnviroment == DeploymentEnviroment.Live) {
                 FBSynchroLog(www.error + "(" + www.responseCode + ")", true, true);
             } else {
                 FBSynchroLog(www.url + " " + www.error + "(" + www.responseCode + ")", true, true);
@@ -270,7 +270,7 @@ public class FacebookManager : ELSingleton<FacebookManager>
                 FBUpdate(ELSingleton<ApplicationSettings>.Instance.getFBData());
             } else if (www.responseCode == 401) {
                 FBSynchroTokenRefresh("FBSynchro1");
-            } else if (ELSingleton<ApplicationSettings>.Instance.deploymentEnviroment == ApplicationSettings.ApplicationDeploymentEnviroment.Production) {
+            } else if (ELSingleton<ApplicationSettings>.Instance.deploymentEnviroment == DeploymentEnviroment.Live) {
                 FBSynchroLog(www.error + "(" + www.responseCode + ")", true, true);
             } else {
                 FBSynchroLog(www.url + " " + www.error + "(" + www.responseCode + ")", true, true);
@@ -309,7 +309,7 @@ public class FacebookManager : ELSingleton<FacebookManager>
         www.chunkedTransfer = false;
         yield return www.SendWebRequest();
         if (www.isNetworkError || www.isHttpError) {
-            if (ELSingleton<ApplicationSettings>.Instance.deploymentEnviroment == ApplicationSettings.ApplicationDeploymentEnviroment.Production) {
+            if (ELSingleton<ApplicationSettings>.Instance.deploymentEnviroment == DeploymentEnviroment.Live) {
                 FBSynchroLog(www.error + "(" + www.responseCode + ")", true, true);
             } else {
                 FBSynchroLog(www.url + " " + www.error + "(" + www.responseCode + ")", true, true);
@@ -372,7 +372,7 @@ public class FacebookManager : ELSingleton<FacebookManager>
             {
                 FBSynchroTokenRefresh("FBUpdate");
             }
-            else if(ELSingleton<ApplicationSettings>.Instance.deploymentEnviroment == ApplicationSettings.ApplicationDeploymentEnviroment.Production)
+            else if(ELSingleton<ApplicationSettings>.Instance.deploymentEnviroment == DeploymentEnviroment.Live)
             {
                 FBSynchroLog(www.error + "(" + www.responseCode + ")", true, true);
             } else {
@@ -417,7 +417,7 @@ public class FacebookManager : ELSingleton<FacebookManager>
                 FBUpdate(ELSingleton<ApplicationSettings>.Instance.getFBData());
             } else if (www.responseCode == 401) {
                 FBSynchroTokenRefresh("FBSynchoAndUpdate1");
-            } else if (ELSingleton<ApplicationSettings>.Instance.deploymentEnviroment == ApplicationSettings.ApplicationDeploymentEnviroment.Production) {
+            } else if (ELSingleton<ApplicationSettings>.Instance.deploymentEnviroment == DeploymentEnviroment.Live) {
                 FBSynchroLog(www.error + "(" + www.responseCode + ")", true, true);
             } else {
                 FBSynchroLog(www.url + " " + www.error + "(" + www.responseCode + ")", true, true);
@@ -468,7 +468,7 @@ public class FacebookManager : ELSingleton<FacebookManager>
 			AccessToken aToken = Facebook.Unity.AccessToken.CurrentAccessToken;
             fbLog += string.Format("\nFB: {0} {1}\n", aToken.UserId, aToken.TokenString);
         }
-		if (ELSingleton<ApplicationSettings>.Instance.deploymentEnviroment != ApplicationSettings.ApplicationDeploymentEnviroment.Production)
+		if (ELSingleton<ApplicationSettings>.Instance.deploymentEnviroment != DeploymentEnviroment.Live)
         {
             Application.OpenURL(string.Format("mailto:?subject=WordU&body={0}", WWW.EscapeURL(fbLog)));
         }

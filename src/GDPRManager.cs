@@ -23,7 +23,7 @@ public class GDPRManager : ELSingleton<GDPRManager>
 					return true;
 				}
 			}
-		  if(ELSingleton<ApplicationSettings>.Instance.deploymentEnviroment != ApplicationSettings.ApplicationDeploymentEnviroment.Production) {
+		  if(ELSingleton<ApplicationSettings>.Instance.deploymentEnviroment != DeploymentEnviroment.Live) {
               ELSingleton<GDPRPopUp>.Instance.ShowPopUp(0);
               return true;
           }

@@ -21,7 +21,7 @@ public class IapManager : ELSingleton<IapManager>, IStoreListener {
           }
           ConfigurationBuilder builder = ConfigurationBuilder.Instance(StandardPurchasingModule.Instance());
           foreach (ApplicationLiveXmlSettings.Iap iap in ELSingleton<ApplicationLiveXmlSettings>.Instance.iaps) {
-               builder.AddProduct(iap.iap, iap.type == ApplicationLiveXmlSettings.IapType.Coins ? ProductType.Consumable : ProductType.NonConsumable);
+               builder.AddProduct(iap.iap, iap.type == ApplicationLiveXmlSettings.IapType.Normal ? ProductType.Consumable : ProductType.NonConsumable);
           }
           UnityPurchasing.Initialize(this, builder);
      }
@@ -121,7 +121,7 @@ public class IapManager : ELSingleton<IapManager>, IStoreListener {
                }
                Debug.Log(string.Format("ProcessPurchase: PASS. Product: '{0}'", product.definition.id));
                initialOfferConsummed = true;
-               if (iap.type == ApplicationLiveXmlSettings.IapType.Coins) {
+               if (iap.type == ApplicationLiveXmlSettings.IapType.Normal) {
                     ELSingleton<CoinsManager>.Instance.AddCoins(iap.coins);
                     HintManager hints = ELSingleton<HintManager>.Instance;
                     hints.ChangeAmount(HintManager.HintType.Choice, iap.choices);
@@ -189,7 +189,7 @@ public class IapManager : ELSingleton<IapManager>, IStoreListener {
                          double price = decimal.ToDouble(metadata.localizedPrice);
                          ELSingleton<AnalyticsManager>.Instance.FlurryAndroidTransactionEvent(metadata.localizedTitle, product.definition.id, 1, price, metadata.isoCurrencyCode, product.transactionID);
                          string contentType;
-                         if (iap.type == ApplicationLiveXmlSettings.IapType.Coins) {
+                         if (iap.type == ApplicationLiveXmlSettings.IapType.Normal) {
                               contentType = string.Format("{0} coins", iap.coins);
                          } else if (iap.type == ApplicationLiveXmlSettings.IapType.RemoveAds) {
                               contentType = "no ads";

@@ -49,7 +49,7 @@ public class LevelPack {
 	public int GetLevelsCount(bool acompleted) {
 		int count = 0;
 		foreach (Level l in levels) {
-			if (l.type == LevelType.Default || l.type == LevelType.Crossword) {
+			if (l.type == LevelType.Normal || l.type == LevelType.Crossword) {
 				if (!acompleted || l.completed) {
 					count++;
 				}

@@ -171,7 +171,7 @@ public class LevelSet
                     Level level = worlds[w].levelPacks[p].levels[l];
                     if(level.completed)
                     {
-                        if (level.type == LevelType.Classic || level.type == LevelType.Crossword)
+                        if (level.type == LevelType.Normal || level.type == LevelType.Crossword)
                         {
                             currentLevel.currentWorld = w;
                             currentLevel.currentLevelPack = p;
@@ -661,7 +661,7 @@ public class LevelSet
         levelInfo2.currentWorld = currentWorld;
 
         Level level2 = GetLevelData(levelInfo2);
-        if (level2.type != LevelType.Classic && level2.type != LevelType.Crossword)
+        if (level2.type != LevelType.Normal && level2.type != LevelType.Crossword)
         {
             if (level2.completed)
             {
@@ -706,7 +706,7 @@ public class LevelSet
         levelInfo2.currentWorld = currentWorld;
 
         Level level2 = GetLevelData(levelInfo2);
-        if (level2.type != LevelType.Classic && level2.type != LevelType.Crossword)
+        if (level2.type != LevelType.Normal && level2.type != LevelType.Crossword)
         {
             if (level2.completed)
             {

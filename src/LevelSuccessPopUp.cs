@@ -48,7 +48,7 @@ public class LevelSuccessPopUp : CommonPopUp<LevelSuccessPopUp> {
         nextButton.Enable(0f);
         // Label 300 is used when there is no next level or the next level is a crossword. Any
         // other type gets 301.
-        if (aLevelTypeNext == LevelType.None || aLevelTypeNext == LevelType.Crossword) {
+        if (aLevelTypeNext == LevelType.Normal || aLevelTypeNext == LevelType.Crossword) {
             nextButton.Text = LanguageSettings.Instance.GetString(300);
         }
         else {

@@ -164,7 +164,7 @@ public class QuestItem : MonoBehaviour {
         } else {
             QuestPopUp.Instance.HidePopUp(0f);
             
-            if (quest.type == QuestManager.QuestType.FirstSteps) {
+            if (quest.type == QuestManager.QuestType.SocialButterfly) {
                 FBPopUp.Instance.ShowPopUp(0.5f);
             } else if (quest.type == QuestManager.QuestType.GoodVibes) {
                 RateItPopUp.Instance.ShowPopUp(0.5f);

@@ -55,7 +55,7 @@ public class RateItPopUp : CommonPopUp<RateItPopUp> {
         if (ApplicationSettings.Instance.shopVersion == ShopVersion.GooglePlay) {
             Application.OpenURL("market://details?id=" + ApplicationLiveXmlSettings.Instance.rateItConfig.androidAppId);
         }
-        else if (ApplicationSettings.Instance.shopVersion == ShopVersion.AppleAppStore) {
+        else if (ApplicationSettings.Instance.shopVersion == ShopVersion.IOS) {
             Application.OpenURL("itms-apps://itunes.apple.com/app/id" + ApplicationLiveXmlSettings.Instance.rateItConfig.iosAppId + "?action=write-review");
         }
         else if (ApplicationSettings.Instance.shopVersion == ShopVersion.Amazon) {

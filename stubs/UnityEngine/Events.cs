@@ -1,0 +1,78 @@
+// Stand-in for UnityEngine.Events (Unity cannot be had here): UnityAction delegates and UnityEvent
+// with runtime listeners (no persistent, inspector-wired listeners exist without scene files).
+using System.Collections.Generic;
+
+namespace UnityEngine.Events
+{
+	public delegate void UnityAction();
+
+	public delegate void UnityAction<T0>(T0 arg0);
+
+	public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
+
+	public abstract class UnityEventBase
+	{
+		public abstract void RemoveAllListeners();
+
+		public int GetPersistentEventCount()
+		{
+			return 0;
+		}
+	}
+
+	public class UnityEvent : UnityEventBase
+	{
+		private readonly List<UnityAction> m_Listeners = new List<UnityAction>();
+
+		public void AddListener(UnityAction call)
+		{
+			m_Listeners.Add(call);
+		}
+
+		public void RemoveListener(UnityAction call)
+		{
+			m_Listeners.Remove(call);
+		}
+
+		public override void RemoveAllListeners()
+		{
+			m_Listeners.Clear();
+		}
+
+		public void Invoke()
+		{
+			foreach (UnityAction call in m_Listeners.ToArray())
+			{
+				call();
+			}
+		}
+	}
+
+	public class UnityEvent<T0> : UnityEventBase
+	{
+		private readonly List<UnityAction<T0>> m_Listeners = new List<UnityAction<T0>>();
+
+		public void AddListener(UnityAction<T0> call)
+		{
+			m_Listeners.Add(call);
+		}
+
+		public void RemoveListener(UnityAction<T0> call)
+		{
+			m_Listeners.Remove(call);
+		}
+
+		public override void RemoveAllListeners()
+		{
+			m_Listeners.Clear();
+		}
+
+		public void Invoke(T0 arg0)
+		{
+			foreach (UnityAction<T0> call in m_Listeners.ToArray())
+			{
+				call(arg0);
+			}
+		}
+	}
+}
