@@ -18,6 +18,11 @@ public class ApplicationController : ELSingleton<ApplicationController>
 
 	void Start()
 	{
+		// The menu's crossword button, which the scene holds and no field names: MenuWindow.CrossButton
+		// reads its state.
+		GameObject crossyButton = new GameObject("CrossyButton");
+		crossyButton.transform.SetParent(ELSingleton<MenuWindow>.Instance.transform, false);
+		crossyButton.AddComponent<CrossyButton>();
 		ELSingleton<ApplicationSettings>.Instance.LoadSettings(this, "LoadSettingsCompleted");
 	}
 

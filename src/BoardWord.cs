@@ -223,7 +223,7 @@ public class BoardWord : MonoBehaviour
 							boardLetters [i].CoinReward ();
 
 							if (boardLetters [i].CrossFriend != null) {
-								boardLetters [i].CrossFriend.Word.UnlockLettersOne (i);
+								boardLetters [i].CrossFriend.Word.UnlockLettersOne (System.Array.IndexOf (boardLetters [i].CrossFriend.Word.GetComponentsInChildren<BoardLetter> (), boardLetters [i].CrossFriend));
 								boardLetters [i].CrossFriend.IsLetterVisible = true;
 								boardLetters [i].CrossFriend.IsHint = true;
 								boardLetters [i].CrossFriend.ShowLetter (aDelay);
@@ -252,7 +252,7 @@ public class BoardWord : MonoBehaviour
 					boardLetters [i].CoinReward ();
 
 					if (boardLetters [i].CrossFriend != null) {
-						boardLetters [i].CrossFriend.Word.UnlockLettersOne (i);
+						boardLetters [i].CrossFriend.Word.UnlockLettersOne (System.Array.IndexOf (boardLetters [i].CrossFriend.Word.GetComponentsInChildren<BoardLetter> (), boardLetters [i].CrossFriend));
 						boardLetters [i].CrossFriend.IsLetterVisible = true;
 						boardLetters [i].CrossFriend.IsHint = true;
 						boardLetters [i].CrossFriend.ShowLetter (0f);

@@ -14,7 +14,7 @@ public class DiplomaPopUp : CommonPopUp<DiplomaPopUp>
 		if (Input.GetKeyDown(KeyCode.Escape))
 		{
 			// escape pressed
-			HidePopUp();
+			ExitButton();
 		}
 	}
 

@@ -48,6 +48,12 @@ public class ELSingleton<T> : MonoBehaviour where T : MonoBehaviour
 	private static T Create()
 	{
 		GameObject gameObject = new GameObject(typeof(T).Name);
+		if (IsWindow(typeof(T)))
+		{
+			// On the canvas, as the scene lays windows out: their scroll lists size rows by the
+			// content's grandparent.
+			gameObject.transform.SetParent(ELSingleton<CanvasScreenAutoFix>.Instance.transform, false);
+		}
 		T component = gameObject.AddComponent<T>();
 		if (IsWindow(typeof(T)))
 		{

@@ -863,6 +863,7 @@ public class GameWindow : ELWindow<GameWindow>
 		this.info.repeat = 0;
 		this.info.extra = 0;
 		this.info.validInRow = 0;
+		this.info.invalidInRow = 0;
 		this.info.coins = 0;
 		this.info.isPerfect = false;
 		this.info.isPackCoins = false;

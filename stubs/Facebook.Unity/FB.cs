@@ -46,11 +46,12 @@ namespace Facebook.Unity
 
         /// <summary>
         /// Signs the local user in (no prompt) and calls back once, inside this call. The user id is
-        /// made once per run; each sign-in makes a new token.
+        /// made once per run, and so is its token: the sync server knows the user by that token, so
+        /// every sign-in of a run (a fresh save folder included) is the same user to it.
         /// </summary>
         public static void LogInWithReadPermissions(IEnumerable<string> permissions, FacebookDelegate<ILoginResult> callback)
         {
-            AccessToken.CurrentAccessToken = new AccessToken(Guid.NewGuid().ToString("N"), LocalUser.Id);
+            AccessToken.CurrentAccessToken = new AccessToken(LocalUser.Token, LocalUser.Id);
             Console.WriteLine("FB.LogInWithReadPermissions " + string.Join(",", permissions ?? new string[0]) + " -> user " + LocalUser.Id);
             if (callback != null)
             {
@@ -140,6 +141,7 @@ namespace Facebook.Unity
         private static class LocalUser
         {
             public static readonly string Id = (100000000000000UL + BitConverter.ToUInt64(Guid.NewGuid().ToByteArray(), 0) % 900000000000000UL).ToString();
+            public static readonly string Token = Guid.NewGuid().ToString("N");
             public static readonly string Name = Environment.UserName;
             public static readonly string Email = Environment.UserName + "@" + Environment.MachineName.ToLowerInvariant() + ".local";
         }
