@@ -45,9 +45,9 @@ namespace Facebook.Unity
         }
 
         /// <summary>
-        /// Signs the local user in (no prompt) and calls back once, inside this call. The user id is
-        /// made once per run, and so is its token: the sync server knows the user by that token, so
-        /// every sign-in of a run (a fresh save folder included) is the same user to it.
+        /// Signs the local user in (no prompt) and calls back once, inside this call. The user id
+        /// and its token are this machine's: the sync server knows the user by that token, so every
+        /// sign-in (a fresh save folder or a new run included) is the same user to it.
         /// </summary>
         public static void LogInWithReadPermissions(IEnumerable<string> permissions, FacebookDelegate<ILoginResult> callback)
         {
@@ -135,13 +135,14 @@ namespace Facebook.Unity
         }
 
         /// <summary>
-        /// The one user this machine signs in as: a numeric id derived from a GUID made once per run,
-        /// and this machine's account name.
+        /// The one user this machine signs in as, the same on every run: a numeric id and a token
+        /// derived from this machine's name and account, and the account's name.
         /// </summary>
         private static class LocalUser
         {
-            public static readonly string Id = (100000000000000UL + BitConverter.ToUInt64(Guid.NewGuid().ToByteArray(), 0) % 900000000000000UL).ToString();
-            public static readonly string Token = Guid.NewGuid().ToString("N");
+            private static readonly byte[] Hash = System.Security.Cryptography.SHA256.HashData(System.Text.Encoding.UTF8.GetBytes(Environment.MachineName + "/" + Environment.UserName));
+            public static readonly string Id = (100000000000000UL + BitConverter.ToUInt64(Hash, 0) % 900000000000000UL).ToString();
+            public static readonly string Token = Convert.ToHexString(Hash).ToLowerInvariant();
             public static readonly string Name = Environment.UserName;
             public static readonly string Email = Environment.UserName + "@" + Environment.MachineName.ToLowerInvariant() + ".local";
         }

@@ -1,9 +1,6 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
-using System.Reflection;
-using System.Text.Json;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -268,43 +265,25 @@ public class FeatureTests
 	[Fact]
 	public void TappingAFoundWordOpensItsDictionaryEntry()
 	{
-		FieldInfo shared = typeof(GameDriver).GetField("server", BindingFlags.Static | BindingFlags.NonPublic);
-		object sharedServer = shared.GetValue(null);
-		// A service that knows every word of the stand-in's list but "pot".
-		Dictionary<string, JsonElement> definitions = JsonSerializer.Deserialize<Dictionary<string, JsonElement>>(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "definitions.json")), new JsonSerializerOptions { ReadCommentHandling = JsonCommentHandling.Skip });
-		definitions.Remove("pot");
-		string file = Path.Combine(Path.GetTempPath(), "definitions-" + Guid.NewGuid().ToString("N") + ".json");
-		File.WriteAllText(file, JsonSerializer.Serialize(definitions));
-		Servers.StandInServer server = new Servers.StandInServer(null, file);
-		server.Start(0);
-		shared.SetValue(null, server);
-		try
+		using (GameDriver game = new GameDriver())
 		{
-			using (GameDriver game = new GameDriver())
-			{
-				EnterGame(game);
-				SpellAndEndTutorial(game, "top");
-				Tap(game, BoardWordOf("top").GetComponentsInChildren<BoardLetter>()[1].gameObject);
-				Assert.Contains("DictionaryPopUp", game.Open);
-				Assert.Equal("top", DictionaryPopUp.Instance.wordText.text);
-				Text entry = DictionaryPopUp.Instance.dictionary.GetComponent<Text>();
-				Assert.True(EngineHost.RunUntil(() => entry.text != "Loading...", 10f));
-				Assert.Contains(definitions["top"].GetProperty("definition").GetString(), entry.text);
-				game.Do("DictionaryPopUp ExitButton", "DictionaryPopUp HidePopUpAction");
-				Assert.Equal(new[] { "GameWindow" }, game.Open);
+			EnterGame(game);
+			SpellAndEndTutorial(game, "top");
+			Tap(game, BoardWordOf("top").GetComponentsInChildren<BoardLetter>()[1].gameObject);
+			Assert.Contains("DictionaryPopUp", game.Open);
+			Assert.Equal("top", DictionaryPopUp.Instance.wordText.text);
+			Text entry = DictionaryPopUp.Instance.dictionary.GetComponent<Text>();
+			Assert.True(EngineHost.RunUntil(() => entry.text != "Loading...", 10f));
+			Assert.Contains("the highest part of something", entry.text);
+			game.Do("DictionaryPopUp ExitButton", "DictionaryPopUp HidePopUpAction");
+			Assert.Equal(new[] { "GameWindow" }, game.Open);
 
-				Spell(game, "pot");
-				Tap(game, BoardWordOf("pot").GetComponentsInChildren<BoardLetter>()[0].gameObject);
-				Assert.Equal("pot", DictionaryPopUp.Instance.wordText.text);
-				Assert.True(EngineHost.RunUntil(() => entry.text != "Loading...", 10f));
-				Assert.Equal("No entry is found.", entry.text);
-			}
-		}
-		finally
-		{
-			shared.SetValue(null, sharedServer);
-			server.Stop();
-			File.Delete(file);
+			// The stand-in service has no entry for "pot".
+			Spell(game, "pot");
+			Tap(game, BoardWordOf("pot").GetComponentsInChildren<BoardLetter>()[0].gameObject);
+			Assert.Equal("pot", DictionaryPopUp.Instance.wordText.text);
+			Assert.True(EngineHost.RunUntil(() => entry.text != "Loading...", 10f));
+			Assert.Equal("No entry is found.", entry.text);
 		}
 	}
 
