@@ -25,14 +25,14 @@ public class FeatureTests
 			game.Do("GameWindow PlayButton");
 			game.Wait(3f);
 			string nonWord = Words(Wheel(), "", 3).First(w => !DictionarySettings.Instance.CheckWord(w.ToLower()));
-			Spell(game, nonWord);
+			game.Spell(nonWord);
 			game.Wait(1f);
 			Assert.False(SpecialSlot(0).IsComplete);
 			int coins = CoinsManager.Instance.Coins;
 			for (int round = 0; round < 4; round++)
 			{
 				Assert.Equal(round + 4, Wheel().Length);
-				Spell(game, SpellableWord(round + 3));
+				game.Spell(SpellableWord(round + 3));
 				game.Wait(4f);
 			}
 			game.Wait(4f);
@@ -61,7 +61,7 @@ public class FeatureTests
 			{
 				string word = SpellableWord(Wheel().Length - 1);
 				letters += word.Length;
-				Spell(game, word);
+				game.Spell(word);
 				game.Wait(4f);
 			}
 			Assert.DoesNotContain(GameWindow.Instance.nextButton, b => b.isEnabled);
@@ -84,7 +84,7 @@ public class FeatureTests
 		{
 			EnterGame(game);
 			SpellAndEndTutorial(game, "top");
-			Spell(game, "opt");
+			game.Spell("opt");
 			game.Wait(1f);
 			Assert.Equal(1, DiplomaManager.Instance.WordsCurrent);
 			// The diploma tutorial points at the diploma; opening and leaving it ends the tutorial.
@@ -96,11 +96,11 @@ public class FeatureTests
 			Assert.Equal(new[] { "GameWindow" }, game.Open);
 
 			// A bonus word counts once.
-			Spell(game, "opt");
+			game.Spell("opt");
 			Assert.Equal(1, DiplomaManager.Instance.WordsCurrent);
 			foreach (string word in new[] { "spot", "post", "pots", "tops" })
 			{
-				Spell(game, word);
+				game.Spell(word);
 			}
 			game.Wait(1f);
 			Assert.True(DiplomaManager.Instance.IsFull);
@@ -132,7 +132,7 @@ public class FeatureTests
 			Assert.Contains("DiplomaPopUp", game.Open);
 			game.Do("key Escape", "DiplomaPopUp HidePopUpAction");
 			Assert.Equal(new[] { "GameWindow" }, game.Open);
-			Spell(game, "pot");
+			game.Spell("pot");
 			Assert.True(BoardWordOf("pot").IsComplete);
 			Assert.Equal("Roll", GameWindow.Instance.diploma.GetComponent<Animator>().CurrentState);
 		}
@@ -155,7 +155,7 @@ public class FeatureTests
 			Assert.NotEqual(before, string.Join(";", Stump().Select(l => l.name + l.transform.localPosition.x + "," + l.transform.localPosition.y)));
 			game.Wait(1f);
 			Assert.True(GameWindow.Instance.shuffleButton.isEnabled);
-			Spell(game, "one");
+			game.Spell("one");
 			Assert.True(BoardWordOf("one").IsComplete);
 
 			// Inspire: one letter, from the free stock.
@@ -206,7 +206,7 @@ public class FeatureTests
 			game.Do("GameWindow ChoiceButton", "hintDim ExitButton", "hintDim BrightEnded");
 			Assert.False(GameWindow.Instance.hintDim.gameObject.activeSelf);
 			Assert.Equal(1, hints.GetAmount(HintManager.HintType.Choice));
-			Spell(game, "son");
+			game.Spell("son");
 			Assert.True(BoardWordOf("son").IsComplete);
 
 			// Too few coins: the shop opens and nothing is paid.
@@ -279,7 +279,7 @@ public class FeatureTests
 			Assert.Equal(new[] { "GameWindow" }, game.Open);
 
 			// The stand-in service has no entry for "pot".
-			Spell(game, "pot");
+			game.Spell("pot");
 			Tap(game, BoardWordOf("pot").GetComponentsInChildren<BoardLetter>()[0].gameObject);
 			Assert.Equal("pot", DictionaryPopUp.Instance.wordText.text);
 			Assert.True(EngineHost.RunUntil(() => entry.text != "Loading...", 10f));
@@ -301,7 +301,7 @@ public class FeatureTests
 			SpellAndEndTutorial(game, "top");
 			Assert.True(GameWindow.Instance.board.IsEnabled);
 
-			Spell(game, "opt");
+			game.Spell("opt");
 			game.Wait(1f);
 			Assert.Contains("TutorialPopUp", game.Open);
 			Assert.Equal(TutorialManager.TutorialType.Diploma, TutorialManager.Instance.Type);
@@ -310,7 +310,7 @@ public class FeatureTests
 			Assert.True(TutorialManager.Instance.IsWorking);
 			game.Do("TutorialPopUp EnableCancel", "click TutorialPopUp", "TutorialPopUp HideWindow");
 			Assert.Equal(new[] { "GameWindow" }, game.Open);
-			Spell(game, "pot");
+			game.Spell("pot");
 			Assert.True(BoardWordOf("pot").IsComplete);
 
 			// Each tutorial shows once, also after a restart.
@@ -401,7 +401,7 @@ public class FeatureTests
 	/// </summary>
 	private static void SpellAndEndTutorial(GameDriver aGame, string aWord)
 	{
-		Spell(aGame, aWord);
+		aGame.Spell(aWord);
 		aGame.Wait(1f);
 		aGame.Do("TutorialPopUp HideWindow");
 	}
@@ -485,20 +485,5 @@ public class FeatureTests
 				yield return w;
 			}
 		}
-	}
-
-	/// <summary>
-	/// A swipe over the wheel letters that spell the word, each letter taken once.
-	/// </summary>
-	private static void Spell(GameDriver aGame, string aWord)
-	{
-		StumpLetter[] letters = GameWindow.Instance.stump.GetComponentsInChildren<StumpLetter>();
-		List<string> path = new List<string>();
-		foreach (char c in aWord.ToUpper())
-		{
-			StumpLetter letter = letters.First(l => l.Letter == c.ToString() && !path.Contains(l.name));
-			path.Add(letter.name);
-		}
-		aGame.Do("drag " + string.Join(" ", path));
 	}
 }

@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Text;
 using Facebook.Unity;
@@ -78,6 +79,20 @@ public sealed class GameDriver : IDisposable
 			}
 			EngineHost.Run(0.2f);
 		}
+	}
+
+	/// <summary>
+	/// Spells the word on the wheel: a drag over its letters, each wheel letter used once.
+	/// </summary>
+	public void Spell(string aWord)
+	{
+		StumpLetter[] letters = GameWindow.Instance.stump.GetComponentsInChildren<StumpLetter>();
+		List<string> path = new List<string>();
+		foreach (char c in aWord.ToUpperInvariant())
+		{
+			path.Add(EngineHost.Path(letters.First(l => l.Letter == c.ToString() && !path.Contains(EngineHost.Path(l.gameObject))).gameObject));
+		}
+		Do("drag " + string.Join(" ", path));
 	}
 
 	/// <summary>

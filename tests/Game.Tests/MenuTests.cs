@@ -489,18 +489,9 @@ public class MenuTests
 	/// </summary>
 	private void SolveLevel(GameDriver game)
 	{
-		StumpLetter[] letters = GameWindow.Instance.stump.GetComponentsInChildren<StumpLetter>();
 		foreach (SingleWord word in ApplicationLevelsSettings.Instance.levelSet.GetCurrentLevelData().words)
 		{
-			bool[] used = new bool[letters.Length];
-			string line = "drag";
-			foreach (char c in word.word.ToUpperInvariant())
-			{
-				int i = Enumerable.Range(0, letters.Length).First(k => !used[k] && letters[k].Letter.ToUpperInvariant() == c.ToString());
-				used[i] = true;
-				line += " " + letters[i].transform.parent.name + "/" + letters[i].gameObject.name;
-			}
-			game.Do(line);
+			game.Spell(word.word);
 			game.Wait(1f);
 			if (TutorialPopUp.Instance.isActiveAndEnabled)
 			{

@@ -339,26 +339,12 @@ public class PlayTests
 		{
 			aGame.Do("TutorialPopUp EnableCancel", "click TutorialPopUp", "TutorialPopUp HideWindow");
 		}
-		Spell(aGame, aWord);
+		aGame.Spell(aWord);
 		aGame.Wait(1f);
 		// A word the tutorial waited for hides it: its Hide clip ends.
 		if (aGame.Open.Contains("TutorialPopUp") && TutorialPopUp.Instance.GetComponent<Animator>().CurrentState == "Hide")
 		{
 			aGame.Do("TutorialPopUp HideWindow");
 		}
-	}
-
-	private static void Spell(GameDriver aGame, string aWord)
-	{
-		StumpLetter[] letters = GameWindow.Instance.stump.GetComponentsInChildren<StumpLetter>();
-		bool[] used = new bool[letters.Length];
-		string line = "drag";
-		foreach (char c in aWord.ToUpper())
-		{
-			int i = Enumerable.Range(0, letters.Length).First(k => !used[k] && letters[k].Letter == c.ToString());
-			used[i] = true;
-			line += " " + EngineHost.Path(letters[i].gameObject);
-		}
-		aGame.Do(line);
 	}
 }

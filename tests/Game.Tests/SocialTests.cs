@@ -86,7 +86,7 @@ public class SocialTests
 			for (int length = 3; length <= 6; length++)
 			{
 				string letters = string.Concat(GameWindow.Instance.stump.GetComponentsInChildren<StumpLetter>().Select(l => l.Letter));
-				game.Do(Spell(FindWord(letters, length)));
+				game.Spell(FindWord(letters, length));
 				game.Wait(3f);
 			}
 			game.Wait(3f);
@@ -446,28 +446,13 @@ public class SocialTests
 	{
 		foreach (SingleWord word in ApplicationLevelsSettings.Instance.levelSet.GetCurrentLevelData().words)
 		{
-			aGame.Do(Spell(word.word));
+			aGame.Spell(word.word);
 			aGame.Wait(0.5f);
 			if (aGame.Open.Contains("TutorialPopUp"))
 			{
 				aGame.Do("TutorialPopUp HideWindow");
 			}
 		}
-	}
-
-	/// <summary>
-	/// The drag line that spells the word on the wheel, each letter used once.
-	/// </summary>
-	private static string Spell(string aWord)
-	{
-		StumpLetter[] letters = GameWindow.Instance.stump.GetComponentsInChildren<StumpLetter>();
-		List<string> path = new List<string>();
-		foreach (char c in aWord)
-		{
-			StumpLetter letter = letters.First(l => string.Equals(l.Letter, c.ToString(), StringComparison.OrdinalIgnoreCase) && !path.Contains(EngineHost.Path(l.gameObject)));
-			path.Add(EngineHost.Path(letter.gameObject));
-		}
-		return "drag " + string.Join(" ", path);
 	}
 
 	/// <summary>
