@@ -15,22 +15,6 @@ public class AudioManager : ELSingleton<AudioManager>
 	private AudioClip music;
 	private bool isMusicPlaying;
 
-	/// <summary>
-	/// The track last given to PlayMusic (null before any).
-	/// </summary>
-	public AudioClip Music
-	{
-		get { return this.music; }
-	}
-
-	/// <summary>
-	/// True while the track plays, false before any track and while paused.
-	/// </summary>
-	public bool IsMusicPlaying
-	{
-		get { return this.isMusicPlaying; }
-	}
-
 	private void Update()
 	{
 		this.musicSource.mute = this.musicMute;

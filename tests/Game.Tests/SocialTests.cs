@@ -232,6 +232,35 @@ public class SocialTests
 	}
 
 	[Fact]
+	public void AnExpiredSyncTokenIsRefreshedAndTheBackgroundBackupStillLands()
+	{
+		Servers.StandInServer sync = new Servers.StandInServer();
+		sync.Start(0);
+		try
+		{
+			using (GameDriver game = new GameDriver())
+			{
+				ApplicationSettings.Instance.deploymentSettingsLive.fbSync = sync.BaseUrl;
+				game.Do("MenuWindow FBButton", "FBPopUp ConnectButton");
+				game.Wait(2f);
+				game.Do("FBPopUp HidePopUpAction");
+				sync.ExpireTokens();
+
+				game.Do("MenuWindow PlayButton");
+				game.Transition();
+				game.Wait(2f);
+				PlayLevel(game);
+				game.Wait(3f);
+				Assert.Equal(30, Stored(sync).points);
+			}
+		}
+		finally
+		{
+			sync.Stop();
+		}
+	}
+
+	[Fact]
 	public void ConsentIsAskedInTheEUNotificationsAreKeptWhileAwayAndTheDebugFlagShowsTheLog()
 	{
 		CultureInfo culture = CultureInfo.CurrentCulture;
