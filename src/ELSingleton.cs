@@ -48,14 +48,15 @@ public class ELSingleton<T> : MonoBehaviour where T : MonoBehaviour
 	private static T Create()
 	{
 		GameObject gameObject = new GameObject(typeof(T).Name);
-		if (IsWindow(typeof(T)))
+		bool isWindow = IsWindow(typeof(T));
+		if (isWindow)
 		{
 			// On the canvas, as the scene lays windows out: their scroll lists size rows by the
 			// content's grandparent.
 			gameObject.transform.SetParent(ELSingleton<CanvasScreenAutoFix>.Instance.transform, false);
 		}
 		T component = gameObject.AddComponent<T>();
-		if (IsWindow(typeof(T)))
+		if (isWindow)
 		{
 			gameObject.SetActive(false);
 		}
