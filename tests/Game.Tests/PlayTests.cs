@@ -75,15 +75,7 @@ public class PlayTests
 	{
 		using (GameDriver game = new GameDriver())
 		{
-			// Crossword mode opens once the normal levels are past the first pack.
-			for (int i = 0; i < 3; i++)
-			{
-				ApplicationLevelsSettings.Instance.levelSet.CompleteLevel(new LevelInfo(0, 0, i), true);
-			}
-			game.Wait(0.2f);
-			game.Do("MenuWindow CrossButton");
-			game.Transition();
-			game.Wait(2f);
+			EnterCrosswordMode(game);
 			Assert.True(ApplicationLevelsSettings.Instance.IsCrossMode());
 			Level level = ApplicationLevelsSettings.Instance.levelSet.GetCurrentLevelData();
 			Assert.Equal(LevelType.Crossword, level.type);
@@ -112,14 +104,7 @@ public class PlayTests
 	{
 		using (GameDriver game = new GameDriver())
 		{
-			for (int i = 0; i < 3; i++)
-			{
-				ApplicationLevelsSettings.Instance.levelSet.CompleteLevel(new LevelInfo(0, 0, i), true);
-			}
-			game.Wait(0.2f);
-			game.Do("MenuWindow CrossButton");
-			game.Transition();
-			game.Wait(2f);
+			EnterCrosswordMode(game);
 			// The shared A is the first letter of arm (down) and the second of ram (across); the
 			// chosen tile is the cell's shown one.
 			BoardLetter a = Word("arm")[0];
@@ -326,6 +311,21 @@ public class PlayTests
 	private static BoardLetter[] Word(string aWord)
 	{
 		return GameWindow.Instance.board.GetComponentsInChildren<BoardWord>().Single(w => w.Word == aWord).GetComponentsInChildren<BoardLetter>();
+	}
+
+	/// <summary>
+	/// Crossword mode from the menu, which opens once the normal levels are past the first pack.
+	/// </summary>
+	private static void EnterCrosswordMode(GameDriver aGame)
+	{
+		for (int i = 0; i < 3; i++)
+		{
+			ApplicationLevelsSettings.Instance.levelSet.CompleteLevel(new LevelInfo(0, 0, i), true);
+		}
+		aGame.Wait(0.2f);
+		aGame.Do("MenuWindow CrossButton");
+		aGame.Transition();
+		aGame.Wait(2f);
 	}
 
 	/// <summary>
