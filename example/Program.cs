@@ -3,6 +3,8 @@
 //   <Object> <Method> [args]   a message by name (a scene button or a clip's event), e.g. MenuWindow PlayButton
 //   click <Object>             a tap: pointer down, up and click on the object
 //   drag <Object> <Object>...  press the first, move over the others, release on the last (the letter wheel)
+//   show <Object>              print the texts the object and its active children display: path = text
+//   <Object>#N                 in any line: the N-th (from 0) active object of that name or path
 //   key <KeyCode>              a key press, e.g. key Escape
 //   wait <seconds>             let the game run
 //   pause | resume | quit      the application goes to the background, comes back, or quits
@@ -51,12 +53,15 @@ public static class Program
 	}
 
 	/// <summary>
-	/// The scene: the controller, with the sync server's address that the Inspector would hold.
+	/// The scene: the controller, with the sync server's address and the build's debug flags
+	/// (GAME_DEBUG=1) that the Inspector would hold.
 	/// </summary>
 	public static ApplicationController Boot(string aServer)
 	{
 		ApplicationController controller = new GameObject("ApplicationController").AddComponent<ApplicationController>();
-		ELSingleton<ApplicationSettings>.Instance.deploymentSettingsLive.fbSync = aServer;
+		DeploymentSettings settings = ELSingleton<ApplicationSettings>.Instance.deploymentSettingsLive;
+		settings.fbSync = aServer;
+		settings.debug = settings.debugWindow = Environment.GetEnvironmentVariable("GAME_DEBUG") == "1";
 		return controller;
 	}
 
@@ -79,6 +84,17 @@ public static class Program
 			EngineHost.PointerDown(target);
 			EngineHost.PointerUp(target);
 			EngineHost.PointerClick(target);
+			return true;
+		case "show":
+			GameObject shown = EngineHost.Find(words[1]);
+			if (shown == null)
+			{
+				return false;
+			}
+			foreach (UnityEngine.UI.Text text in shown.GetComponentsInChildren<UnityEngine.UI.Text>())
+			{
+				Console.WriteLine(EngineHost.Path(text.gameObject) + " = " + text.text);
+			}
 			return true;
 		case "drag":
 			List<GameObject> path = words.Skip(1).Select(EngineHost.Find).ToList();

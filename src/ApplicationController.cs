@@ -23,6 +23,17 @@ public class ApplicationController : ELSingleton<ApplicationController>
 		GameObject crossyButton = new GameObject("CrossyButton");
 		crossyButton.transform.SetParent(ELSingleton<MenuWindow>.Instance.transform, false);
 		crossyButton.AddComponent<CrossyButton>();
+		// The scene's links and Inspector values: each coin pod flies to its window's counter, each
+		// hint button has its hint, and the debug window lists its lines.
+		GameWindow gameWindow = ELSingleton<GameWindow>.Instance;
+		gameWindow.coinPod.scoreButton = gameWindow.scoreButton;
+		ELSingleton<MenuWindow>.Instance.coinsPod.scoreButton = ELSingleton<MenuWindow>.Instance.coinText;
+		ELSingleton<ConferenceWindow>.Instance.coinsPod.scoreButton = ELSingleton<ConferenceWindow>.Instance.coinText;
+		ELSingleton<LevelWindow>.Instance.coinsPod.scoreButton = ELSingleton<LevelWindow>.Instance.coinText;
+		gameWindow.choiceButton.type = HintManager.HintType.Choice;
+		gameWindow.wizardButton.type = HintManager.HintType.Wizard;
+		gameWindow.revealButton.type = HintManager.HintType.Reveal;
+		ELSingleton<DebugWindow>.Instance.maxLines = 20;
 		ELSingleton<ApplicationSettings>.Instance.LoadSettings(this, "LoadSettingsCompleted");
 	}
 

@@ -13,7 +13,7 @@ public class GDPRManager : ELSingleton<GDPRManager>
     public bool GDPRAction()
     {
         string language = PreciseLocale.GetRegion();
-		if(!displayed)
+		if(!displayed && PlayerPrefs.GetInt("GDPRDisplayed") == 0)
         {
 			for (int i = 0 ; i < eu.Length ; ++i)
 			{
@@ -37,6 +37,7 @@ public class GDPRManager : ELSingleton<GDPRManager>
     public void GDPRConsume()
     {
         displayed = true;
+        PlayerPrefs.SetInt("GDPRDisplayed", 1);
 		ELSingleton<ApplicationSettings>.Instance.Save(false);
     }
 }

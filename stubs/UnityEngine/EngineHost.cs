@@ -3,6 +3,7 @@
 // messages by name (a clip's event or a scene button), pointer events, keys, pause and quit.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Text;
 using UnityEngine.EventSystems;
 
@@ -113,14 +114,24 @@ namespace UnityEngine
 
 		/// <summary>
 		/// A live object: by hierarchy path suffix ("Stump/Letter0") or name, else by the type name of
-		/// one of its components; active ones first, then the earliest made.
+		/// one of its components; active ones first, then the earliest made. A name ending in "#N"
+		/// is the N-th (from 0) active object of that name or path, in scene order.
 		/// </summary>
 		public static GameObject Find(string name)
 		{
+			int hash = name.LastIndexOf('#');
+			int index;
+			if (hash > 0 && int.TryParse(name.Substring(hash + 1), out index))
+			{
+				string named = name.Substring(0, hash);
+				return EngineScene.LiveObjects().Where(go => go.m_Transform.m_Parent == null)
+					.SelectMany(go => go.GetComponentsInChildren<Transform>()).Select(t => t.m_GameObject)
+					.Where(go => IsNamed(go, named)).ElementAtOrDefault(index);
+			}
 			GameObject first = null;
 			foreach (GameObject go in EngineScene.LiveObjects())
 			{
-				if (go.name == name || (name.IndexOf('/') >= 0 && (Path(go) == name || Path(go).EndsWith("/" + name, StringComparison.Ordinal))))
+				if (IsNamed(go, name))
 				{
 					if (go.activeInHierarchy)
 					{
@@ -148,6 +159,11 @@ namespace UnityEngine
 				}
 			}
 			return first;
+		}
+
+		private static bool IsNamed(GameObject go, string name)
+		{
+			return go.name == name || (name.IndexOf('/') >= 0 && (Path(go) == name || Path(go).EndsWith("/" + name, StringComparison.Ordinal)));
 		}
 
 		/// <summary>

@@ -39,6 +39,10 @@ public class FeatureTests
 
 			// Every tile of the four rounds (3 + 4 + 5 + 6) is a special coin.
 			Assert.Equal(coins + 18, CoinsManager.Instance.Coins);
+			// The board's Stamp clip flies the coins to the counter.
+			game.Do("board ReleaseCoins");
+			game.Wait(3f);
+			Assert.Equal((coins + 18).ToString(), GameDriver.Counter(GameWindow.Instance.scoreButton));
 			Assert.Equal(string.Format("{0} {1} {2}", LanguageSettings.Instance.GetString(204), 18, LanguageSettings.Instance.GetString(205)), TextOf(GameWindow.Instance.board.boardSpecial.sumUpText));
 			Assert.True(GameWindow.Instance.nextButton[0].isEnabled);
 			game.Do("GameWindow NextButton");
@@ -112,6 +116,8 @@ public class FeatureTests
 			game.Do("DiplomaPopUp CollectButton", "DiplomaPopUp HidePopUpAction");
 			Assert.Equal(coins + 25, CoinsManager.Instance.Coins);
 			Assert.Equal(new[] { "GameWindow" }, game.Open);
+			game.Wait(3f);
+			Assert.Equal((coins + 25).ToString(), GameDriver.Counter(GameWindow.Instance.scoreButton));
 
 			game.Start();
 			Assert.Equal(coins + 25, CoinsManager.Instance.Coins);
@@ -181,6 +187,7 @@ public class FeatureTests
 			Assert.True(BoardWordOf("note").IsComplete);
 			Assert.Equal(0, hints.GetAmount(HintManager.HintType.Wizard));
 			game.Do("hintDim BrightEnded");
+			Assert.Equal("100", TextOf(GameWindow.Instance.wizardButton.text.transform));
 
 			// Reveal: the touched wheel letter, in every word.
 			StumpLetter t = Stump().First(l => l.Letter == "T");
@@ -278,9 +285,9 @@ public class FeatureTests
 			game.Do("DictionaryPopUp ExitButton", "DictionaryPopUp HidePopUpAction");
 			Assert.Equal(new[] { "GameWindow" }, game.Open);
 
-			// The stand-in service has no entry for "pot".
+			// The stand-in service has no entry for "pot", the board's second word (tiles 3 to 5).
 			game.Spell("pot");
-			Tap(game, BoardWordOf("pot").GetComponentsInChildren<BoardLetter>()[0].gameObject);
+			game.Do("click boardWordPrefab(Clone)/boardLetterPrefab(Clone)#3");
 			Assert.Equal("pot", DictionaryPopUp.Instance.wordText.text);
 			Assert.True(EngineHost.RunUntil(() => entry.text != "Loading...", 10f));
 			Assert.Equal("No entry is found.", entry.text);

@@ -108,6 +108,14 @@ public sealed class GameDriver : IDisposable
 		EngineHost.Run(aSeconds);
 	}
 
+	/// <summary>
+	/// The coins a window's counter shows.
+	/// </summary>
+	public static string Counter(ScoreButton aCounter)
+	{
+		return aCounter.text.GetComponent<UnityEngine.UI.Text>().text;
+	}
+
 	public List<string> Open
 	{
 		get { return Program.OpenWindows(); }

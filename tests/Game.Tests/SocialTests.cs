@@ -43,8 +43,9 @@ public class SocialTests
 
 			int coins = CoinsManager.Instance.Coins;
 			graduate.SendMessage("AwardButton");
-			game.Wait(0.2f);
+			game.Wait(3f);
 			Assert.Equal(coins + 50, CoinsManager.Instance.Coins);
+			Assert.Equal((coins + 50).ToString(), GameDriver.Counter(MenuWindow.Instance.coinText));
 			graduate.SendMessage("AnimationSwitchRound");
 			graduate.SendMessage("AnimationSwitchEnded");
 			Assert.Equal("0/2", graduate.progressText.text);
@@ -139,6 +140,8 @@ public class SocialTests
 			Assert.True(SharePopUp.Instance.buttonCoins.activeSelf);
 			game.Do("SharePopUp ShareButton", "SharePopUp HidePopUpAction");
 			Assert.Equal(coins + 150, CoinsManager.Instance.Coins);
+			game.Wait(3f);
+			Assert.Equal((coins + 150).ToString(), GameDriver.Counter(ConferenceWindow.Instance.coinText));
 
 			for (int i = 0; i < 4; i++)
 			{
@@ -261,7 +264,7 @@ public class SocialTests
 	}
 
 	[Fact]
-	public void ConsentIsAskedInTheEUNotificationsAreKeptWhileAwayAndTheDebugFlagShowsTheLog()
+	public void ConsentIsAskedOnceInTheEUNotificationsAreKeptWhileAwayAndTheDebugFlagShowsTheLog()
 	{
 		CultureInfo culture = CultureInfo.CurrentCulture;
 		try
@@ -293,16 +296,17 @@ public class SocialTests
 				game.Do("quit");
 				Assert.Equal(4, NotificationManager.Scheduled.Count);
 
-				Assert.DoesNotContain("DebugWindow", game.Open);
-				DebugWindow.Instance.maxLines = 10;
-				ApplicationSettings.Instance.deploymentSettingsLive.debugWindow = true;
-				game.Wait(0.2f);
-				Assert.Contains("DebugWindow", game.Open);
-				Assert.Contains("Log Started.", DebugWindow.Instance.logText.text);
+
+				// Consent is not asked again on the next start; a debug build lists the log lines.
+				Environment.SetEnvironmentVariable("GAME_DEBUG", "1");
+				game.Start();
+				Assert.Equal(new[] { "DebugWindow", "MenuWindow" }, game.Open);
+				Assert.Contains("Using local: ConfigLanguage.xml", DebugWindow.Instance.logText.text);
 			}
 		}
 		finally
 		{
+			Environment.SetEnvironmentVariable("GAME_DEBUG", null);
 			CultureInfo.CurrentCulture = culture;
 			CultureInfo.CurrentCulture.ClearCachedData();
 		}
