@@ -13,7 +13,7 @@ public class FeatureTests
 		using (GameDriver game = new GameDriver())
 		{
 			LevelSet levelSet = ApplicationLevelsSettings.Instance.levelSet;
-			CompleteLevelsBefore(new LevelInfo(0, 1, 1));
+			CompleteLevelsBefore(new LevelInfo(0, 1, 2));
 			EnterGame(game);
 
 			Assert.Equal(LevelType.SpecialVersion1, levelSet.GetCurrentLevelData().type);
@@ -37,21 +37,23 @@ public class FeatureTests
 			}
 			game.Wait(4f);
 
-			// Every tile of the four rounds (3 + 4 + 5 + 6) is a special coin.
-			Assert.Equal(coins + 18, CoinsManager.Instance.Coins);
-			// The board's Stamp clip flies the coins to the counter.
+			// Every tile of the four rounds (3 + 4 + 5 + 6) is a special coin; the pack's end pays too.
+			Assert.Equal(coins + 18 + ApplicationLiveXmlSettings.Instance.coinsValueConfig.pack, CoinsManager.Instance.Coins);
+			// The board's Stamp clip flies the special coins to the counter (the conference menu's
+			// counter shows the pack's).
 			game.Do("board ReleaseCoins");
 			game.Wait(3f);
 			Assert.Equal((coins + 18).ToString(), GameDriver.Counter(GameWindow.Instance.scoreButton));
 			Assert.Equal(string.Format("{0} {1} {2}", LanguageSettings.Instance.GetString(204), 18, LanguageSettings.Instance.GetString(205)), TextOf(GameWindow.Instance.board.boardSpecial.sumUpText));
 			Assert.True(GameWindow.Instance.nextButton[0].isEnabled);
+			// The daily bonus ends its pack: Next leads to the conference menu.
 			game.Do("GameWindow NextButton");
 			game.Wait(3f);
-			Assert.True(levelSet.GetLevelData(new LevelInfo(0, 1, 1)).completed);
-			Assert.True(levelSet.GetCurrentLevel().Compare(new LevelInfo(0, 1, 2)));
-			Assert.Equal("ALNPT", string.Concat(Wheel().OrderBy(c => c)));
+			game.Transition();
+			Assert.True(levelSet.GetLevelData(new LevelInfo(0, 1, 2)).completed);
+			Assert.Equal(new[] { "ConferenceWindow" }, game.Open);
 
-			CompleteLevelsBefore(new LevelInfo(1, 0, 1));
+			CompleteLevelsBefore(new LevelInfo(1, 0, 2));
 			game.Start();
 			EnterGame(game);
 			levelSet = ApplicationLevelsSettings.Instance.levelSet;
@@ -71,12 +73,14 @@ public class FeatureTests
 			Assert.DoesNotContain(GameWindow.Instance.nextButton, b => b.isEnabled);
 			// The quiz ends only when its time (80 s) is up.
 			game.Wait(80f);
-			Assert.Equal(coins + letters, CoinsManager.Instance.Coins);
+			Assert.Equal(coins + letters + ApplicationLiveXmlSettings.Instance.coinsValueConfig.pack, CoinsManager.Instance.Coins);
 			Assert.Equal(string.Format("{0} {1}", LanguageSettings.Instance.GetString(LanguageSettings.CONST_TEXT_GAME_STUM_SUM_UP_2), 3), TextOf(GameWindow.Instance.stump.sumUpText2));
 			Assert.True(GameWindow.Instance.nextButton[1].isEnabled);
 			game.Do("GameWindow NextButton");
 			game.Wait(3f);
-			Assert.True(levelSet.GetCurrentLevel().Compare(new LevelInfo(1, 0, 2)));
+			game.Transition();
+			Assert.True(levelSet.GetLevelData(new LevelInfo(1, 0, 2)).completed);
+			Assert.Equal(new[] { "ConferenceWindow" }, game.Open);
 			Assert.Empty(EngineHost.Exceptions);
 		}
 	}
@@ -252,7 +256,7 @@ public class FeatureTests
 			Assert.Equal(coins + 25, CoinsManager.Instance.Coins);
 			Assert.Equal(new[] { "GameWindow" }, game.Open);
 
-			CompleteLevelsBefore(new LevelInfo(0, 1, 1));
+			CompleteLevelsBefore(new LevelInfo(0, 1, 2));
 			game.Start();
 			EnterGame(game);
 			game.Do("GameWindow PlayButton");
@@ -261,7 +265,7 @@ public class FeatureTests
 			Assert.True(GameWindow.Instance.restartRewardedVideoButton.isEnabled);
 			game.Do("GameWindow RestartRewardedVideoButton");
 			game.Wait(3f);
-			Assert.True(ApplicationLevelsSettings.Instance.levelSet.GetCurrentLevel().Compare(new LevelInfo(0, 1, 1)));
+			Assert.True(ApplicationLevelsSettings.Instance.levelSet.GetCurrentLevel().Compare(new LevelInfo(0, 1, 2)));
 			Assert.True(GameWindow.Instance.board.boardSpecial.specialWelcome.gameObject.activeInHierarchy);
 			Assert.True(GameWindow.Instance.playButton.isEnabled);
 			Assert.False(AdsManager.Instance.ShowRewardedVideoAdAtDailyBonus());
@@ -375,13 +379,13 @@ public class FeatureTests
 		using (GameDriver game = new GameDriver())
 		{
 			HintManager hints = HintManager.Instance;
-			// inspire from Level 2 (0,0,1), choice from Level 4 (0,1,0), reveal from Level 5 (0,1,2), wizard from Level 6 (1,0,0).
+			// inspire from Level 2 (0,0,1), choice from Level 4 (0,1,0), reveal from Level 5 (0,1,1), wizard from Level 6 (1,0,0).
 			Assert.False(hints.IsHintAvailable(HintManager.HintType.Inspire, 0, 0, 0));
 			Assert.True(hints.IsHintAvailable(HintManager.HintType.Inspire, 0, 0, 1));
 			Assert.False(hints.IsHintAvailable(HintManager.HintType.Choice, 0, 0, 2));
 			Assert.True(hints.IsHintAvailable(HintManager.HintType.Choice, 0, 1, 0));
-			Assert.False(hints.IsHintAvailable(HintManager.HintType.Reveal, 0, 1, 1));
-			Assert.True(hints.IsHintAvailable(HintManager.HintType.Reveal, 0, 1, 2));
+			Assert.False(hints.IsHintAvailable(HintManager.HintType.Reveal, 0, 1, 0));
+			Assert.True(hints.IsHintAvailable(HintManager.HintType.Reveal, 0, 1, 1));
 			Assert.False(hints.IsHintAvailable(HintManager.HintType.Wizard, 0, 1, 2));
 			Assert.True(hints.IsHintAvailable(HintManager.HintType.Wizard, 1, 0, 0));
 			// Once unlocked a hint stays so, also on an earlier level and after a restart.

@@ -12,16 +12,16 @@ public class PlayTests
 		using (GameDriver game = new GameDriver())
 		{
 			LevelSet set = ApplicationLevelsSettings.Instance.levelSet;
-			// A save where Level 1 to the daily bonus are done: Play opens Level 5, the last of
+			// A save where Level 1 to Level 4 are done: Play opens Level 5, the last normal level of
 			// the second pack, whose words carry coin tiles.
-			for (int i = 0; i < 5; i++)
+			for (int i = 0; i < 4; i++)
 			{
 				set.CompleteLevel(new LevelInfo(0, i / 3, i % 3), true);
 			}
 			game.Do("MenuWindow PlayButton");
 			game.Transition();
 			game.Wait(2f);
-			Assert.Equal(new LevelInfo(0, 1, 2), set.GetCurrentLevel());
+			Assert.Equal(new LevelInfo(0, 1, 1), set.GetCurrentLevel());
 			Level level = set.GetCurrentLevelData();
 			Assert.Equal("Level 5", level.name);
 			int coins = CoinsManager.Instance.Coins;
@@ -49,24 +49,23 @@ public class PlayTests
 			game.Wait(3f);
 
 			Assert.Contains("LevelSuccessPopUp", game.Open);
-			Assert.True(set.GetLevelData(new LevelInfo(0, 1, 2)).completed);
-			// the coin tiles, and the pack's end (the level was not perfect: one invalid, one repeat)
-			Assert.Equal(coins + tiles + ApplicationLiveXmlSettings.Instance.coinsValueConfig.pack, CoinsManager.Instance.Coins);
+			Assert.True(set.GetLevelData(new LevelInfo(0, 1, 1)).completed);
+			// the coin tiles; the daily bonus still ends the pack (the level was not perfect: one
+			// invalid, one repeat)
+			Assert.Equal(coins + tiles, CoinsManager.Instance.Coins);
 			Assert.Equal(50, PointsManager.Instance.Points);
 			LevelSuccessPopUp popUp = LevelSuccessPopUp.Instance;
 			Assert.Equal("Green Valley", popUp.titleText.text);
 			Assert.Equal("High Noon", popUp.universityText.text);
-			Assert.StartsWith("3/", popUp.progressText.text);
+			Assert.Equal("2/2", popUp.progressText.text);
 			Assert.Equal("SCORE: 50", popUp.scoreText.text);
 			Assert.False(popUp.GetComponent<Animator>().GetBool("IsPerfect"));
 
-			int logged = game.Log.Length;
 			game.Do("LevelSuccessPopUp NextButton", "LevelSuccessPopUp HidePopUpAction");
 			game.Wait(2f);
-			Assert.Contains("IronSource.showInterstitial", game.Log.Substring(logged));
 			Assert.DoesNotContain("LevelSuccessPopUp", game.Open);
-			Assert.Equal(new LevelInfo(1, 0, 0), set.GetCurrentLevel());
-			Assert.Equal(new[] { "one", "son", "ten", "note", "tone", "stone" }, GameWindow.Instance.board.GetComponentsInChildren<BoardWord>().Select(w => w.Word).OrderBy(w => w.Length));
+			Assert.Equal(new LevelInfo(0, 1, 2), set.GetCurrentLevel());
+			Assert.True(GameWindow.Instance.board.boardSpecial.specialWelcome.gameObject.activeInHierarchy);
 		}
 	}
 
@@ -250,10 +249,10 @@ public class PlayTests
 			Assert.True(set.IsLastLevelInPack(new LevelInfo(0, 0, 2)));
 			Assert.False(set.IsLastLevelInWorld(new LevelInfo(0, 0, 2)));
 			Assert.True(set.IsLastLevelInWorld(new LevelInfo(0, 1, 2)));
-			// the daily bonus after Level 4 comes next until it is done, then it is passed over
-			Assert.Equal(new LevelInfo(0, 1, 1), set.GetNextLevel(new LevelInfo(0, 1, 0)));
-			set.CompleteLevel(new LevelInfo(0, 1, 1), true);
-			Assert.Equal(new LevelInfo(0, 1, 2), set.GetNextLevel(new LevelInfo(0, 1, 0)));
+			// the daily bonus after Level 5 comes next until it is done, then it is passed over
+			Assert.Equal(new LevelInfo(0, 1, 2), set.GetNextLevel(new LevelInfo(0, 1, 1)));
+			set.CompleteLevel(new LevelInfo(0, 1, 2), true);
+			Assert.Equal(new LevelInfo(1, 0, 0), set.GetNextLevel(new LevelInfo(0, 1, 1)));
 
 			// The crossword button does nothing until the first pack is done.
 			game.Wait(0.2f);
