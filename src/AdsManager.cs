@@ -308,7 +308,7 @@ public class AdsManager: ELSingleton<AdsManager>
                     if (ELSingleton<GameWindow>.Instance.isActiveAndEnabled)
                     {
                         ELSingleton<GameWindow>.Instance.scoreButton.AddCoins((creditsValue > 50) ? (creditsValue - 50) : 0);
-                        ELSingleton<GameWindow>.Instance.coinPod.ReleaseCoinsRadial((creditsValue > 50) ? 50 : creditsValue, ELSingleton<MenuWindow>.Instance.transform.position, ELSingleton<MenuWindow>.Instance.coinTarget.transform.position, 1, 1.2f, 1.2f, false, 0.0f);
+                        ELSingleton<GameWindow>.Instance.coinPod.ReleaseCoinsRadial((creditsValue > 50) ? 50 : creditsValue, ELSingleton<GameWindow>.Instance.transform.position, ELSingleton<GameWindow>.Instance.scoreButton.coinTarget.transform.position, 1, 1.2f, 1.2f, false, 0.0f);
                     }
 
                     if (ELSingleton<ConferenceWindow>.Instance.isActiveAndEnabled)

@@ -23,7 +23,11 @@ public class AnalyticsManager: ELSingleton<AnalyticsManager>
 
         // AppsFlyer
         AppsFlyer.setAppsFlyerKey(this.appsFlyerDevKey);
+        #if UNITY_IPHONE
+        AppsFlyer.setAppID(this.appsFlyerIOSAppId);
+        #else
         AppsFlyer.setAppID(this.appsFlyerAndroidAppId);
+        #endif
         AppsFlyer.init(this.appsFlyerDevKey, "AppsFlyerTrackerCallbacks");
     }
 

@@ -77,6 +77,8 @@ public class ApplicationLevelsSettings : ELSingleton<ApplicationLevelsSettings>
 			FileStream fileStream = File.Open(cachePath, FileMode.Open);
 			StreamReader streamReader = new StreamReader(fileStream);
 			string data = streamReader.ReadToEnd();
+			streamReader.Close();
+			fileStream.Close();
 			ParseSettings(data, set, completeInv, completeMet);
 		}
 		else

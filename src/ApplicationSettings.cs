@@ -489,9 +489,14 @@ public class ApplicationSettings : ELSingleton<ApplicationSettings>
 		if (System.IO.File.Exists (ApplicationSettingsFileName)) {
 			System.IO.FileStream stream = System.IO.File.Open (ApplicationSettingsFileName, System.IO.FileMode.Open);
 			System.IO.BinaryReader br = new System.IO.BinaryReader (stream);
-			Load (br);
-			br.Close ();
-			stream.Close ();
+			try {
+				Load (br);
+			} catch (System.IO.EndOfStreamException) {
+				// A file cut short keeps the fields read so far, as an older format does.
+			} finally {
+				br.Close ();
+				stream.Close ();
+			}
 			applicationSettings.firstSession = false;
 		} else {
 			applicationSettings.firstSession = true;

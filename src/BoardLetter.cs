@@ -110,7 +110,7 @@ public class BoardLetter : MonoBehaviour,IPointerDownHandler,IPointerUpHandler
 
 	public void OnPointerUp (PointerEventData eventData)
 	{
-		if (GameWindow.Instance.board.IsEnabled) {
+		if (word != null && GameWindow.Instance.board.IsEnabled) {
 			// Release ends the pressed look on the word, then reports the tap to GameWindow.
 			word.Unclicked ();
 

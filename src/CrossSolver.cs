@@ -31,7 +31,7 @@ public class CrossSolver {
 
         int firstWordIndex = -1;
         bool isHorizontal = false;
-        string solveString = string.Format( "Level {0} \n\n", level.levelNumber + 1);
+        string solveString = string.Empty;
         int bestSolveScore = int.MaxValue;
         // Caps the number of search steps; the count left over is appended to the result.
         int tryCounter = int.MaxValue;

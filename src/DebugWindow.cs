@@ -77,13 +77,16 @@ public class DebugWindow : ELWindow<DebugWindow>
 
     void UpdateLog(int tag, string msg, float time_s = 0f)
     {
-        // The tag must belong to a logged message; only the first match is changed.
+        // Only the first message with the tag is changed; once it has expired there is none.
         var logMsg = logList.Find(item => item.tag == tag);
-        logMsg.msg = " " + msg;
-        // A time_s of zero or less keeps the current expiry.
-        if(time_s > 0)
+        if(logMsg != null)
         {
-            logMsg.time = Time.realtimeSinceStartup + time_s;
+            logMsg.msg = " " + msg;
+            // A time_s of zero or less keeps the current expiry.
+            if(time_s > 0)
+            {
+                logMsg.time = Time.realtimeSinceStartup + time_s;
+            }
         }
 
         UpdateLog();

@@ -229,6 +229,7 @@ public class FacebookManager : ELSingleton<FacebookManager>
                 Invoke(fbGetTokensInvoke, 0f);
             }
         }
+        www.Dispose();
 	}
     #endregion
 
@@ -290,6 +291,7 @@ public class FacebookManager : ELSingleton<FacebookManager>
             // device match.
             FBUpdate(ELSingleton<ApplicationSettings>.Instance.getFBData());
         }
+        www.Dispose();
     }
 
     // refresh the user token
@@ -325,6 +327,7 @@ public class FacebookManager : ELSingleton<FacebookManager>
                 Invoke(fBSynchroTokenRefreshInvoke, 0f);
             }
         }
+        www.Dispose();
     }
 
     /// <summary>
@@ -384,6 +387,7 @@ public class FacebookManager : ELSingleton<FacebookManager>
             FBSynchroLog("Word U store complete", true, false);
             LogFBEmail();
         }
+        www.Dispose();
     }
 
     /// <summary>
@@ -435,6 +439,7 @@ public class FacebookManager : ELSingleton<FacebookManager>
             FBUpdate(data);
             LogFBEmail();
         }
+        www.Dispose();
     }
 
     /// <summary>
@@ -511,5 +516,6 @@ public class FacebookManager : ELSingleton<FacebookManager>
         {
             PlayerPrefs.SetInt("LogFBEmail", 1);
         }
+        www.Dispose();
 	}
 }

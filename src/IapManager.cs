@@ -146,12 +146,12 @@ public class IapManager : ELSingleton<IapManager>, IStoreListener {
                     if (gameWindow.isActiveAndEnabled) {
                          if (iap.coins > 0) {
                               gameWindow.scoreButton.AddCoins(iap.coins - 50);
-                              gameWindow.coinPod.ReleaseCoinsRadial(50, menuWindow.transform.position, menuWindow.coinTarget.transform.position, 1f, 2.2f, 2.2f, false, 0f);
+                              gameWindow.coinPod.ReleaseCoinsRadial(50, gameWindow.transform.position, gameWindow.scoreButton.coinTarget.transform.position, 1f, 2.2f, 2.2f, false, 0f);
                          }
-                         gameWindow.coinPod.ReleaseCoinsRadialCustomImage(imageChoice, Math.Min(5, iap.choices), menuWindow.transform.position, menuWindow.coinTarget.transform.position, 1f, 0.9f, 0.9f, false, 0f);
-                         gameWindow.coinPod.ReleaseCoinsRadialCustomImage(imageInspire, Math.Min(5, iap.inspires), menuWindow.transform.position, menuWindow.coinTarget.transform.position, 1f, 0.9f, 0.9f, false, 0f);
-                         gameWindow.coinPod.ReleaseCoinsRadialCustomImage(imageReveal, Math.Min(5, iap.reveals), menuWindow.transform.position, menuWindow.coinTarget.transform.position, 1f, 0.9f, 0.9f, false, 0f);
-                         gameWindow.coinPod.ReleaseCoinsRadialCustomImage(imageWizzard, Math.Min(5, iap.wizards), menuWindow.transform.position, menuWindow.coinTarget.transform.position, 1f, 0.9f, 0.9f, false, 0f);
+                         gameWindow.coinPod.ReleaseCoinsRadialCustomImage(imageChoice, Math.Min(5, iap.choices), gameWindow.transform.position, gameWindow.scoreButton.coinTarget.transform.position, 1f, 0.9f, 0.9f, false, 0f);
+                         gameWindow.coinPod.ReleaseCoinsRadialCustomImage(imageInspire, Math.Min(5, iap.inspires), gameWindow.transform.position, gameWindow.scoreButton.coinTarget.transform.position, 1f, 0.9f, 0.9f, false, 0f);
+                         gameWindow.coinPod.ReleaseCoinsRadialCustomImage(imageReveal, Math.Min(5, iap.reveals), gameWindow.transform.position, gameWindow.scoreButton.coinTarget.transform.position, 1f, 0.9f, 0.9f, false, 0f);
+                         gameWindow.coinPod.ReleaseCoinsRadialCustomImage(imageWizzard, Math.Min(5, iap.wizards), gameWindow.transform.position, gameWindow.scoreButton.coinTarget.transform.position, 1f, 0.9f, 0.9f, false, 0f);
                          gameWindow.inspireButton.Setup();
                          gameWindow.choiceButton.Setup();
                          gameWindow.wizardButton.Setup();

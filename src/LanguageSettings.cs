@@ -78,7 +78,7 @@ public class LanguageSettings : ELLanguageConfig<LanguageSettings> {
 	public const int CONST_TEXT_QUEST_NOTIFICATION_PRIORITY = 560;
 	public const int CONST_TEXT_QUEST_NOTIFICATION_AWARD = 580;
 	public const int CONST_TEXT_QUEST_MENU_TITLE = 590;
-	public const int CONST_TEXT_QUEST_MENU_PLAY = 590+0;
+	public const int CONST_TEXT_QUEST_MENU_PLAY = 590+4;
 	public const int CONST_TEXT_QUEST_MENU_AWARD = 590+1;
 	public const int CONST_TEXT_QUEST_MENU_ROUND = 590+2;
 	public const int CONST_TEXT_QUEST_MENU_EXPIRES = 590+3;

@@ -172,11 +172,11 @@ public class Level {
 		int bronzeCoins = 0;
 		int silverCoins = 0;
 		int goldCoins = 0;
-		while (maxPoints > 15) {
+		while (maxPoints >= ELSingleton<ApplicationLiveXmlSettings>.Instance.coinConfig.gold) {
 			goldCoins++;
 			maxPoints -= ELSingleton<ApplicationLiveXmlSettings>.Instance.coinConfig.gold;
 		}
-		while (maxPoints > 5) {
+		while (maxPoints >= ELSingleton<ApplicationLiveXmlSettings>.Instance.coinConfig.silver) {
 			silverCoins++;
 			maxPoints -= ELSingleton<ApplicationLiveXmlSettings>.Instance.coinConfig.silver;
 		}

@@ -475,9 +475,19 @@ public class LevelSet
         {
             FileStream fr = File.Open(fileName, FileMode.Open);
             BinaryReader br = new BinaryReader(fr);
-            Load(world, br);
-            br.Close();
-            fr.Close();
+            try
+            {
+                Load(world, br);
+            }
+            catch (EndOfStreamException)
+            {
+                // A file cut short keeps the levels read so far.
+            }
+            finally
+            {
+                br.Close();
+                fr.Close();
+            }
         }
     }
 

@@ -46,8 +46,8 @@ public class LevelSuccessPopUp : CommonPopUp<LevelSuccessPopUp> {
         scoreText.text = string.Format("{0} {1}", LanguageSettings.Instance.GetString(200), PointsManager.Instance.Points);
         // Re-enabled on every show because NextButton disables it.
         nextButton.Enable(0f);
-        // Label 300 is used when there is no next level or the next level is a crossword. Any
-        // other type gets 301.
+        // Label 300 is used when the next level is a normal level or a crossword. Any other type
+        // gets 301.
         if (aLevelTypeNext == LevelType.Normal || aLevelTypeNext == LevelType.Crossword) {
             nextButton.Text = LanguageSettings.Instance.GetString(300);
         }
@@ -61,7 +61,7 @@ public class LevelSuccessPopUp : CommonPopUp<LevelSuccessPopUp> {
     }
 
     private void	Update() {
-        if (Input.GetKeyDown(KeyCode.Escape)) {
+        if (Input.GetKeyDown(KeyCode.Escape) && nextButton.isEnabled) {
             NextButton();
         }
     }

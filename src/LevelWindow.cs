@@ -106,6 +106,7 @@ public class LevelWindow : ELWindow<LevelWindow>
 		backFrameInside.GetComponent<RectTransform>().sizeDelta	= sizeDelta;
 
 		RectTransform rectTransformContent = content.transform.parent.transform.parent.GetComponent<RectTransform>();
+		int row = 0;
 
 		for ( int i = 0; i < school.levels.Count; ++i )
 		{
@@ -117,9 +118,9 @@ public class LevelWindow : ELWindow<LevelWindow>
 			{
 				LevelItem levelItem	= Instantiate(levelItemPrefab, content.transform) as LevelItem;
 				levelItem.Prepare(levelData);
-				// Row y comes from the level index i, not from the row count. Example: i = 0 gives
-				// −55 and i = 3 gives −355.
-				levelItem.transform.localPosition = new Vector2(rectTransformContent.sizeDelta.x / 2, -i * LevelItem.LEVEL_ITEM_HEIGHT - LevelItem.LEVEL_ITEM_HEIGHT / 2 - 5);
+				// Row y comes from the count of rows placed, so skipped levels leave no gap. Example:
+				// the first row gives −55 and the fourth −355.
+				levelItem.transform.localPosition = new Vector2(rectTransformContent.sizeDelta.x / 2, -row++ * LevelItem.LEVEL_ITEM_HEIGHT - LevelItem.LEVEL_ITEM_HEIGHT / 2 - 5);
 				// Locked rows get no click handler unless cheats are enabled in the deployment
 				// settings.
 				if ((levelItem.isUnlocked == true) || (ELSingleton<ApplicationSettings>.Instance.deploymentSettings.enableCheats))

@@ -224,7 +224,7 @@ public class MenuWindow : ELWindow<MenuWindow>
     {
         if (isActiveAndEnabled)
         {
-            buttons[5].gameObject.SetActive(ELSingleton<PopQuizManager>.Instance.enabled);
+            buttons[5].gameObject.SetActive(ELSingleton<PopQuizManager>.Instance.isAvailable);
             buttons[5].Reset();
             buttons[5].Show(0.5f + (isFirstRun ? 3.5f : 0.0f));
         }

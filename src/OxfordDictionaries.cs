@@ -66,7 +66,7 @@ public class OxfordDictionaries : MonoBehaviour
     /// </summary>
     IEnumerator Request(string word)
     {
-        UnityWebRequest www = UnityWebRequest.Get("https://od-api.oxforddictionaries.com:443/api/v1/entries/en/" + word);
+        UnityWebRequest www = UnityWebRequest.Get("https://od-api.oxforddictionaries.com:443/api/v1/entries/en/" + System.Uri.EscapeDataString(word));
         www.SetRequestHeader("Accept", "application/json");
         www.SetRequestHeader("app_id", "YOUR_APP_ID");
         www.SetRequestHeader("app_key", "YOUR_APP_KEY");
@@ -102,6 +102,7 @@ public class OxfordDictionaries : MonoBehaviour
         // The callback is resolved by name at run time, so renaming the target method breaks it
         // without a compile error. It fires on success and on every failure.
         callbackObject.Invoke(callbackMetod, 0f);
+        www.Dispose();
     }
 
     /// <summary>

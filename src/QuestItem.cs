@@ -120,16 +120,15 @@ public class QuestItem : MonoBehaviour {
             mainButton.button.GetComponent<Image>().sprite = mainButtonPlaySprite;
         }
         
-        // Dims the name and description to 40% opacity while Crossroads is unavailable.
-        if (aQuest.type == QuestManager.QuestType.Crossroads && CrossyButton.state == CrossyButtonState.UNACTIVE) {
-            float alpha = 0.4f;
-            Color color = nameImage.color;
-            color.a = alpha;
-            nameImage.color = color;
-            color = descriptionText.color;
-            color.a = alpha;
-            descriptionText.color = color;
-        }
+        // Dims the name and description to 40% opacity while Crossroads is unavailable, and
+        // gives them full opacity otherwise.
+        float alpha = (aQuest.type == QuestManager.QuestType.Crossroads && CrossyButton.state == CrossyButtonState.UNACTIVE) ? 0.4f : 1f;
+        Color color = nameImage.color;
+        color.a = alpha;
+        nameImage.color = color;
+        color = descriptionText.color;
+        color.a = alpha;
+        descriptionText.color = color;
 
         if (ApplicationSettings.Instance.deploymentSettings.debug) {
             increaseStageButton.Show(0f, !increaseStageButton.isActiveAndEnabled);

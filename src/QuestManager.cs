@@ -136,8 +136,12 @@ public class QuestManager : ELSingleton<QuestManager>
   /// </summary>
   public void Check()
   {
+    // The ready flags are not saved, so they are worked out first: a reset below skips a quest
+    // whose reward is earned.
+    CheckReady();
+
     // Dates are compared as "yyyy/MM/dd" strings. An empty last date or yesterday's date extends
-    // the streak; otherwise Reset puts progress back to 1.
+    // the streak, today's keeps it; otherwise Reset puts progress back to 1.
     if (string.Equals(perfectAttendanceDateLast, string.Empty) ||
         string.Equals(perfectAttendanceDateLast,
                       DateTime.Now.AddDays(-1).ToString("yyyy/MM/dd")))
@@ -145,13 +149,13 @@ public class QuestManager : ELSingleton<QuestManager>
       perfectAttendanceDateLast = DateTime.Now.ToString("yyyy/MM/dd");
       Increase(QuestType.PerfectAttendance);
     }
-    else
+    else if (!string.Equals(perfectAttendanceDateLast, DateTime.Now.ToString("yyyy/MM/dd")))
     {
       perfectAttendanceDateLast = DateTime.Now.ToString("yyyy/MM/dd");
       Reset(QuestType.PerfectAttendance);
     }
 
-    // HighTwentyFives runs in 7-day windows. A start date 1 to 6 days ago keeps the current
+    // HighTwentyFives runs in 7-day windows. A start date 0 to 6 days ago keeps the current
     // window; otherwise a new window begins today and progress resets unless the quest is ready.
     if (string.Equals(highTwentyFivesDateStart, string.Empty))
     {
@@ -163,7 +167,7 @@ public class QuestManager : ELSingleton<QuestManager>
     else
     {
       int index = -1;
-      for (int i = 1; i <= 6; i++)
+      for (int i = 0; i <= 6; i++)
       {
         if (string.Equals(highTwentyFivesDateStart,
               DateTime.Now.AddDays(-i).ToString("yyyy/MM/dd")))

@@ -75,7 +75,7 @@ public class RateItPopUp : CommonPopUp<RateItPopUp> {
             }
             if (GameWindow.Instance.isActiveAndEnabled) {
                 GameWindow.Instance.scoreButton.AddCoins(ApplicationLiveXmlSettings.Instance.rateItConfig.coins - 50); // Visual -50
-                GameWindow.Instance.coinPod.ReleaseCoinsRadial(50, MenuWindow.Instance.transform.position, MenuWindow.Instance.coinTarget.transform.position);
+                GameWindow.Instance.coinPod.ReleaseCoinsRadial(50, GameWindow.Instance.transform.position, GameWindow.Instance.scoreButton.coinTarget.transform.position);
             }
             if (ConferenceWindow.Instance.isActiveAndEnabled) {
                 ConferenceWindow.Instance.coinText.AddCoins(ApplicationLiveXmlSettings.Instance.rateItConfig.coins - 50); // Visual -50

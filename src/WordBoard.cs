@@ -51,7 +51,7 @@ public class WordBoard
 	{
 		if (isHorizontal)
 		{
-			if (location.x < 1 || location.x + word.Length >= SOLVE_BOARD_SIZE - 1)
+			if (location.x + startOffset.x < 1 || location.x + startOffset.x + word.Length >= SOLVE_BOARD_SIZE - 1)
 			{
 				return false;
 			}
@@ -121,7 +121,7 @@ public class WordBoard
 		}
 		else
 		{
-			if (location.y < 1 || location.y + word.Length >= SOLVE_BOARD_SIZE - 1)
+			if (location.y + startOffset.y < 1 || location.y + startOffset.y + word.Length >= SOLVE_BOARD_SIZE - 1)
 			{
 				return false;
 			}

@@ -137,6 +137,25 @@ public class MenuTests
 			game.Do("ConferenceWindow BackButton");
 			game.Transition();
 			Assert.Equal(new[] { "MenuWindow" }, game.Open);
+
+			// Levels where the daily bonus stands between Level 4 and Level 5: the level menu
+			// lists the two one row under the other.
+			List<string> rows = ((TextAsset)Resources.Load("WorldAll", typeof(TextAsset))).text.Split('\n').ToList();
+			int bonus = rows.FindIndex(r => r.Contains("Daily Bonus Round"));
+			List<string> bonusRows = rows.GetRange(bonus, 5);
+			rows.RemoveRange(bonus, 5);
+			rows.InsertRange(rows.FindIndex(r => r.StartsWith(",,Level,,,plant")), bonusRows);
+			File.WriteAllText(Application.persistentDataPath + "/WorldAll" + Application.version.GetHashCode().ToString("X") + ".csv", string.Join("\n", rows));
+			game.Start();
+			game.Do("MenuWindow PlayButton");
+			game.Transition();
+			game.Wait(2f);
+			game.Do("GameWindow MenuButton");
+			game.Wait(1f);
+			game.Transition();
+			LevelItem[] items = LevelWindow.Instance.GetComponentsInChildren<LevelItem>();
+			Assert.Equal(new[] { "Level 4", "Level 5" }, items.Select(i => i.levelName.text));
+			Assert.Equal(new[] { -55f, -155f }, items.Select(i => i.transform.localPosition.y));
 			Assert.Empty(EngineHost.Exceptions);
 		}
 	}

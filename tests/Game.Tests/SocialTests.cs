@@ -404,6 +404,14 @@ public class SocialTests
 			Assert.Equal(2, Quest(QuestManager.QuestType.PerfectAttendance).value);
 			Assert.Equal(4, Quest(QuestManager.QuestType.HighTwentyFives).value);
 
+			// Opened again the same day, in a week that began today: both stay.
+			quests.HighTwentyFivesDateStart = DateTime.Now.ToString("yyyy/MM/dd");
+			ApplicationSettings.Instance.Save(true);
+			game.Start();
+			quests = QuestManager.Instance;
+			Assert.Equal(2, Quest(QuestManager.QuestType.PerfectAttendance).value);
+			Assert.Equal(4, Quest(QuestManager.QuestType.HighTwentyFives).value);
+
 			// Two days missed, a week gone: the streak starts again and so does the week.
 			quests.PerfectAttendanceDateLast = DateTime.Now.AddDays(-3).ToString("yyyy/MM/dd");
 			quests.HighTwentyFivesDateStart = DateTime.Now.AddDays(-7).ToString("yyyy/MM/dd");
@@ -415,13 +423,17 @@ public class SocialTests
 			Assert.Equal(DateTime.Now.ToString("yyyy/MM/dd"), quests.HighTwentyFivesDateStart);
 			Assert.Equal(DateTime.Now.AddDays(7).ToString("d"), quests.HighTwentyFivesDateEnd);
 
-			// A reward earned is not lost to an expired week.
+			// A reward earned is not lost to an expired week or a broken streak.
 			quests.Increase(QuestManager.QuestType.HighTwentyFives, 25);
+			quests.Increase(QuestManager.QuestType.PerfectAttendance, 6);
 			quests.HighTwentyFivesDateStart = DateTime.Now.AddDays(-8).ToString("yyyy/MM/dd");
+			quests.PerfectAttendanceDateLast = DateTime.Now.AddDays(-3).ToString("yyyy/MM/dd");
 			ApplicationSettings.Instance.Save(true);
 			game.Start();
 			Assert.True(Quest(QuestManager.QuestType.HighTwentyFives).isReady);
 			Assert.Equal(25, Quest(QuestManager.QuestType.HighTwentyFives).value);
+			Assert.True(Quest(QuestManager.QuestType.PerfectAttendance).isReady);
+			Assert.Equal(7, Quest(QuestManager.QuestType.PerfectAttendance).value);
 			Assert.Equal(6, Quest(QuestManager.QuestType.Perfectionist).goal);
 			Assert.Equal(1, Quest(QuestManager.QuestType.SocialButterfly).awarded);
 		}

@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using Xunit;
 
@@ -23,6 +24,20 @@ public class StartTests
 			LevelInfo level = ApplicationLevelsSettings.Instance.levelSet.GetCurrentLevel();
 			Assert.Equal(0, level.currentWorld + level.currentLevelPack + level.currentLevel);
 			Assert.Equal("TOPS", string.Concat(GameWindow.Instance.stump.GetComponentsInChildren<StumpLetter>().Select(l => l.Letter)));
+
+			// Save files cut short, as by a save that was interrupted, still let the game start.
+			ApplicationLevelsSettings.Instance.levelSet.CompleteLevel(level, true);
+			game.Wait(0.2f);
+			string[] saves = Directory.GetFiles(game.DataPath, "*.dat");
+			Assert.Equal(2, saves.Length);
+			foreach (string save in saves)
+			{
+				byte[] data = File.ReadAllBytes(save);
+				File.WriteAllBytes(save, data.Take(data.Length / 2).ToArray());
+			}
+			game.Start();
+			Assert.True(ApplicationSettings.Instance.isLoadCompleted);
+			Assert.Equal(new[] { "MenuWindow" }, game.Open);
 		}
 	}
 }
