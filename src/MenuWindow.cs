@@ -189,6 +189,7 @@ public class MenuWindow : ELWindow<MenuWindow>
             avatarImage.overrideSprite = Sprite.Create(avatarTexture as Texture2D, new Rect(0, 0, avatarTexture.width, avatarTexture.height), new Vector2(0.5f, 0.5f));
             avatarObject.SetActive(true);
         }
+        www.Dispose();
     }
 
     /// <summary>
