@@ -66,17 +66,17 @@ public class Board : MonoBehaviour
         base.CancelInvoke("FailTestInvoke");
         this.boardSpecial.Reset();
         this.wordText.Reset();
-        Animator component = base.gameObject.GetComponent<Animator>();
-        component.ResetTrigger("Show");
-        component.ResetTrigger("Hide");
-        component.ResetTrigger("Shuffle");
-        component.ResetTrigger("Shake");
-        component.ResetTrigger("Stamp");
-        component.Play("Init");
-        BoardWord[] componentsInChildren = base.gameObject.GetComponentsInChildren<BoardWord>();
-        for (int i = 0; i < componentsInChildren.Length; i++)
+        Animator animator = base.gameObject.GetComponent<Animator>();
+        animator.ResetTrigger("Show");
+        animator.ResetTrigger("Hide");
+        animator.ResetTrigger("Shuffle");
+        animator.ResetTrigger("Shake");
+        animator.ResetTrigger("Stamp");
+        animator.Play("Init");
+        BoardWord[] boardWords = base.gameObject.GetComponentsInChildren<BoardWord>();
+        for (int i = 0; i < boardWords.Length; i++)
         {
-            UnityEngine.Object.Destroy(componentsInChildren[i].gameObject);
+            UnityEngine.Object.Destroy(boardWords[i].gameObject);
         }
         this.isEnabled = false;
         this.showWordIndex = -1;
@@ -124,28 +124,28 @@ public class Board : MonoBehaviour
     }
     public void ResetWords()
     {
-        BoardWord[] componentsInChildren = base.gameObject.GetComponentsInChildren<BoardWord>();
-        for (int i = 0; i < componentsInChildren.Length; i++)
+        BoardWord[] boardWords = base.gameObject.GetComponentsInChildren<BoardWord>();
+        for (int i = 0; i < boardWords.Length; i++)
         {
-            UnityEngine.Object.Destroy(componentsInChildren[i].gameObject);
+            UnityEngine.Object.Destroy(boardWords[i].gameObject);
         }
     }
     public void ClearWords()
     {
-        BoardWord[] componentsInChildren = base.gameObject.GetComponentsInChildren<BoardWord>();
-        for (int i = 0; i < componentsInChildren.Length; i++)
+        BoardWord[] boardWords = base.gameObject.GetComponentsInChildren<BoardWord>();
+        for (int i = 0; i < boardWords.Length; i++)
         {
-            componentsInChildren[i].Clear();
+            boardWords[i].Clear();
         }
     }
     public void RestoreSpecialCoins(int aWordIndex)
     {
-        BoardWord[] componentsInChildren = base.gameObject.GetComponentsInChildren<BoardWord>();
-        for (int i = 0; i < componentsInChildren.Length; i++)
+        BoardWord[] boardWords = base.gameObject.GetComponentsInChildren<BoardWord>();
+        for (int i = 0; i < boardWords.Length; i++)
         {
-            if (componentsInChildren[i].Index == aWordIndex)
+            if (boardWords[i].Index == aWordIndex)
             {
-                componentsInChildren[i].RestoreSpecialCoins();
+                boardWords[i].RestoreSpecialCoins();
             }
         }
     }
@@ -211,42 +211,42 @@ public class Board : MonoBehaviour
         }
         this.wordPod.transform.localScale = new Vector3(num11, num11, 1f);
         this.wordPod.transform.localPosition = new Vector3(num - num7 * num11 * 0.5f, num2 + num8 * num11 * 0.5f, 0f);
-        BoardWord[] componentsInChildren = base.gameObject.GetComponentsInChildren<BoardWord>();
-        for (int j = 0; j < componentsInChildren.Length; j++)
+        BoardWord[] boardWords = base.gameObject.GetComponentsInChildren<BoardWord>();
+        for (int j = 0; j < boardWords.Length; j++)
         {
-            BoardLetter[] componentsInChildren2 = componentsInChildren[j].GetComponentsInChildren<BoardLetter>();
-            for (int k = 0; k < componentsInChildren2.Length; k++)
+            BoardLetter[] boardLetters = boardWords[j].GetComponentsInChildren<BoardLetter>();
+            for (int k = 0; k < boardLetters.Length; k++)
             {
                 // Letters with the same non-blank CrossKey sit on the same cell; each unlinked one
                 // is paired once with another unlinked letter.
-                if (componentsInChildren2[k].CrossFriend == null && componentsInChildren2[k].CrossKey != ' ')
+                if (boardLetters[k].CrossFriend == null && boardLetters[k].CrossKey != ' ')
                 {
-                    for (int l = 0; l < componentsInChildren.Length; l++)
+                    for (int l = 0; l < boardWords.Length; l++)
                     {
-                        BoardLetter[] componentsInChildren3 = componentsInChildren[l].GetComponentsInChildren<BoardLetter>();
-                        for (int m = 0; m < componentsInChildren3.Length; m++)
+                        BoardLetter[] otherLetters = boardWords[l].GetComponentsInChildren<BoardLetter>();
+                        for (int m = 0; m < otherLetters.Length; m++)
                         {
-                            if (componentsInChildren3[m].CrossFriend == null && componentsInChildren3[m].CrossKey != ' ' && componentsInChildren2[k] != componentsInChildren3[m] && componentsInChildren2[k].CrossKey == componentsInChildren3[m].CrossKey)
+                            if (otherLetters[m].CrossFriend == null && otherLetters[m].CrossKey != ' ' && boardLetters[k] != otherLetters[m] && boardLetters[k].CrossKey == otherLetters[m].CrossKey)
                             {
-                                componentsInChildren2[k].CrossFriend = componentsInChildren3[m];
-                                componentsInChildren3[m].CrossFriend = componentsInChildren2[k];
-                                componentsInChildren2[k].Type = BoardLetter.LetterType.Normal;
-                                componentsInChildren3[m].Type = BoardLetter.LetterType.Normal;
+                                boardLetters[k].CrossFriend = otherLetters[m];
+                                otherLetters[m].CrossFriend = boardLetters[k];
+                                boardLetters[k].Type = BoardLetter.LetterType.Normal;
+                                otherLetters[m].Type = BoardLetter.LetterType.Normal;
                                 // A crossing cell is visible if either word had it revealed, so
                                 // both words agree before the completion checks.
-                                if (componentsInChildren2[k].IsLetterVisible)
+                                if (boardLetters[k].IsLetterVisible)
                                 {
-                                    componentsInChildren3[m].IsLetterVisible = true;
+                                    otherLetters[m].IsLetterVisible = true;
                                 }
-                                if (componentsInChildren3[m].IsLetterVisible)
+                                if (otherLetters[m].IsLetterVisible)
                                 {
-                                    componentsInChildren2[k].IsLetterVisible = true;
+                                    boardLetters[k].IsLetterVisible = true;
                                 }
-                                componentsInChildren[j].CheckComplete(false);
-                                componentsInChildren[l].CheckComplete(false);
+                                boardWords[j].CheckComplete(false);
+                                boardWords[l].CheckComplete(false);
                                 // The partner's pod is disabled so the shared cell shows a single
                                 // letter.
-                                componentsInChildren3[m].DisablePod();
+                                otherLetters[m].DisablePod();
                             }
                         }
                     }
@@ -444,11 +444,10 @@ public class Board : MonoBehaviour
                 {
                     if (aIsRecalculate)
                     {
-                        BoardWord[] componentsInChildren = base.gameObject.GetComponentsInChildren<BoardWord>();
-                        BoardWord[] array = componentsInChildren;
-                        for (int k = 0; k < array.Length; k++)
+                        BoardWord[] boardWords = base.gameObject.GetComponentsInChildren<BoardWord>();
+                        for (int k = 0; k < boardWords.Length; k++)
                         {
-                            BoardWord boardWord = array[k];
+                            BoardWord boardWord = boardWords[k];
                             // IsRecalculated marks a word already moved, so each pass moves the
                             // next unmoved word of that index.
                             if (boardWord.Index == aSpecialLevelIndex && !boardWord.IsRecalculated)
@@ -476,12 +475,12 @@ public class Board : MonoBehaviour
     }
     public void SetWord(string aWord, int aSpecialLevelIndex)
     {
-        BoardWord[] componentsInChildren = base.gameObject.GetComponentsInChildren<BoardWord>();
-        for (int i = 0; i < componentsInChildren.Length; i++)
+        BoardWord[] boardWords = base.gameObject.GetComponentsInChildren<BoardWord>();
+        for (int i = 0; i < boardWords.Length; i++)
         {
-            if (componentsInChildren[i].Index == aSpecialLevelIndex)
+            if (boardWords[i].Index == aSpecialLevelIndex)
             {
-                componentsInChildren[i].Word = aWord;
+                boardWords[i].Word = aWord;
             }
         }
     }
@@ -493,8 +492,8 @@ public class Board : MonoBehaviour
     {
         if (base.isActiveAndEnabled)
         {
-            Animator component = base.gameObject.GetComponent<Animator>();
-            component.SetTrigger("Show");
+            Animator animator = base.gameObject.GetComponent<Animator>();
+            animator.SetTrigger("Show");
             ELSingleton<AudioManager>.Instance.PlaySfx(this.soundShow);
         }
     }
@@ -506,12 +505,12 @@ public class Board : MonoBehaviour
     {
         if (base.isActiveAndEnabled)
         {
-            Animator component = base.gameObject.GetComponent<Animator>();
-            component.SetTrigger("Hide");
-            ParticleSystem[] componentsInChildren = base.gameObject.GetComponentsInChildren<ParticleSystem>();
-            for (int i = 0; i < componentsInChildren.Length; i++)
+            Animator animator = base.gameObject.GetComponent<Animator>();
+            animator.SetTrigger("Hide");
+            ParticleSystem[] particleSystems = base.gameObject.GetComponentsInChildren<ParticleSystem>();
+            for (int i = 0; i < particleSystems.Length; i++)
             {
-                ParticleSystem particleSystem = componentsInChildren[i];
+                ParticleSystem particleSystem = particleSystems[i];
                 particleSystem.Stop();
                 particleSystem.Clear();
             }
@@ -519,13 +518,13 @@ public class Board : MonoBehaviour
     }
     public void Shuffle()
     {
-        Animator component = base.gameObject.GetComponent<Animator>();
-        component.SetTrigger("Shuffle");
+        Animator animator = base.gameObject.GetComponent<Animator>();
+        animator.SetTrigger("Shuffle");
     }
     public void Shake()
     {
-        Animator component = base.gameObject.GetComponent<Animator>();
-        component.SetTrigger("Shake");
+        Animator animator = base.gameObject.GetComponent<Animator>();
+        animator.SetTrigger("Shake");
     }
     public void ShowWords(float aDelay = 0f, int aWordIndex = -1, int aNewLetter = 0)
     {
@@ -537,13 +536,13 @@ public class Board : MonoBehaviour
     {
         if (base.isActiveAndEnabled)
         {
-            BoardWord[] componentsInChildren = base.gameObject.GetComponentsInChildren<BoardWord>();
+            BoardWord[] boardWords = base.gameObject.GetComponentsInChildren<BoardWord>();
             float num = 0f;
-            for (int i = 0; i < componentsInChildren.Length; i++)
+            for (int i = 0; i < boardWords.Length; i++)
             {
-                if (this.showWordIndex == -1 || componentsInChildren[i].Index == this.showWordIndex)
+                if (this.showWordIndex == -1 || boardWords[i].Index == this.showWordIndex)
                 {
-                    componentsInChildren[i].Show(this.newLetter, num);
+                    boardWords[i].Show(this.newLetter, num);
                     num += 0.05f;
                 }
             }
@@ -558,12 +557,12 @@ public class Board : MonoBehaviour
     {
         if (base.isActiveAndEnabled)
         {
-            BoardWord[] componentsInChildren = base.gameObject.GetComponentsInChildren<BoardWord>();
-            for (int i = 0; i < componentsInChildren.Length; i++)
+            BoardWord[] boardWords = base.gameObject.GetComponentsInChildren<BoardWord>();
+            for (int i = 0; i < boardWords.Length; i++)
             {
-                if (this.hideWordIndex == -1 || componentsInChildren[i].Index == this.hideWordIndex)
+                if (this.hideWordIndex == -1 || boardWords[i].Index == this.hideWordIndex)
                 {
-                    componentsInChildren[i].Hide(0f);
+                    boardWords[i].Hide(0f);
                 }
             }
         }
@@ -571,12 +570,12 @@ public class Board : MonoBehaviour
     public bool IsComplete(int aWordIndex = -1)
     {
         bool result = true;
-        BoardWord[] componentsInChildren = base.gameObject.GetComponentsInChildren<BoardWord>();
-        for (int i = 0; i < componentsInChildren.Length; i++)
+        BoardWord[] boardWords = base.gameObject.GetComponentsInChildren<BoardWord>();
+        for (int i = 0; i < boardWords.Length; i++)
         {
-            if (aWordIndex == -1 || componentsInChildren[i].Index == aWordIndex)
+            if (aWordIndex == -1 || boardWords[i].Index == aWordIndex)
             {
-                if (!componentsInChildren[i].IsComplete)
+                if (!boardWords[i].IsComplete)
                 {
                     result = false;
                     break;
@@ -596,23 +595,23 @@ public class Board : MonoBehaviour
         {
             return Board.WordCheckResult.None;
         }
-        BoardWord[] componentsInChildren = base.gameObject.GetComponentsInChildren<BoardWord>();
+        BoardWord[] boardWords = base.gameObject.GetComponentsInChildren<BoardWord>();
         if (aLevelType != LevelType.SpecialVersion1 && aLevelType != LevelType.SpecialVersion2)
         {
-            for (int i = 0; i < componentsInChildren.Length; i++)
+            for (int i = 0; i < boardWords.Length; i++)
             {
-                if (aWordIndex == -1 || componentsInChildren[i].Index == aWordIndex)
+                if (aWordIndex == -1 || boardWords[i].Index == aWordIndex)
                 {
-                    if (string.Equals(componentsInChildren[i].Word.ToUpper(), aWord.ToUpper()))
+                    if (string.Equals(boardWords[i].Word.ToUpper(), aWord.ToUpper()))
                     {
-                        if (componentsInChildren[i].IsComplete)
+                        if (boardWords[i].IsComplete)
                         {
-                            componentsInChildren[i].PopLetters(0f);
+                            boardWords[i].PopLetters(0f);
                             return Board.WordCheckResult.Repeat;
                         }
-                        componentsInChildren[i].UnlockLettersAll();
-                        componentsInChildren[i].ShowLetters(aWord.Length);
-                        componentsInChildren[i].CheckComplete(true);
+                        boardWords[i].UnlockLettersAll();
+                        boardWords[i].ShowLetters(aWord.Length);
+                        boardWords[i].CheckComplete(true);
                         return Board.WordCheckResult.Valid;
                     }
                 }
@@ -640,12 +639,12 @@ public class Board : MonoBehaviour
                 // In special levels any dictionary word of the answer's length fills the slot at
                 // aWordIndex, which is used as a position in the child list, not as the Index
                 // property.
-                if (aWordIndex < componentsInChildren.Length && componentsInChildren[aWordIndex].Word.Length == aWord.Length)
+                if (aWordIndex < boardWords.Length && boardWords[aWordIndex].Word.Length == aWord.Length)
                 {
-                    componentsInChildren[aWordIndex].UpdateLetters(aWord, true);
-                    componentsInChildren[aWordIndex].UnlockLettersAll();
-                    componentsInChildren[aWordIndex].ShowLetters(aWord.Length);
-                    componentsInChildren[aWordIndex].CheckComplete(true);
+                    boardWords[aWordIndex].UpdateLetters(aWord, true);
+                    boardWords[aWordIndex].UnlockLettersAll();
+                    boardWords[aWordIndex].ShowLetters(aWord.Length);
+                    boardWords[aWordIndex].CheckComplete(true);
                     return Board.WordCheckResult.Valid;
                 }
                 return Board.WordCheckResult.Invalid;
@@ -655,15 +654,15 @@ public class Board : MonoBehaviour
     }
     public Vector2 GetWordPosition(string aWord)
     {
-        BoardWord[] componentsInChildren = base.gameObject.GetComponentsInChildren<BoardWord>();
-        for (int i = 0; i < componentsInChildren.Length; i++)
+        BoardWord[] boardWords = base.gameObject.GetComponentsInChildren<BoardWord>();
+        for (int i = 0; i < boardWords.Length; i++)
         {
-            if (string.Equals(componentsInChildren[i].Word.ToUpper(), aWord.ToUpper()))
+            if (string.Equals(boardWords[i].Word.ToUpper(), aWord.ToUpper()))
             {
                 // X is the midpoint between the first and last letter of the word, in this board's
                 // parent space; Y is the word's row.
-                float x = (base.transform.localPosition.x + this.wordPod.transform.localPosition.x + componentsInChildren[i].transform.localPosition.x * this.wordPod.transform.localScale.x + (base.transform.localPosition.x + this.wordPod.transform.localPosition.x + (componentsInChildren[i].transform.localPosition.x + 94f * (float)(aWord.Length - 1)) * this.wordPod.transform.localScale.x)) / 2f;
-                float y = base.transform.localPosition.y + this.wordPod.transform.localPosition.y + componentsInChildren[i].transform.localPosition.y * this.wordPod.transform.localScale.y;
+                float x = (base.transform.localPosition.x + this.wordPod.transform.localPosition.x + boardWords[i].transform.localPosition.x * this.wordPod.transform.localScale.x + (base.transform.localPosition.x + this.wordPod.transform.localPosition.x + (boardWords[i].transform.localPosition.x + 94f * (float)(aWord.Length - 1)) * this.wordPod.transform.localScale.x)) / 2f;
+                float y = base.transform.localPosition.y + this.wordPod.transform.localPosition.y + boardWords[i].transform.localPosition.y * this.wordPod.transform.localScale.y;
                 return new Vector2(x, y);
             }
         }
@@ -671,48 +670,48 @@ public class Board : MonoBehaviour
     }
     public void ClickWord(string aWord)
     {
-        BoardWord[] componentsInChildren = base.gameObject.GetComponentsInChildren<BoardWord>();
-        for (int i = 0; i < componentsInChildren.Length; i++)
+        BoardWord[] boardWords = base.gameObject.GetComponentsInChildren<BoardWord>();
+        for (int i = 0; i < boardWords.Length; i++)
         {
-            if (string.Equals(componentsInChildren[i].Word.ToUpper(), aWord.ToUpper()))
+            if (string.Equals(boardWords[i].Word.ToUpper(), aWord.ToUpper()))
             {
-                componentsInChildren[i].Clicked();
+                boardWords[i].Clicked();
                 break;
             }
         }
     }
     public void UnclickWord(string aWord)
     {
-        BoardWord[] componentsInChildren = base.gameObject.GetComponentsInChildren<BoardWord>();
-        for (int i = 0; i < componentsInChildren.Length; i++)
+        BoardWord[] boardWords = base.gameObject.GetComponentsInChildren<BoardWord>();
+        for (int i = 0; i < boardWords.Length; i++)
         {
-            if (string.Equals(componentsInChildren[i].Word.ToUpper(), aWord.ToUpper()))
+            if (string.Equals(boardWords[i].Word.ToUpper(), aWord.ToUpper()))
             {
-                componentsInChildren[i].Unclicked();
+                boardWords[i].Unclicked();
                 break;
             }
         }
     }
     public bool Hint(int aWordIndex)
     {
-        BoardWord[] componentsInChildren = base.gameObject.GetComponentsInChildren<BoardWord>();
+        BoardWord[] boardWords = base.gameObject.GetComponentsInChildren<BoardWord>();
         // Start from a random word and wrap around so repeated hints are spread across words.
-        int num = UnityEngine.Random.Range(0, componentsInChildren.Length);
-        for (int i = 0; i < componentsInChildren.Length; i++)
+        int num = UnityEngine.Random.Range(0, boardWords.Length);
+        for (int i = 0; i < boardWords.Length; i++)
         {
-            int num2 = (num + i) % componentsInChildren.Length;
-            if (componentsInChildren[num2].Index == aWordIndex && componentsInChildren[num2].Hint(null, false, 0f))
+            int num2 = (num + i) % boardWords.Length;
+            if (boardWords[num2].Index == aWordIndex && boardWords[num2].Hint(null, false, 0f))
             {
-                componentsInChildren[num2].UpdateLetters(componentsInChildren[num2].Word, false);
-                componentsInChildren[num2].CheckComplete(true);
-                BoardLetter[] componentsInChildren2 = componentsInChildren[num2].GetComponentsInChildren<BoardLetter>();
-                for (int j = 0; j < componentsInChildren2.Length; j++)
+                boardWords[num2].UpdateLetters(boardWords[num2].Word, false);
+                boardWords[num2].CheckComplete(true);
+                BoardLetter[] boardLetters = boardWords[num2].GetComponentsInChildren<BoardLetter>();
+                for (int j = 0; j < boardLetters.Length; j++)
                 {
-                    if (componentsInChildren2[j].CrossFriend != null)
+                    if (boardLetters[j].CrossFriend != null)
                     {
                         // A revealed crossing letter may finish the crossing word too, so that
                         // word is checked as well.
-                        componentsInChildren2[j].CrossFriend.Word.CheckComplete(true);
+                        boardLetters[j].CrossFriend.Word.CheckComplete(true);
                     }
                 }
                 return true;
@@ -726,12 +725,12 @@ public class Board : MonoBehaviour
         {
             aWord.UpdateLetters(aWord.Word, false);
             aWord.CheckComplete(true);
-            BoardLetter[] componentsInChildren = aWord.GetComponentsInChildren<BoardLetter>();
-            for (int i = 0; i < componentsInChildren.Length; i++)
+            BoardLetter[] boardLetters = aWord.GetComponentsInChildren<BoardLetter>();
+            for (int i = 0; i < boardLetters.Length; i++)
             {
-                if (componentsInChildren[i].CrossFriend != null)
+                if (boardLetters[i].CrossFriend != null)
                 {
-                    componentsInChildren[i].CrossFriend.Word.CheckComplete(true);
+                    boardLetters[i].CrossFriend.Word.CheckComplete(true);
                 }
             }
             return true;
@@ -752,12 +751,12 @@ public class Board : MonoBehaviour
                 {
                     aWord.UpdateLetters(aWord.Word, false);
                     aWord.CheckComplete(true);
-                    BoardLetter[] componentsInChildren = aWord.GetComponentsInChildren<BoardLetter>();
-                    for (int i = 0; i < componentsInChildren.Length; i++)
+                    BoardLetter[] boardLetters = aWord.GetComponentsInChildren<BoardLetter>();
+                    for (int i = 0; i < boardLetters.Length; i++)
                     {
-                        if (componentsInChildren[i].CrossFriend != null)
+                        if (boardLetters[i].CrossFriend != null)
                         {
-                            componentsInChildren[i].CrossFriend.Word.CheckComplete(true);
+                            boardLetters[i].CrossFriend.Word.CheckComplete(true);
                         }
                     }
                     result = true;
@@ -781,21 +780,21 @@ public class Board : MonoBehaviour
         if (aLetter != null)
         {
             float num = 0f;
-            BoardWord[] componentsInChildren = base.gameObject.GetComponentsInChildren<BoardWord>();
-            for (int i = 0; i < componentsInChildren.Length; i++)
+            BoardWord[] boardWords = base.gameObject.GetComponentsInChildren<BoardWord>();
+            for (int i = 0; i < boardWords.Length; i++)
             {
-                if (componentsInChildren[i].Hint(aLetter, aIsTest, num))
+                if (boardWords[i].Hint(aLetter, aIsTest, num))
                 {
                     if (!aIsTest)
                     {
-                        componentsInChildren[i].UpdateLetters(componentsInChildren[i].Word, false);
-                        componentsInChildren[i].CheckComplete(true);
-                        BoardLetter[] componentsInChildren2 = componentsInChildren[i].GetComponentsInChildren<BoardLetter>();
-                        for (int j = 0; j < componentsInChildren2.Length; j++)
+                        boardWords[i].UpdateLetters(boardWords[i].Word, false);
+                        boardWords[i].CheckComplete(true);
+                        BoardLetter[] boardLetters = boardWords[i].GetComponentsInChildren<BoardLetter>();
+                        for (int j = 0; j < boardLetters.Length; j++)
                         {
-                            if (componentsInChildren2[j].CrossFriend != null)
+                            if (boardLetters[j].CrossFriend != null)
                             {
-                                componentsInChildren2[j].CrossFriend.Word.CheckComplete(true);
+                                boardLetters[j].CrossFriend.Word.CheckComplete(true);
                             }
                         }
                         num += 0.2f;
@@ -811,19 +810,19 @@ public class Board : MonoBehaviour
         bool result = false;
         if (aWord != null && aLetter != null)
         {
-            BoardWord[] componentsInChildren = base.gameObject.GetComponentsInChildren<BoardWord>();
-            for (int i = 0; i < componentsInChildren.Length; i++)
+            BoardWord[] boardWords = base.gameObject.GetComponentsInChildren<BoardWord>();
+            for (int i = 0; i < boardWords.Length; i++)
             {
-                if (aWord == componentsInChildren[i] && componentsInChildren[i].Hint(aLetter))
+                if (aWord == boardWords[i] && boardWords[i].Hint(aLetter))
                 {
-                    componentsInChildren[i].UpdateLetters(componentsInChildren[i].Word, false);
-                    componentsInChildren[i].CheckComplete(true);
-                    BoardLetter[] componentsInChildren2 = componentsInChildren[i].GetComponentsInChildren<BoardLetter>();
-                    for (int j = 0; j < componentsInChildren2.Length; j++)
+                    boardWords[i].UpdateLetters(boardWords[i].Word, false);
+                    boardWords[i].CheckComplete(true);
+                    BoardLetter[] boardLetters = boardWords[i].GetComponentsInChildren<BoardLetter>();
+                    for (int j = 0; j < boardLetters.Length; j++)
                     {
-                        if (componentsInChildren2[j].CrossFriend != null)
+                        if (boardLetters[j].CrossFriend != null)
                         {
-                            componentsInChildren2[j].CrossFriend.Word.CheckComplete(true);
+                            boardLetters[j].CrossFriend.Word.CheckComplete(true);
                         }
                     }
                     result = true;
@@ -834,10 +833,10 @@ public class Board : MonoBehaviour
     }
     public float PopLettersComplete(float aDelay = 0f)
     {
-        BoardWord[] componentsInChildren = base.gameObject.GetComponentsInChildren<BoardWord>();
-        for (int i = 0; i < componentsInChildren.Length; i++)
+        BoardWord[] boardWords = base.gameObject.GetComponentsInChildren<BoardWord>();
+        for (int i = 0; i < boardWords.Length; i++)
         {
-            componentsInChildren[i].PopLetters(aDelay);
+            boardWords[i].PopLetters(aDelay);
             // Each word pops 0.1 s after the previous; the return value is the delay after the
             // last word.
             aDelay += 0.1f;
@@ -864,8 +863,8 @@ public class Board : MonoBehaviour
         if (base.isActiveAndEnabled)
         {
             this.boardSpecial.stamp.SetActive(true);
-            Animator component = base.gameObject.GetComponent<Animator>();
-            component.SetTrigger("Stamp");
+            Animator animator = base.gameObject.GetComponent<Animator>();
+            animator.SetTrigger("Stamp");
         }
     }
     public void ShowSpecialTitle(float aDelay = 0f)
@@ -918,10 +917,10 @@ public class Board : MonoBehaviour
     }
     public bool ContainsWordLenght(int aWordLength)
     {
-        BoardWord[] componentsInChildren = base.gameObject.GetComponentsInChildren<BoardWord>();
-        for (int i = 0; i < componentsInChildren.Length; i++)
+        BoardWord[] boardWords = base.gameObject.GetComponentsInChildren<BoardWord>();
+        for (int i = 0; i < boardWords.Length; i++)
         {
-            if (componentsInChildren[i].Word.Length == aWordLength)
+            if (boardWords[i].Word.Length == aWordLength)
             {
                 return true;
             }
@@ -933,13 +932,13 @@ public class Board : MonoBehaviour
     /// </summary>
     public void OverrideSorting(bool aIsOverride)
     {
-        BoardWord[] componentsInChildren = base.gameObject.GetComponentsInChildren<BoardWord>();
-        for (int i = 0; i < componentsInChildren.Length; i++)
+        BoardWord[] boardWords = base.gameObject.GetComponentsInChildren<BoardWord>();
+        for (int i = 0; i < boardWords.Length; i++)
         {
-            BoardLetter[] componentsInChildren2 = componentsInChildren[i].GetComponentsInChildren<BoardLetter>();
-            for (int j = 0; j < componentsInChildren2.Length; j++)
+            BoardLetter[] boardLetters = boardWords[i].GetComponentsInChildren<BoardLetter>();
+            for (int j = 0; j < boardLetters.Length; j++)
             {
-                componentsInChildren2[j].GetComponent<Canvas>().overrideSorting = aIsOverride;
+                boardLetters[j].GetComponent<Canvas>().overrideSorting = aIsOverride;
             }
         }
     }
