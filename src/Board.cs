@@ -177,40 +177,40 @@ public class Board : MonoBehaviour
     /// </summary>
     public void SetWordsCrossword(Level aLevel, int aConferenceIndex)
     {
-        float num = 0f;
-        float num2 = 100f;
-        float num3 = 640f;
-        float num4 = 540f;
-        float num5 = 94f;
-        float num6 = -94f;
-        float num7 = (float)(aLevel.crosswordSize.x + 1) * num5;
-        float num8 = (float)(aLevel.crosswordSize.y + 1) * -num6;
-        float num9 = num3 / num7;
-        float num10 = num4 / num8;
+        float centerX = 0f;
+        float centerY = 100f;
+        float areaWidth = 640f;
+        float areaHeight = 540f;
+        float cellSize = 94f;
+        float rowStep = -94f;
+        float gridWidth = (float)(aLevel.crosswordSize.x + 1) * cellSize;
+        float gridHeight = (float)(aLevel.crosswordSize.y + 1) * -rowStep;
+        float widthScale = areaWidth / gridWidth;
+        float heightScale = areaHeight / gridHeight;
         // Fit the grid (one cell of margin) into 640 by 540 units, never enlarging past 1.
-        float num11 = (num9 <= num10) ? num9 : num10;
-        if (num11 >= 1f)
+        float scale = (widthScale <= heightScale) ? widthScale : heightScale;
+        if (scale >= 1f)
         {
-            num11 = 1f;
+            scale = 1f;
         }
-        bool flag = false;
+        bool isHorizontalPass = false;
         // Two passes: vertical words first, then horizontal ones, so horizontal words are added
         // later in the hierarchy.
         for (int i = 0; i < 2; i++)
         {
-            foreach (SingleWord current in aLevel.words)
+            foreach (SingleWord singleWord in aLevel.words)
             {
-                if (flag == current.isHorizontal)
+                if (isHorizontalPass == singleWord.isHorizontal)
                 {
                     BoardWord boardWord = UnityEngine.Object.Instantiate<BoardWord>(this.boardWordPrefab, this.wordPod.transform);
-                    boardWord.transform.localPosition = new Vector3(((float)current.startLocation.x + 0.5f) * num5, ((float)current.startLocation.y + 0.5f) * num6, 0f);
-                    boardWord.Set(current, aLevel.completed, (!current.isHorizontal) ? 0f : num5, (!current.isHorizontal) ? num6 : 0f, num11, aLevel.type, aConferenceIndex);
+                    boardWord.transform.localPosition = new Vector3(((float)singleWord.startLocation.x + 0.5f) * cellSize, ((float)singleWord.startLocation.y + 0.5f) * rowStep, 0f);
+                    boardWord.Set(singleWord, aLevel.completed, (!singleWord.isHorizontal) ? 0f : cellSize, (!singleWord.isHorizontal) ? rowStep : 0f, scale, aLevel.type, aConferenceIndex);
                 }
             }
-            flag = !flag;
+            isHorizontalPass = !isHorizontalPass;
         }
-        this.wordPod.transform.localScale = new Vector3(num11, num11, 1f);
-        this.wordPod.transform.localPosition = new Vector3(num - num7 * num11 * 0.5f, num2 + num8 * num11 * 0.5f, 0f);
+        this.wordPod.transform.localScale = new Vector3(scale, scale, 1f);
+        this.wordPod.transform.localPosition = new Vector3(centerX - gridWidth * scale * 0.5f, centerY + gridHeight * scale * 0.5f, 0f);
         BoardWord[] boardWords = base.gameObject.GetComponentsInChildren<BoardWord>();
         for (int j = 0; j < boardWords.Length; j++)
         {
@@ -260,15 +260,15 @@ public class Board : MonoBehaviour
     /// </summary>
     public void RecalculateWords(System.Collections.Generic.List<SingleWord> aWords, LevelType aLevelType, int aSpecialLevelIndex)
     {
-        System.Collections.Generic.List<SingleWord> list = new System.Collections.Generic.List<SingleWord>();
-        foreach (SingleWord current in aWords)
+        System.Collections.Generic.List<SingleWord> roundWords = new System.Collections.Generic.List<SingleWord>();
+        foreach (SingleWord singleWord in aWords)
         {
-            if (current.index == aSpecialLevelIndex)
+            if (singleWord.index == aSpecialLevelIndex)
             {
-                list.Add(current);
+                roundWords.Add(singleWord);
             }
         }
-        this.TestWords(list);
+        this.TestWords(roundWords);
         this.AddWords(null, false, aLevelType, aSpecialLevelIndex, true, -1);
     }
     private void TestWords(System.Collections.Generic.List<SingleWord> aWords)
@@ -289,97 +289,97 @@ public class Board : MonoBehaviour
         this.bestWordFit.blanks = 2147483647;
         this.bestWordFit.spaces = 2147483647;
         int count = aWords.Count;
-        int num = 1;
+        int minColumns = 1;
         // Column count grows with the word total: 1 column below 5 words, 2 below 15, 3 below 32,
         // otherwise 4.
-        int num2 = (aWords.Count < 5) ? 1 : ((aWords.Count < 15) ? 2 : ((aWords.Count < 32) ? 3 : 4));
-        for (int i = num; i <= num2; i++)
+        int maxColumns = (aWords.Count < 5) ? 1 : ((aWords.Count < 15) ? 2 : ((aWords.Count < 32) ? 3 : 4));
+        for (int i = minColumns; i <= maxColumns; i++)
         {
             // Row range for i columns runs from ceil(count/i) up to ceil(count/(i-1) - 1), so i
             // columns stay fuller than i-1 would be. Example: 10 words, i=2 gives rows 5 to 9.
-            int num3 = Mathf.CeilToInt((float)count * 1f / (float)i);
-            int num4 = (i == 1) ? count : Mathf.CeilToInt((float)count * 1f / (float)(i - 1) - 1f);
+            int minRows = Mathf.CeilToInt((float)count * 1f / (float)i);
+            int maxRows = (i == 1) ? count : Mathf.CeilToInt((float)count * 1f / (float)(i - 1) - 1f);
             // With few words the lower bound can exceed the upper; clamp so at least one row count
             // is tried.
-            if (num3 > num4)
+            if (minRows > maxRows)
             {
-                num3 = num4;
+                minRows = maxRows;
             }
-            for (int j = num3; j <= num4; j++)
+            for (int j = minRows; j <= maxRows; j++)
             {
-                int num5 = 0;
-                int num6 = 0;
-                int num7 = 0;
-                int num8 = 0;
-                int num9 = 0;
-                int num10 = 0;
-                int num11 = 0;
-                int num12 = 0;
-                int num13 = 0;
-                int num14 = 0;
+                int totalWidth = 0;
+                int width0 = 0;
+                int width1 = 0;
+                int width2 = 0;
+                int width3 = 0;
+                int height = 0;
+                int size = 0;
+                int delta = 0;
+                int blanks = 0;
+                int spaces = 0;
                 // Words fill column by column: column c holds words c*j .. c*j+j-1, and each
                 // column width is its longest word.
                 for (int k = 0; k < j; k++)
                 {
-                    int num15 = (i >= 1 && k < count) ? aWords[k].word.Length : 0;
-                    if (num15 > num6)
+                    int wordLength0 = (i >= 1 && k < count) ? aWords[k].word.Length : 0;
+                    if (wordLength0 > width0)
                     {
-                        num6 = num15;
+                        width0 = wordLength0;
                     }
-                    int num16 = (i >= 2 && k + j < count) ? aWords[k + j].word.Length : 0;
-                    if (num16 > num7)
+                    int wordLength1 = (i >= 2 && k + j < count) ? aWords[k + j].word.Length : 0;
+                    if (wordLength1 > width1)
                     {
-                        num7 = num16;
+                        width1 = wordLength1;
                     }
-                    int num17 = (i >= 3 && k + j * 2 < count) ? aWords[k + j * 2].word.Length : 0;
-                    if (num17 > num8)
+                    int wordLength2 = (i >= 3 && k + j * 2 < count) ? aWords[k + j * 2].word.Length : 0;
+                    if (wordLength2 > width2)
                     {
-                        num8 = num17;
+                        width2 = wordLength2;
                     }
-                    int num18 = (i >= 4 && k + j * 3 < count) ? aWords[k + j * 3].word.Length : 0;
-                    if (num18 > num9)
+                    int wordLength3 = (i >= 4 && k + j * 3 < count) ? aWords[k + j * 3].word.Length : 0;
+                    if (wordLength3 > width3)
                     {
-                        num9 = num18;
+                        width3 = wordLength3;
                     }
                 }
-                num5 = num6 + num7 + num8 + num9;
-                num10 = j;
-                num11 = num5 * num10;
-                num12 = Math.Abs(num5 - num10);
+                totalWidth = width0 + width1 + width2 + width3;
+                height = j;
+                size = totalWidth * height;
+                delta = Math.Abs(totalWidth - height);
                 // blanks counts unused cells only beside real words.
                 for (int l = 0; l < j; l++)
                 {
-                    num13 += ((i >= 1 && l < count) ? (num6 - aWords[l].word.Length) : 0);
-                    num13 += ((i >= 2 && l + j < count) ? (num7 - aWords[l + j].word.Length) : 0);
-                    num13 += ((i >= 3 && l + j * 2 < count) ? (num8 - aWords[l + j * 2].word.Length) : 0);
-                    num13 += ((i >= 4 && l + j * 3 < count) ? (num9 - aWords[l + j * 3].word.Length) : 0);
+                    blanks += ((i >= 1 && l < count) ? (width0 - aWords[l].word.Length) : 0);
+                    blanks += ((i >= 2 && l + j < count) ? (width1 - aWords[l + j].word.Length) : 0);
+                    blanks += ((i >= 3 && l + j * 2 < count) ? (width2 - aWords[l + j * 2].word.Length) : 0);
+                    blanks += ((i >= 4 && l + j * 3 < count) ? (width3 - aWords[l + j * 3].word.Length) : 0);
                 }
                 // spaces also counts a fully empty slot as a whole column-width of empty cells, so
                 // layouts with short last columns score worse.
                 for (int m = 0; m < j; m++)
                 {
-                    num14 += ((i >= 1 && m < count) ? (num6 - aWords[m].word.Length) : num6);
-                    num14 += ((i >= 2 && m + j < count) ? (num7 - aWords[m + j].word.Length) : num7);
-                    num14 += ((i >= 3 && m + j * 2 < count) ? (num8 - aWords[m + j * 2].word.Length) : num8);
-                    num14 += ((i >= 4 && m + j * 3 < count) ? (num9 - aWords[m + j * 3].word.Length) : num9);
+                    spaces += ((i >= 1 && m < count) ? (width0 - aWords[m].word.Length) : width0);
+                    spaces += ((i >= 2 && m + j < count) ? (width1 - aWords[m + j].word.Length) : width1);
+                    spaces += ((i >= 3 && m + j * 2 < count) ? (width2 - aWords[m + j * 2].word.Length) : width2);
+                    spaces += ((i >= 4 && m + j * 3 < count) ? (width3 - aWords[m + j * 3].word.Length) : width3);
                 }
                 // Prefer more columns first; among equal column counts, the fewest spaces wins,
                 // and on a tie the later (taller) candidate replaces the earlier one because of
                 // the <=.
-                if (i > this.bestWordFit.column || (i == this.bestWordFit.column && num14 <= this.bestWordFit.spaces))
+                if (i > this.bestWordFit.column || (i == this.bestWordFit.column && spaces <= this.bestWordFit.spaces))
                 {
                     this.bestWordFit.column = i;
                     this.bestWordFit.row = j;
-                    this.bestWordFit.width = num5;
-                    this.bestWordFit.width0 = num6;
-                    this.bestWordFit.width1 = num7;
-                    this.bestWordFit.width2 = num8;
-                    this.bestWordFit.width3 = num9;
-                    this.bestWordFit.height = num10;
-                    this.bestWordFit.size = num11;
-                    this.bestWordFit.delta = num12;
-                    this.bestWordFit.blanks = num13;
-                    this.bestWordFit.spaces = num14;
+                    this.bestWordFit.width = totalWidth;
+                    this.bestWordFit.width0 = width0;
+                    this.bestWordFit.width1 = width1;
+                    this.bestWordFit.width2 = width2;
+                    this.bestWordFit.width3 = width3;
+                    this.bestWordFit.height = height;
+                    this.bestWordFit.size = size;
+                    this.bestWordFit.delta = delta;
+                    this.bestWordFit.blanks = blanks;
+                    this.bestWordFit.spaces = spaces;
                 }
             }
         }
@@ -391,52 +391,52 @@ public class Board : MonoBehaviour
     /// </summary>
     private void AddWords(System.Collections.Generic.List<SingleWord> aWords, bool aIsLevelComplete, LevelType aLevelType, int aSpecialLevelIndex, bool aIsRecalculate, int aConferenceIndex)
     {
-        float num = 0f;
+        float centerX = 0f;
         // Available area and vertical centre differ per level type; special levels leave room for
         // the special header.
-        float num2 = (aLevelType == LevelType.Normal) ? 100f : ((aLevelType == LevelType.SpecialVersion1) ? 95f : 124f);
-        float num3 = (aLevelType == LevelType.Normal) ? 640f : ((aLevelType == LevelType.SpecialVersion1) ? 620f : 620f);
-        float num4 = (aLevelType == LevelType.Normal) ? 540f : ((aLevelType == LevelType.SpecialVersion1) ? 448f : 390f);
-        float num5 = 94f;
-        float num6 = -100f;
-        float num7 = 26f;
-        float num8 = 0f;
+        float centerY = (aLevelType == LevelType.Normal) ? 100f : ((aLevelType == LevelType.SpecialVersion1) ? 95f : 124f);
+        float areaWidth = (aLevelType == LevelType.Normal) ? 640f : ((aLevelType == LevelType.SpecialVersion1) ? 620f : 620f);
+        float areaHeight = (aLevelType == LevelType.Normal) ? 540f : ((aLevelType == LevelType.SpecialVersion1) ? 448f : 390f);
+        float cellSize = 94f;
+        float rowStep = -100f;
+        float gap = 26f;
+        float totalWidth = 0f;
         if (this.bestWordFit.column == 4)
         {
             // Total width is all column widths in cells of 94 units plus a 26-unit gap before,
             // between and after the columns (columns + 1 gaps).
-            num8 = (float)this.bestWordFit.width0 * num5 + (float)this.bestWordFit.width1 * num5 + (float)this.bestWordFit.width2 * num5 + (float)this.bestWordFit.width3 * num5 + num7 * 5f;
+            totalWidth = (float)this.bestWordFit.width0 * cellSize + (float)this.bestWordFit.width1 * cellSize + (float)this.bestWordFit.width2 * cellSize + (float)this.bestWordFit.width3 * cellSize + gap * 5f;
         }
         else if (this.bestWordFit.column == 3)
         {
-            num8 = (float)this.bestWordFit.width0 * num5 + (float)this.bestWordFit.width1 * num5 + (float)this.bestWordFit.width2 * num5 + num7 * 4f;
+            totalWidth = (float)this.bestWordFit.width0 * cellSize + (float)this.bestWordFit.width1 * cellSize + (float)this.bestWordFit.width2 * cellSize + gap * 4f;
         }
         else if (this.bestWordFit.column == 2)
         {
-            num8 = (float)this.bestWordFit.width0 * num5 + (float)this.bestWordFit.width1 * num5 + num7 * 3f;
+            totalWidth = (float)this.bestWordFit.width0 * cellSize + (float)this.bestWordFit.width1 * cellSize + gap * 3f;
         }
         else if (this.bestWordFit.column == 1)
         {
-            num8 = (float)this.bestWordFit.width0 * num5 + num7 * 2f;
+            totalWidth = (float)this.bestWordFit.width0 * cellSize + gap * 2f;
         }
         // Height in units: rows times 100.
-        float num9 = (float)this.bestWordFit.height * -num6;
-        float num10 = num3 / num8;
-        float num11 = num4 / num9;
+        float totalHeight = (float)this.bestWordFit.height * -rowStep;
+        float widthScale = areaWidth / totalWidth;
+        float heightScale = areaHeight / totalHeight;
         // Scale to fit the tighter of the width and height limits, never enlarging past 1.
-        float num12 = (num10 <= num11) ? num10 : num11;
-        if (num12 >= 1f)
+        float scale = (widthScale <= heightScale) ? widthScale : heightScale;
+        if (scale >= 1f)
         {
-            num12 = 1f;
+            scale = 1f;
         }
         // Row spacing factor. Example: height ratio 1.2 and width-bound scale 0.8 give 1.5,
         // spreading rows to fill the spare height; when height is the limit it is 1.
-        float num13 = num11 / num12;
-        int num14 = 0;
+        float rowSpacing = heightScale / scale;
+        int wordIndex = 0;
         for (int i = 0; i < this.bestWordFit.column; i++)
         {
             // Left edge of column i: the first gap, then each earlier column's width plus a gap.
-            float num15 = (float)((i == 0) ? ((float)1 * num7) : ((i == 1) ? ((float)this.bestWordFit.width0 * num5 + num7 * 2f) : ((i == 2) ? ((float)this.bestWordFit.width0 * num5 + (float)this.bestWordFit.width1 * num5 + num7 * 3f) : ((float)this.bestWordFit.width0 * num5 + (float)this.bestWordFit.width1 * num5 + (float)this.bestWordFit.width2 * num5 + num7 * 4f))));
+            float columnLeft = (float)((i == 0) ? ((float)1 * gap) : ((i == 1) ? ((float)this.bestWordFit.width0 * cellSize + gap * 2f) : ((i == 2) ? ((float)this.bestWordFit.width0 * cellSize + (float)this.bestWordFit.width1 * cellSize + gap * 3f) : ((float)this.bestWordFit.width0 * cellSize + (float)this.bestWordFit.width1 * cellSize + (float)this.bestWordFit.width2 * cellSize + gap * 4f))));
             for (int j = 0; j < this.bestWordFit.row; j++)
             {
                 // Skip slots past the word count, since the last column may be short.
@@ -453,25 +453,25 @@ public class Board : MonoBehaviour
                             if (boardWord.Index == aSpecialLevelIndex && !boardWord.IsRecalculated)
                             {
                                 boardWord.IsRecalculated = true;
-                                boardWord.transform.localPosition = new Vector3(num15 + num5 * 0.5f, (float)j * num6 * num13 + num6 * 0.5f * num13, 0f);
+                                boardWord.transform.localPosition = new Vector3(columnLeft + cellSize * 0.5f, (float)j * rowStep * rowSpacing + rowStep * 0.5f * rowSpacing, 0f);
                                 break;
                             }
                         }
                     }
                     else
                     {
-                        BoardWord boardWord2 = UnityEngine.Object.Instantiate<BoardWord>(this.boardWordPrefab, this.wordPod.transform);
-                        boardWord2.transform.localPosition = new Vector3(num15 + num5 * 0.5f, (float)j * num6 * num13 + num6 * 0.5f * num13, 0f);
-                        boardWord2.Set(aWords[num14], aIsLevelComplete, num5, 0f, num12, aLevelType, aConferenceIndex);
-                        num14++;
+                        BoardWord boardWord = UnityEngine.Object.Instantiate<BoardWord>(this.boardWordPrefab, this.wordPod.transform);
+                        boardWord.transform.localPosition = new Vector3(columnLeft + cellSize * 0.5f, (float)j * rowStep * rowSpacing + rowStep * 0.5f * rowSpacing, 0f);
+                        boardWord.Set(aWords[wordIndex], aIsLevelComplete, cellSize, 0f, scale, aLevelType, aConferenceIndex);
+                        wordIndex++;
                     }
                 }
             }
         }
-        this.wordPod.transform.localScale = new Vector3(num12, num12, 1f);
-        // Centre the pod horizontally around x=0 and vertically around num2, using the same row
+        this.wordPod.transform.localScale = new Vector3(scale, scale, 1f);
+        // Centre the pod horizontally around x=0 and vertically around centerY, using the same row
         // spacing factor as the rows.
-        this.wordPod.transform.localPosition = new Vector3(num - num8 * num12 * 0.5f, num2 + num9 * num12 * 0.5f * num13, 0f);
+        this.wordPod.transform.localPosition = new Vector3(centerX - totalWidth * scale * 0.5f, centerY + totalHeight * scale * 0.5f * rowSpacing, 0f);
     }
     public void SetWord(string aWord, int aSpecialLevelIndex)
     {
@@ -537,13 +537,13 @@ public class Board : MonoBehaviour
         if (base.isActiveAndEnabled)
         {
             BoardWord[] boardWords = base.gameObject.GetComponentsInChildren<BoardWord>();
-            float num = 0f;
+            float delay = 0f;
             for (int i = 0; i < boardWords.Length; i++)
             {
                 if (this.showWordIndex == -1 || boardWords[i].Index == this.showWordIndex)
                 {
-                    boardWords[i].Show(this.newLetter, num);
-                    num += 0.05f;
+                    boardWords[i].Show(this.newLetter, delay);
+                    delay += 0.05f;
                 }
             }
         }
@@ -696,15 +696,15 @@ public class Board : MonoBehaviour
     {
         BoardWord[] boardWords = base.gameObject.GetComponentsInChildren<BoardWord>();
         // Start from a random word and wrap around so repeated hints are spread across words.
-        int num = UnityEngine.Random.Range(0, boardWords.Length);
+        int startPosition = UnityEngine.Random.Range(0, boardWords.Length);
         for (int i = 0; i < boardWords.Length; i++)
         {
-            int num2 = (num + i) % boardWords.Length;
-            if (boardWords[num2].Index == aWordIndex && boardWords[num2].Hint(null, false, 0f))
+            int wordPosition = (startPosition + i) % boardWords.Length;
+            if (boardWords[wordPosition].Index == aWordIndex && boardWords[wordPosition].Hint(null, false, 0f))
             {
-                boardWords[num2].UpdateLetters(boardWords[num2].Word, false);
-                boardWords[num2].CheckComplete(true);
-                BoardLetter[] boardLetters = boardWords[num2].GetComponentsInChildren<BoardLetter>();
+                boardWords[wordPosition].UpdateLetters(boardWords[wordPosition].Word, false);
+                boardWords[wordPosition].CheckComplete(true);
+                BoardLetter[] boardLetters = boardWords[wordPosition].GetComponentsInChildren<BoardLetter>();
                 for (int j = 0; j < boardLetters.Length; j++)
                 {
                     if (boardLetters[j].CrossFriend != null)
@@ -742,12 +742,12 @@ public class Board : MonoBehaviour
         bool result = false;
         if (aWord != null)
         {
-            float num = 0f;
+            float delay = 0f;
             // Loops until the word is complete; each revealed letter is delayed 0.2 s more than
             // the previous one.
             while (true)
             {
-                if (aWord.Hint(null, false, num))
+                if (aWord.Hint(null, false, delay))
                 {
                     aWord.UpdateLetters(aWord.Word, false);
                     aWord.CheckComplete(true);
@@ -760,7 +760,7 @@ public class Board : MonoBehaviour
                         }
                     }
                     result = true;
-                    num += 0.2f;
+                    delay += 0.2f;
                 }
                 if (aWord.IsComplete)
                 {
@@ -779,11 +779,11 @@ public class Board : MonoBehaviour
         bool result = false;
         if (aLetter != null)
         {
-            float num = 0f;
+            float delay = 0f;
             BoardWord[] boardWords = base.gameObject.GetComponentsInChildren<BoardWord>();
             for (int i = 0; i < boardWords.Length; i++)
             {
-                if (boardWords[i].Hint(aLetter, aIsTest, num))
+                if (boardWords[i].Hint(aLetter, aIsTest, delay))
                 {
                     if (!aIsTest)
                     {
@@ -797,7 +797,7 @@ public class Board : MonoBehaviour
                                 boardLetters[j].CrossFriend.Word.CheckComplete(true);
                             }
                         }
-                        num += 0.2f;
+                        delay += 0.2f;
                     }
                     result = true;
                 }
