@@ -183,8 +183,8 @@ public class Board : MonoBehaviour
         float areaHeight = 540f;
         float cellSize = 94f;
         float rowStep = -94f;
-        float gridWidth = (float)(aLevel.crosswordSize.x + 1) * cellSize;
-        float gridHeight = (float)(aLevel.crosswordSize.y + 1) * -rowStep;
+        float gridWidth = (aLevel.crosswordSize.x + 1) * cellSize;
+        float gridHeight = (aLevel.crosswordSize.y + 1) * -rowStep;
         float widthScale = areaWidth / gridWidth;
         float heightScale = areaHeight / gridHeight;
         // Fit the grid (one cell of margin) into 640 by 540 units, never enlarging past 1.
@@ -203,7 +203,7 @@ public class Board : MonoBehaviour
                 if (isHorizontalPass == singleWord.isHorizontal)
                 {
                     BoardWord boardWord = UnityEngine.Object.Instantiate<BoardWord>(this.boardWordPrefab, this.wordPod.transform);
-                    boardWord.transform.localPosition = new Vector3(((float)singleWord.startLocation.x + 0.5f) * cellSize, ((float)singleWord.startLocation.y + 0.5f) * rowStep, 0f);
+                    boardWord.transform.localPosition = new Vector3((singleWord.startLocation.x + 0.5f) * cellSize, (singleWord.startLocation.y + 0.5f) * rowStep, 0f);
                     boardWord.Set(singleWord, aLevel.completed, (!singleWord.isHorizontal) ? 0f : cellSize, (!singleWord.isHorizontal) ? rowStep : 0f, scale, aLevel.type, aConferenceIndex);
                 }
             }
@@ -297,8 +297,8 @@ public class Board : MonoBehaviour
         {
             // Row range for i columns runs from ceil(count/i) up to ceil(count/(i-1) - 1), so i
             // columns stay fuller than i-1 would be. Example: 10 words, i=2 gives rows 5 to 9.
-            int minRows = Mathf.CeilToInt((float)count * 1f / (float)i);
-            int maxRows = (i == 1) ? count : Mathf.CeilToInt((float)count * 1f / (float)(i - 1) - 1f);
+            int minRows = Mathf.CeilToInt(count * 1f / i);
+            int maxRows = (i == 1) ? count : Mathf.CeilToInt(count * 1f / (i - 1) - 1f);
             // With few words the lower bound can exceed the upper; clamp so at least one row count
             // is tried.
             if (minRows > maxRows)
@@ -405,22 +405,22 @@ public class Board : MonoBehaviour
         {
             // Total width is all column widths in cells of 94 units plus a 26-unit gap before,
             // between and after the columns (columns + 1 gaps).
-            totalWidth = (float)this.bestWordFit.width0 * cellSize + (float)this.bestWordFit.width1 * cellSize + (float)this.bestWordFit.width2 * cellSize + (float)this.bestWordFit.width3 * cellSize + gap * 5f;
+            totalWidth = this.bestWordFit.width0 * cellSize + this.bestWordFit.width1 * cellSize + this.bestWordFit.width2 * cellSize + this.bestWordFit.width3 * cellSize + gap * 5f;
         }
         else if (this.bestWordFit.column == 3)
         {
-            totalWidth = (float)this.bestWordFit.width0 * cellSize + (float)this.bestWordFit.width1 * cellSize + (float)this.bestWordFit.width2 * cellSize + gap * 4f;
+            totalWidth = this.bestWordFit.width0 * cellSize + this.bestWordFit.width1 * cellSize + this.bestWordFit.width2 * cellSize + gap * 4f;
         }
         else if (this.bestWordFit.column == 2)
         {
-            totalWidth = (float)this.bestWordFit.width0 * cellSize + (float)this.bestWordFit.width1 * cellSize + gap * 3f;
+            totalWidth = this.bestWordFit.width0 * cellSize + this.bestWordFit.width1 * cellSize + gap * 3f;
         }
         else if (this.bestWordFit.column == 1)
         {
-            totalWidth = (float)this.bestWordFit.width0 * cellSize + gap * 2f;
+            totalWidth = this.bestWordFit.width0 * cellSize + gap * 2f;
         }
         // Height in units: rows times 100.
-        float totalHeight = (float)this.bestWordFit.height * -rowStep;
+        float totalHeight = this.bestWordFit.height * -rowStep;
         float widthScale = areaWidth / totalWidth;
         float heightScale = areaHeight / totalHeight;
         // Scale to fit the tighter of the width and height limits, never enlarging past 1.
@@ -436,7 +436,7 @@ public class Board : MonoBehaviour
         for (int i = 0; i < this.bestWordFit.column; i++)
         {
             // Left edge of column i: the first gap, then each earlier column's width plus a gap.
-            float columnLeft = (float)((i == 0) ? ((float)1 * gap) : ((i == 1) ? ((float)this.bestWordFit.width0 * cellSize + gap * 2f) : ((i == 2) ? ((float)this.bestWordFit.width0 * cellSize + (float)this.bestWordFit.width1 * cellSize + gap * 3f) : ((float)this.bestWordFit.width0 * cellSize + (float)this.bestWordFit.width1 * cellSize + (float)this.bestWordFit.width2 * cellSize + gap * 4f))));
+            float columnLeft = (i == 0) ? (1f * gap) : ((i == 1) ? (this.bestWordFit.width0 * cellSize + gap * 2f) : ((i == 2) ? (this.bestWordFit.width0 * cellSize + this.bestWordFit.width1 * cellSize + gap * 3f) : (this.bestWordFit.width0 * cellSize + this.bestWordFit.width1 * cellSize + this.bestWordFit.width2 * cellSize + gap * 4f)));
             for (int j = 0; j < this.bestWordFit.row; j++)
             {
                 // Skip slots past the word count, since the last column may be short.
@@ -453,7 +453,7 @@ public class Board : MonoBehaviour
                             if (boardWord.Index == aSpecialLevelIndex && !boardWord.IsRecalculated)
                             {
                                 boardWord.IsRecalculated = true;
-                                boardWord.transform.localPosition = new Vector3(columnLeft + cellSize * 0.5f, (float)j * rowStep * rowSpacing + rowStep * 0.5f * rowSpacing, 0f);
+                                boardWord.transform.localPosition = new Vector3(columnLeft + cellSize * 0.5f, j * rowStep * rowSpacing + rowStep * 0.5f * rowSpacing, 0f);
                                 break;
                             }
                         }
@@ -461,7 +461,7 @@ public class Board : MonoBehaviour
                     else
                     {
                         BoardWord boardWord = UnityEngine.Object.Instantiate<BoardWord>(this.boardWordPrefab, this.wordPod.transform);
-                        boardWord.transform.localPosition = new Vector3(columnLeft + cellSize * 0.5f, (float)j * rowStep * rowSpacing + rowStep * 0.5f * rowSpacing, 0f);
+                        boardWord.transform.localPosition = new Vector3(columnLeft + cellSize * 0.5f, j * rowStep * rowSpacing + rowStep * 0.5f * rowSpacing, 0f);
                         boardWord.Set(aWords[wordIndex], aIsLevelComplete, cellSize, 0f, scale, aLevelType, aConferenceIndex);
                         wordIndex++;
                     }
@@ -661,7 +661,7 @@ public class Board : MonoBehaviour
             {
                 // X is the midpoint between the first and last letter of the word, in this board's
                 // parent space; Y is the word's row.
-                float x = (base.transform.localPosition.x + this.wordPod.transform.localPosition.x + boardWords[i].transform.localPosition.x * this.wordPod.transform.localScale.x + (base.transform.localPosition.x + this.wordPod.transform.localPosition.x + (boardWords[i].transform.localPosition.x + 94f * (float)(aWord.Length - 1)) * this.wordPod.transform.localScale.x)) / 2f;
+                float x = (base.transform.localPosition.x + this.wordPod.transform.localPosition.x + boardWords[i].transform.localPosition.x * this.wordPod.transform.localScale.x + (base.transform.localPosition.x + this.wordPod.transform.localPosition.x + (boardWords[i].transform.localPosition.x + 94f * (aWord.Length - 1)) * this.wordPod.transform.localScale.x)) / 2f;
                 float y = base.transform.localPosition.y + this.wordPod.transform.localPosition.y + boardWords[i].transform.localPosition.y * this.wordPod.transform.localScale.y;
                 return new Vector2(x, y);
             }
