@@ -284,10 +284,10 @@ public class Board : MonoBehaviour
         this.bestWordFit.height = 0;
         // Start the scores at int.MaxValue so the first candidate with a higher column count
         // always wins.
-        this.bestWordFit.size = 2147483647;
-        this.bestWordFit.delta = 2147483647;
-        this.bestWordFit.blanks = 2147483647;
-        this.bestWordFit.spaces = 2147483647;
+        this.bestWordFit.size = int.MaxValue;
+        this.bestWordFit.delta = int.MaxValue;
+        this.bestWordFit.blanks = int.MaxValue;
+        this.bestWordFit.spaces = int.MaxValue;
         int count = aWords.Count;
         int minColumns = 1;
         // Column count grows with the word total: 1 column below 5 words, 2 below 15, 3 below 32,
