@@ -42,9 +42,9 @@ public class BoardSpecial : MonoBehaviour
 	public void SetTitle (string aTitle, LevelType aLevelType)
 	{
 		if (aLevelType == LevelType.SpecialVersion1) {
-			title.Text = string.Format ("{0}", LanguageSettings.Instance.GetString (202));
+			title.Text = string.Format ("{0}", LanguageSettings.Instance.GetString (LanguageSettings.CONST_TEXT_GAME_DAILY_BONUS));
 		} else if (aLevelType == LevelType.SpecialVersion2) {
-			title.Text = string.Format ("{0}\n{1}", aTitle, LanguageSettings.Instance.GetString (201));
+			title.Text = string.Format ("{0}\n{1}", aTitle, LanguageSettings.Instance.GetString (LanguageSettings.CONST_TEXT_GAME_POP_QUIZ));
 		}
 	}
 
@@ -55,7 +55,7 @@ public class BoardSpecial : MonoBehaviour
 			roundText.gameObject.SetActive (false);
 		} else {
 			roundText.gameObject.SetActive (true);
-			roundText.Text = string.Format ("{0} {1}", LanguageSettings.Instance.GetString (203), aRound);
+			roundText.Text = string.Format ("{0} {1}", LanguageSettings.Instance.GetString (LanguageSettings.CONST_TEXT_GAME_ROUND), aRound);
 		}
 	}
 
@@ -83,7 +83,7 @@ public class BoardSpecial : MonoBehaviour
 	{
 		// Has no effect while the counter is hidden, so it stays hidden after SetRoundText(-1).
 		if (roundText.isActiveAndEnabled) {
-			roundText.Text = string.Format ("{0} {1}", LanguageSettings.Instance.GetString (203), aRound);
+			roundText.Text = string.Format ("{0} {1}", LanguageSettings.Instance.GetString (LanguageSettings.CONST_TEXT_GAME_ROUND), aRound);
 		}
 	}
 
@@ -91,7 +91,7 @@ public class BoardSpecial : MonoBehaviour
 	{
 		// Zero or negative coins shows no sum-up at all.
 		if (aCoins > 0) {
-			sumUpText.Text = string.Format ("{0} {1} {2}", LanguageSettings.Instance.GetString (204), aCoins, LanguageSettings.Instance.GetString (205));
+			sumUpText.Text = string.Format ("{0} {1} {2}", LanguageSettings.Instance.GetString (LanguageSettings.CONST_TEXT_GAME_BOARD_SUM_UP_0), aCoins, LanguageSettings.Instance.GetString (LanguageSettings.CONST_TEXT_GAME_BOARD_SUM_UP_1));
 			sumUpText.Show (aDelay);
 		}
 	}
