@@ -90,10 +90,10 @@ public class BoardLetter : MonoBehaviour,IPointerDownHandler,IPointerUpHandler
 		// Abs then modulo wraps any index, including a negative one, into the array. For example,
 		// -7 with 3 sprites gives sprite 1. Each array needs at least one sprite, or the modulo
 		// throws.
-		int index = System.Math.Abs (aConferenceIndex) % backgroundSprite.Length;
-		background.GetComponent<Image>().sprite = backgroundSprite [index];
-		index = System.Math.Abs (aConferenceIndex) % tileSprite.Length;
-		tile.GetComponent<Image>().sprite = tileSprite [index];
+		int spriteIndex = System.Math.Abs (aConferenceIndex) % backgroundSprite.Length;
+		background.GetComponent<Image>().sprite = backgroundSprite [spriteIndex];
+		spriteIndex = System.Math.Abs (aConferenceIndex) % tileSprite.Length;
+		tile.GetComponent<Image>().sprite = tileSprite [spriteIndex];
 	}
 
 	public void DisablePod ()
