@@ -323,6 +323,6 @@ public class WordBoard
 
 		int diff = width - height;
 
-		return (int)(width * height) + (int)(diff * diff);
+		return (width * height) + (diff * diff);
 	}
 }
