@@ -379,7 +379,7 @@ public class ApplicationLevelsSettings : ELSingleton<ApplicationLevelsSettings>
 					list2.Add(text);
 					// Rows with fewer than 4 cells are dropped here. That lets the loop below read
 					// list4[0..3] without a bounds check. The header row must still reach 4 cells,
-					// or a data row becomes list3[0].
+					// or a data row becomes list[0].
 					if (list2.Count >= 4)
 					{
 						list.Add(list2);
@@ -402,11 +402,10 @@ public class ApplicationLevelsSettings : ELSingleton<ApplicationLevelsSettings>
 			list.Add(list2);
 		}
 		list2 = new List<string>();
-		List<List<string>> list3 = list;
 		Debug.Log("Time CSV parse: " + (Time.realtimeSinceStartup - realtimeSinceStartup));
 		int num = 0;
 		bool flag2 = ELSingleton<ApplicationSettings>.Instance.deploymentEnviroment == DeploymentEnviroment.Live;
-		Dictionary<string, int> dictionary = ParseCSVTitles(list3);
+		Dictionary<string, int> dictionary = ParseCSVTitles(list);
 		LevelWorld levelWorld = null;
 		LevelPack levelPack = null;
 		Level level = null;
@@ -415,9 +414,9 @@ public class ApplicationLevelsSettings : ELSingleton<ApplicationLevelsSettings>
 		// Row 0 is the header consumed by ParseCSVTitles, so parsing starts at 1. The world, pack
 		// and level from earlier rows stay current until a new one is declared, and later rows
 		// attach to them.
-		for (int j = 1; j < list3.Count; j++)
+		for (int j = 1; j < list.Count; j++)
 		{
-			List<string> list4 = list3[j];
+			List<string> list4 = list[j];
 			for (int k = 0; k < 4; k++)
 			{
 				string text2 = list4[k];
