@@ -54,10 +54,10 @@ public class ApplicationLevelsSettings : ELSingleton<ApplicationLevelsSettings>
 		}
 		else if (ELSingleton<ApplicationSettings>.Instance.deploymentSettings.downloadConfigs || forceDownload)
 		{
-			string text = ELSingleton<ApplicationSettings>.Instance.deploymentSettings.levelConfigDocId;
-			string url2 = string.Format(URLTemplate,text);
-			DebugWindow.StaticLog("Downloading: " + url2);
-			StartCoroutine(WaitForLoadSettings(new WWW(url2), persistentLevelDataPath, levelDataName, levelSetNormal, this, "LoadLocalSettingsCross"));
+			string docId = ELSingleton<ApplicationSettings>.Instance.deploymentSettings.levelConfigDocId;
+			string docUrl = string.Format(URLTemplate,docId);
+			DebugWindow.StaticLog("Downloading: " + docUrl);
+			StartCoroutine(WaitForLoadSettings(new WWW(docUrl), persistentLevelDataPath, levelDataName, levelSetNormal, this, "LoadLocalSettingsCross"));
 		}
 		else
 		{
@@ -105,8 +105,8 @@ public class ApplicationLevelsSettings : ELSingleton<ApplicationLevelsSettings>
 	{
 		if (ELSingleton<ApplicationSettings>.Instance.deploymentSettings.downloadConfigs || forceDownload)
 		{
-			string text = ELSingleton<ApplicationSettings>.Instance.deploymentSettings.levelConfigCrossDocId;
-			string url = string.Format(URLTemplate,text);
+			string docId = ELSingleton<ApplicationSettings>.Instance.deploymentSettings.levelConfigCrossDocId;
+			string url = string.Format(URLTemplate,docId);
 			DebugWindow.StaticLog("Downloading: " + url);
 			StartCoroutine(WaitForLoadSettings(new WWW(url), persistentLevelCrossDataPath, levelCrossDataName, levelSetCross, compleateInvoke, compleateInvokeMethod));
 		}
@@ -165,9 +165,9 @@ public class ApplicationLevelsSettings : ELSingleton<ApplicationLevelsSettings>
 		List<List<string>> result = new List<List<string>>();
 		int length = srcCSV.Length;
 		int i = 0;
-		List<string> list = new List<string>();
-		string text = string.Empty;
-		bool flag = false;
+		List<string> row = new List<string>();
+		string cell = string.Empty;
+		bool inQuotes = false;
 		while (i < length)
 		{
 			char c = srcCSV[i++];
@@ -176,9 +176,9 @@ public class ApplicationLevelsSettings : ELSingleton<ApplicationLevelsSettings>
 			case '"':
 				// A quote at the very end of the input is ignored, because the i < length check
 				// stops the lookahead for a doubled quote.
-				if (!flag)
+				if (!inQuotes)
 				{
-					flag = true;
+					inQuotes = true;
 				}
 				else if (i < length)
 				{
@@ -186,37 +186,37 @@ public class ApplicationLevelsSettings : ELSingleton<ApplicationLevelsSettings>
 					// single quote closes the field.
 					if (srcCSV[i] == '"')
 					{
-						text += "\"";
+						cell += "\"";
 						i++;
 					}
 					else
 					{
-						flag = false;
+						inQuotes = false;
 					}
 				}
 				break;
 			case ',':
-				if (flag)
+				if (inQuotes)
 				{
-					text += c;
+					cell += c;
 				}
 				else
 				{
-					list.Add(text);
-					text = string.Empty;
+					row.Add(cell);
+					cell = string.Empty;
 				}
 				break;
 			case '\n':
-				if (flag)
+				if (inQuotes)
 				{
-					text += c;
+					cell += c;
 				}
 				else
 				{
-					list.Add(text);
-					result.Add(list);
-					list = new List<string>();
-					text = string.Empty;
+					row.Add(cell);
+					result.Add(row);
+					row = new List<string>();
+					cell = string.Empty;
 				}
 				break;
 			default:
@@ -224,37 +224,37 @@ public class ApplicationLevelsSettings : ELSingleton<ApplicationLevelsSettings>
 				// also removes CRs inside quoted fields.
 				if (c != '\r')
 				{
-					text += c;
+					cell += c;
 				}
 				break;
 			}
 		}
 		// The last field and row are flushed unconditionally. Input ending in a newline therefore
 		// yields a trailing row with one empty cell.
-		list.Add(text);
-		result.Add(list);
-		list = new List<string>();
+		row.Add(cell);
+		result.Add(row);
+		row = new List<string>();
 		return result;
 	}
 
 	/// <summary>
 	/// Maps each non-empty header cell to its column index. A repeated header name throws from
-	/// Dictionary.Add. Lookups such as dictionary["Name"] throw if that column is absent.
+	/// Dictionary.Add. Lookups such as columnIndexByTitle["Name"] throw if that column is absent.
 	/// </summary>
 	private Dictionary<string, int> ParseCSVTitles(List<List<string>> csvArray)
 	{
-		Dictionary<string, int> dictionary = new Dictionary<string, int>();
-		List<string> list = csvArray[0];
-		int num = 0;
-		foreach (string item in list)
+		Dictionary<string, int> columnIndexByTitle = new Dictionary<string, int>();
+		List<string> titles = csvArray[0];
+		int columnIndex = 0;
+		foreach (string item in titles)
 		{
 			if (item != null && item.Length > 0)
 			{
-				dictionary.Add(item, num);
+				columnIndexByTitle.Add(item, columnIndex);
 			}
-			num++;
+			columnIndex++;
 		}
-		return dictionary;
+		return columnIndexByTitle;
 	}
 
 	public void SetupDailyLevel(LevelSet set)
@@ -329,98 +329,98 @@ public class ApplicationLevelsSettings : ELSingleton<ApplicationLevelsSettings>
 		// The daily quiz world is rebuilt before parsing, so every call replaces set.popQuizWorld.
 		SetupDailyLevel(set);
 		float realtimeSinceStartup = Time.realtimeSinceStartup;
-		List<List<string>> list = new List<List<string>>();
+		List<List<string>> rows = new List<List<string>>();
 		int length = data.Length;
 		int i = 0;
-		List<string> list2 = new List<string>();
-		string text = string.Empty;
-		bool flag = false;
+		List<string> currentRow = new List<string>();
+		string cell = string.Empty;
+		bool inQuotes = false;
 		while (i < length)
 		{
 			char c = data[i++];
 			switch (c)
 			{
 			case '"':
-				if (!flag)
+				if (!inQuotes)
 				{
-					flag = true;
+					inQuotes = true;
 				}
 				else if (i < length)
 				{
 					if (data[i] == '"')
 					{
-						text += "\"";
+						cell += "\"";
 						i++;
 					}
 					else
 					{
-						flag = false;
+						inQuotes = false;
 					}
 				}
 				break;
 			case ',':
-				if (flag)
+				if (inQuotes)
 				{
-					text += c;
+					cell += c;
 				}
 				else
 				{
-					list2.Add(text);
-					text = string.Empty;
+					currentRow.Add(cell);
+					cell = string.Empty;
 				}
 				break;
 			case '\n':
-				if (flag)
+				if (inQuotes)
 				{
-					text += c;
+					cell += c;
 				}
 				else
 				{
-					list2.Add(text);
+					currentRow.Add(cell);
 					// Rows with fewer than 4 cells are dropped here. That lets the loop below read
-					// list4[0..3] without a bounds check. The header row must still reach 4 cells,
-					// or a data row becomes list[0].
-					if (list2.Count >= 4)
+					// row[0..3] without a bounds check. The header row must still reach 4 cells,
+					// or a data row becomes rows[0].
+					if (currentRow.Count >= 4)
 					{
-						list.Add(list2);
+						rows.Add(currentRow);
 					}
-					list2 = new List<string>();
-					text = string.Empty;
+					currentRow = new List<string>();
+					cell = string.Empty;
 				}
 				break;
 			default:
 				if (c != '\r')
 				{
-					text += c;
+					cell += c;
 				}
 				break;
 			}
 		}
-		list2.Add(text);
-		if (list2.Count >= 4)
+		currentRow.Add(cell);
+		if (currentRow.Count >= 4)
 		{
-			list.Add(list2);
+			rows.Add(currentRow);
 		}
-		list2 = new List<string>();
+		currentRow = new List<string>();
 		Debug.Log("Time CSV parse: " + (Time.realtimeSinceStartup - realtimeSinceStartup));
-		int num = 0;
-		bool flag2 = ELSingleton<ApplicationSettings>.Instance.deploymentEnviroment == DeploymentEnviroment.Live;
-		Dictionary<string, int> dictionary = ParseCSVTitles(list);
+		int levelNumber = 0;
+		bool isLiveFormat = ELSingleton<ApplicationSettings>.Instance.deploymentEnviroment == DeploymentEnviroment.Live;
+		Dictionary<string, int> columnIndexByTitle = ParseCSVTitles(rows);
 		LevelWorld levelWorld = null;
 		LevelPack levelPack = null;
 		Level level = null;
 		SingleWord singleWord = null;
-		int num2 = 0;
+		int wordCount = 0;
 		// Row 0 is the header consumed by ParseCSVTitles, so parsing starts at 1. The world, pack
 		// and level from earlier rows stay current until a new one is declared, and later rows
 		// attach to them.
-		for (int j = 1; j < list.Count; j++)
+		for (int j = 1; j < rows.Count; j++)
 		{
-			List<string> list4 = list[j];
+			List<string> row = rows[j];
 			for (int k = 0; k < 4; k++)
 			{
-				string text2 = list4[k];
-				if (text2 == null || text2.Length <= 0)
+				string label = row[k];
+				if (label == null || label.Length <= 0)
 				{
 					continue;
 				}
@@ -428,34 +428,34 @@ public class ApplicationLevelsSettings : ELSingleton<ApplicationLevelsSettings>
 				// Live exports tag each row by its first character only ('C', 'P', 'L', '#', '1',
 				// '2', 's', 'W'). Other environments need the full label. The column checked (0 to
 				// 3) also decides the row kind.
-				if (k == 0 && (flag2 && text2[0] == 'C' || !flag2 && string.Equals(text2, "World")))
+				if (k == 0 && (isLiveFormat && label[0] == 'C' || !isLiveFormat && string.Equals(label, "World")))
 				{
 					levelWorld = new LevelWorld();
-					levelWorld.name = list4[dictionary["Name"]];
+					levelWorld.name = row[columnIndexByTitle["Name"]];
 					levelWorld.levelPacks = new List<LevelPack>();
 					levelWorld.completed = false;
 					break;
 				}
 				
-				if (k == 1 && (flag2 && text2[0] == 'P' || !flag2 && string.Equals(text2, "Level Pack")))
+				if (k == 1 && (isLiveFormat && label[0] == 'P' || !isLiveFormat && string.Equals(label, "Level Pack")))
 				{
 					levelPack = new LevelPack();
-					levelPack.name = list4[dictionary["Name"]];
+					levelPack.name = row[columnIndexByTitle["Name"]];
 					levelPack.levels = new List<Level>();
 					levelPack.completed = false;
 					break;
 				}
 				
-				if (k == 2 && (flag2 && text2[0] == 'L' || !flag2 && string.Equals(text2, "Level")))
+				if (k == 2 && (isLiveFormat && label[0] == 'L' || !isLiveFormat && string.Equals(label, "Level")))
 				{
 					level = new Level();
 					// Only normal and crossword levels take a running number, starting at 0, and
 					// the display name is 1-based ("Level 1"). Special levels use the fixed -1 or
 					// -2 instead.
-					level.levelNumber = num;
-					num++;
-					level.name = "Level " + num;
-					level.letters = list4[dictionary["Letters"]];
+					level.levelNumber = levelNumber;
+					levelNumber++;
+					level.name = "Level " + levelNumber;
+					level.letters = row[columnIndexByTitle["Letters"]];
 					level.words = new List<SingleWord>();
 					level.type = LevelType.Normal;
 					level.completed = false;
@@ -481,13 +481,13 @@ public class ApplicationLevelsSettings : ELSingleton<ApplicationLevelsSettings>
 					break;
 				}
 
-				if (k == 2 && (flag2 && text2[0] == '#' || !flag2 && string.Equals(text2, "Crossword Level")))
+				if (k == 2 && (isLiveFormat && label[0] == '#' || !isLiveFormat && string.Equals(label, "Crossword Level")))
 				{
 					level = new Level();
-					level.levelNumber = num;
-					num++;
-					level.name = "Level " + num;
-					level.letters = list4[dictionary["Letters"]];
+					level.levelNumber = levelNumber;
+					levelNumber++;
+					level.name = "Level " + levelNumber;
+					level.letters = row[columnIndexByTitle["Letters"]];
 					level.words = new List<SingleWord>();
 					level.type = LevelType.Crossword;
 					level.completed = false;
@@ -496,8 +496,8 @@ public class ApplicationLevelsSettings : ELSingleton<ApplicationLevelsSettings>
 					level.specialLetters = new List<string>();
 					level.wordsAlredyUsed = new List<string>();
 					level.specialWordsCreated = null;
-					string[] array = list4[dictionary["Vector"]].Split(';');
-					level.crosswordSize = new Vector2Int(int.Parse(array[0]), int.Parse(array[1]));
+					string[] sizeParts = row[columnIndexByTitle["Vector"]].Split(';');
+					level.crosswordSize = new Vector2Int(int.Parse(sizeParts[0]), int.Parse(sizeParts[1]));
 					if (!set.worlds.Contains(levelWorld) && set.worlds.Count < set.visibleIndex)
 					{
 						set.worlds.Add(levelWorld);
@@ -510,22 +510,22 @@ public class ApplicationLevelsSettings : ELSingleton<ApplicationLevelsSettings>
 					break;
 				}
 				
-				if (k == 2 && (flag2 && text2[0] == '1' || !flag2 && string.Equals(text2, "Special Level 1")))
+				if (k == 2 && (isLiveFormat && label[0] == '1' || !isLiveFormat && string.Equals(label, "Special Level 1")))
 				{
 					level = new Level();
-					level.name = list4[dictionary["Name"]];
+					level.name = row[columnIndexByTitle["Name"]];
 					level.levelNumber = -1;
-					level.letters = list4[dictionary["Letters"]];
+					level.letters = row[columnIndexByTitle["Letters"]];
 					level.words = new List<SingleWord>();
 					level.type = LevelType.SpecialVersion1;
 					level.completed = false;
-					level.specialIndexMax = int.Parse(list4[dictionary["Index"]]);
-					string text3 = list4[dictionary["Time"]];
-					string[] array2 = text3.Split(',');
-					level.specialTime = new int[array2.Length];
-					for (int l = 0; l < array2.Length; l++)
+					level.specialIndexMax = int.Parse(row[columnIndexByTitle["Index"]]);
+					string timeCell = row[columnIndexByTitle["Time"]];
+					string[] timeParts = timeCell.Split(',');
+					level.specialTime = new int[timeParts.Length];
+					for (int l = 0; l < timeParts.Length; l++)
 					{
-						level.specialTime[l] = int.Parse(array2[l]);
+						level.specialTime[l] = int.Parse(timeParts[l]);
 					}
 					level.specialLetters = new List<string>();
 					level.wordsAlredyUsed = new List<string>();
@@ -542,22 +542,22 @@ public class ApplicationLevelsSettings : ELSingleton<ApplicationLevelsSettings>
 					break;
 				}
 				
-				if (k == 2 && (flag2 && text2[0] == '2' || !flag2 && string.Equals(text2, "Special Level 2")))
+				if (k == 2 && (isLiveFormat && label[0] == '2' || !isLiveFormat && string.Equals(label, "Special Level 2")))
 				{
 					level = new Level();
-					level.name = list4[dictionary["Name"]];
+					level.name = row[columnIndexByTitle["Name"]];
 					level.levelNumber = -2;
-					level.letters = list4[dictionary["Letters"]];
+					level.letters = row[columnIndexByTitle["Letters"]];
 					level.words = new List<SingleWord>();
 					level.type = LevelType.SpecialVersion2;
 					level.completed = false;
-					level.specialIndexMax = int.Parse(list4[dictionary["Index"]]);
-					string text4 = list4[dictionary["Time"]];
-					string[] array3 = text4.Split(',');
-					level.specialTime = new int[array3.Length];
-					for (int m = 0; m < array3.Length; m++)
+					level.specialIndexMax = int.Parse(row[columnIndexByTitle["Index"]]);
+					string timeCell = row[columnIndexByTitle["Time"]];
+					string[] timeParts = timeCell.Split(',');
+					level.specialTime = new int[timeParts.Length];
+					for (int m = 0; m < timeParts.Length; m++)
 					{
-						level.specialTime[m] = int.Parse(array3[m]);
+						level.specialTime[m] = int.Parse(timeParts[m]);
 					}
 					level.specialLetters = new List<string>();
 					level.wordsAlredyUsed = new List<string>();
@@ -574,19 +574,19 @@ public class ApplicationLevelsSettings : ELSingleton<ApplicationLevelsSettings>
 					break;
 				}
 				
-				if (k == 3 && (flag2 && text2[0] == 's' || !flag2 && string.Equals(text2, "Word Special")))
+				if (k == 3 && (isLiveFormat && label[0] == 's' || !isLiveFormat && string.Equals(label, "Word Special")))
 				{
-					string text5 = list4[dictionary["Letters"]];
+					string letters = row[columnIndexByTitle["Letters"]];
 					// Bucketed by letter count: a 4-letter entry goes to index 0, 5 letters to
 					// index 1. Entries shorter than 4 letters give a negative index.
-					set.specialWords[text5.Length - 4].Add(new SingleSpecialWord(text5, list4[dictionary["Word"]], set));
+					set.specialWords[letters.Length - 4].Add(new SingleSpecialWord(letters, row[columnIndexByTitle["Word"]], set));
 					continue;
 				}
 				
-				if (k == 3 && (flag2 && text2[0] == 'W' || !flag2 && string.Equals(text2, "Word")))
+				if (k == 3 && (isLiveFormat && label[0] == 'W' || !isLiveFormat && string.Equals(label, "Word")))
 				{
 					singleWord = new SingleWord();
-					singleWord.name = list4[dictionary["Word"]].Replace(" ", string.Empty);
+					singleWord.name = row[columnIndexByTitle["Word"]].Replace(" ", string.Empty);
 					singleWord.word = singleWord.name;
 					singleWord.bonus = string.Empty;
 					singleWord.UnlockedLettersReset();
@@ -594,7 +594,7 @@ public class ApplicationLevelsSettings : ELSingleton<ApplicationLevelsSettings>
 					// words get -1.
 					if (level.type == LevelType.SpecialVersion1 || level.type == LevelType.SpecialVersion2)
 					{
-						singleWord.index = int.Parse(list4[dictionary["Index"]]);
+						singleWord.index = int.Parse(row[columnIndexByTitle["Index"]]);
 					}
 					else
 					{
@@ -603,22 +603,22 @@ public class ApplicationLevelsSettings : ELSingleton<ApplicationLevelsSettings>
 					
 					if (level.type == LevelType.Crossword)
 					{
-						if (list4[dictionary["Cross"]].Length == 0)
+						if (row[columnIndexByTitle["Cross"]].Length == 0)
 						{
 							Debug.Log("Missing crossy word in level " + level.levelNumber + " / " + singleWord.word);
 							// A crossword word without a Cross cell is logged and skipped. It is
-							// never added to the level, and it is not counted in num2.
+							// never added to the level, and it is not counted in wordCount.
 							break;
 						}
 						// The first character of the Cross cell is dropped. The rest is
 						// right-padded with spaces to the word's length. If the cell is longer
 						// than word+1, the pad count goes negative and the string constructor
 						// throws.
-						singleWord.cross = list4[dictionary["Cross"]].Substring(1);
+						singleWord.cross = row[columnIndexByTitle["Cross"]].Substring(1);
 						singleWord.cross += new string(' ', singleWord.word.Length - singleWord.cross.Length);
-						singleWord.isHorizontal = list4[dictionary["Horizontal"]].Equals("Y");
-						string[] array4 = list4[dictionary["Vector"]].Split(';');
-						singleWord.startLocation = new Vector2Int(int.Parse(array4[0]), int.Parse(array4[1]));
+						singleWord.isHorizontal = row[columnIndexByTitle["Horizontal"]].Equals("Y");
+						string[] locationParts = row[columnIndexByTitle["Vector"]].Split(';');
+						singleWord.startLocation = new Vector2Int(int.Parse(locationParts[0]), int.Parse(locationParts[1]));
 					}
 					
 					// Keeps level.words sorted by word length. The new word goes before the first
@@ -639,12 +639,12 @@ public class ApplicationLevelsSettings : ELSingleton<ApplicationLevelsSettings>
 					}
 					if (level.type == LevelType.SpecialVersion1 || level.type == LevelType.SpecialVersion2)
 					{
-						if (list4[dictionary["Letters"]].Length > 0)
+						if (row[columnIndexByTitle["Letters"]].Length > 0)
 						{
-							level.specialLetters.Add(list4[dictionary["Letters"]]);
+							level.specialLetters.Add(row[columnIndexByTitle["Letters"]]);
 						}
 					}
-					num2++;
+					wordCount++;
 					break;
 				}
 			}
