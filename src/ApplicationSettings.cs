@@ -369,31 +369,31 @@ public class ApplicationSettings : ELSingleton<ApplicationSettings>
 	{
 		var quests = new List<FacebookManager.FBData.FBQuest> ();
 		// Covers the longer of the two quest lists, with missing entries counted as 0.
-		int iii = 0;
+		int questCount = 0;
 		if (QuestManager.Instance.Quests != null)
-			iii = Math.Max (iii, QuestManager.Instance.Quests.Count);
+			questCount = Math.Max (questCount, QuestManager.Instance.Quests.Count);
 		if (data.quests != null)
-			iii = Math.Max (iii, data.quests.Count);
-		for (int i = 0; i < iii; i++) {
-			int q1v = (QuestManager.Instance.Quests == null) ? 0 : (i >= QuestManager.Instance.Quests.Count) ? 0 : QuestManager.Instance.Quests [i].value;
-			int q2v = (data.quests == null) ? 0 : (i >= data.quests.Count) ? 0 : data.quests [i].value;
-			int q1a = (QuestManager.Instance.Quests == null) ? 0 : (i >= QuestManager.Instance.Quests.Count) ? 0 : QuestManager.Instance.Quests [i].awarded;
-			int q2a = (data.quests == null) ? 0 : (i >= data.quests.Count) ? 0 : data.quests [i].awarded;
-			int tv = 0;
-			int ta = 0;
-			if (q1a > q2a) {
-				ta = q1a;
-				tv = q1v;
-			} else if (q2a > q1a) {
-				ta = q2a;
-				tv = q2v;
+			questCount = Math.Max (questCount, data.quests.Count);
+		for (int i = 0; i < questCount; i++) {
+			int localValue = (QuestManager.Instance.Quests == null) ? 0 : (i >= QuestManager.Instance.Quests.Count) ? 0 : QuestManager.Instance.Quests [i].value;
+			int remoteValue = (data.quests == null) ? 0 : (i >= data.quests.Count) ? 0 : data.quests [i].value;
+			int localAwarded = (QuestManager.Instance.Quests == null) ? 0 : (i >= QuestManager.Instance.Quests.Count) ? 0 : QuestManager.Instance.Quests [i].awarded;
+			int remoteAwarded = (data.quests == null) ? 0 : (i >= data.quests.Count) ? 0 : data.quests [i].awarded;
+			int mergedValue = 0;
+			int mergedAwarded = 0;
+			if (localAwarded > remoteAwarded) {
+				mergedAwarded = localAwarded;
+				mergedValue = localValue;
+			} else if (remoteAwarded > localAwarded) {
+				mergedAwarded = remoteAwarded;
+				mergedValue = remoteValue;
 			} else {
-				ta = q1a;
-				tv = Math.Max (q1v, q2v);
+				mergedAwarded = localAwarded;
+				mergedValue = Math.Max (localValue, remoteValue);
 			}
 			quests.Add (new FacebookManager.FBData.FBQuest () {
-				value = tv,
-				awarded = ta,
+				value = mergedValue,
+				awarded = mergedAwarded,
 			});
 		}
 		return new FacebookManager.FBData () {
@@ -437,34 +437,34 @@ public class ApplicationSettings : ELSingleton<ApplicationSettings>
 		//Load quests
 		if (QuestManager.Instance.Quests != null) {
 			for (int i = 0; i < QuestManager.Instance.Quests.Count; i++) {
-				int q1v = QuestManager.Instance.Quests [i].value;
-				int q2v = (data.quests == null) ? 0 : (i >= data.quests.Count) ? 0 : data.quests [i].value;
-				int q1a = QuestManager.Instance.Quests [i].awarded;
-				int q2a = (data.quests == null) ? 0 : (i >= data.quests.Count) ? 0 : data.quests [i].awarded;
-				int tv = 0;
-				int ta = 0;
-				if (q1a > q2a) {
-					ta = q1a;
-					tv = q1v;
-				} else if (q2a > q1a) {
-					ta = q2a;
+				int localValue = QuestManager.Instance.Quests [i].value;
+				int remoteValue = (data.quests == null) ? 0 : (i >= data.quests.Count) ? 0 : data.quests [i].value;
+				int localAwarded = QuestManager.Instance.Quests [i].awarded;
+				int remoteAwarded = (data.quests == null) ? 0 : (i >= data.quests.Count) ? 0 : data.quests [i].awarded;
+				int mergedValue = 0;
+				int mergedAwarded = 0;
+				if (localAwarded > remoteAwarded) {
+					mergedAwarded = localAwarded;
+					mergedValue = localValue;
+				} else if (remoteAwarded > localAwarded) {
+					mergedAwarded = remoteAwarded;
 					// Quests of type HighTwentyFives get a value of 0 whenever the remote side
 					// wins or ties on awarded, so their progress is not carried over.
 					if (QuestManager.Instance.Quests [i].type == QuestManager.QuestType.HighTwentyFives) {
-						tv = 0;
+						mergedValue = 0;
 					} else {
-						tv = q2v;
+						mergedValue = remoteValue;
 					}
 				} else {
-					ta = q1a;
+					mergedAwarded = localAwarded;
 					if (QuestManager.Instance.Quests [i].type == QuestManager.QuestType.HighTwentyFives) {
-						tv = 0;
+						mergedValue = 0;
 					} else {
-						tv = Math.Max (q1v, q2v);
+						mergedValue = Math.Max (localValue, remoteValue);
 					}
 				}
-				QuestManager.Instance.Quests [i].value = tv;
-				QuestManager.Instance.Quests [i].awarded = ta;
+				QuestManager.Instance.Quests [i].value = mergedValue;
+				QuestManager.Instance.Quests [i].awarded = mergedAwarded;
 			}
 		}
 		// Save() without isNow is deferred until Update sees that loading has completed.
