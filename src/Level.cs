@@ -92,16 +92,16 @@ public class Level {
 			for (int i = 0; i < count; i++) {
 				string wordName = br.ReadString();
 
-				bool load = true;
+				bool needSkip = true;
 				foreach (SingleWord word in words) {
 					if (word.name.Equals(wordName)) {
 						word.Load(br, version);
-						load = false;
+						needSkip = false;
 						break;
 					}
 				}
 
-				if (load) {
+				if (needSkip) {
 					// need skip
 					SingleWord.Skip(br, version);
 				}

@@ -78,16 +78,16 @@ public class LevelPack {
 			for (int i = 0; i < count; i++) {
 				string levelName = br.ReadString();
 
-				bool load = true;
+				bool needSkip = true;
 				foreach (Level level in levels) {
 					if (level.name.Equals(levelName)) {
 						level.Load(br, version);
-						load = false;
+						needSkip = false;
 						break;
 					}
 				}
 
-				if (load) {
+				if (needSkip) {
 					// need skip
 					Level.Skip(br, version);
 				}

@@ -64,16 +64,16 @@ public class LevelWorld {
 			for (int i = 0; i < count; i++) {
 				string packName = br.ReadString();
 
-				bool load = true;
+				bool needSkip = true;
 				foreach (LevelPack pack in levelPacks) {
 					if (pack.name.Equals(packName)) {
 						pack.Load(br, version);
-						load = false;
+						needSkip = false;
 						break;
 					}
 				}
 
-				if (load) {
+				if (needSkip) {
 					// need skip
 					LevelPack.Skip(br, version);
 				}
