@@ -95,7 +95,7 @@ public class WordSolverList
 		int i = 0;
 		int j = 0;
 		int k = 0;
-		bool res = true;
+		bool searching = true;
 		foreach (WordSolver ws in wordSolverList)
 		{
 			j = 0;
@@ -104,7 +104,7 @@ public class WordSolverList
 				if (i == startIndex)
 				{
 					if (!ws.used) {
-						res = false;
+						searching = false;
 						break;
 					} else
 						startIndex++;
@@ -112,7 +112,7 @@ public class WordSolverList
 				i++;
 				j++;
 			}
-			if (!res) {
+			if (!searching) {
 				return new WordSolverResult () {
 					word = ws.word,
 					index = i,
