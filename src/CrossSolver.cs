@@ -109,8 +109,7 @@ public class CrossSolver {
                             if( wordSolverList.notUsedWords == 0) {
                                 int score = wordBoard.GetScore();
                                 if( score < bestSolveScore) {
-                                    string debugString = wordBoard.DebugBoard( 0) + "\n\n";
-                                    solveString = debugString;
+                                    solveString = wordBoard.DebugBoard( 0) + "\n\n";
                                     bestSolveScore = score;
                                 }
                             }
