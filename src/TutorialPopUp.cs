@@ -67,8 +67,8 @@ public class TutorialPopUp : ELWindow<TutorialPopUp>, IPointerDownHandler {
         if(aType == TutorialManager.TutorialType.Swipe)
         {
             this.body.transform.localPosition = new Vector3(aHandPosition.x - 160, aHandPosition.y + 100, 0);
-            this.title.text = ELSingleton<LanguageSettings>.Instance.GetString(400);
-            this.message.text = ELSingleton<LanguageSettings>.Instance.GetString(401);
+            this.title.text = ELSingleton<LanguageSettings>.Instance.GetString(LanguageSettings.CONST_TEXT_TUTORIAL_SWIPE_TITLE);
+            this.message.text = ELSingleton<LanguageSettings>.Instance.GetString(LanguageSettings.CONST_TEXT_TUTORIAL_SWIPE_MESSAGE);
             // Tall screens place the swipe message 60 units higher than other screens.
             if(ELSingleton<CanvasScreenAutoFix>.Instance.IsIPhoneX) {
                 this.messagePod.transform.localPosition = new Vector3(MESSAGE_SWIPE_POS_X + 160, MESSAGE_SWIPE_POS_Y - 40, 0);
@@ -84,8 +84,8 @@ public class TutorialPopUp : ELWindow<TutorialPopUp>, IPointerDownHandler {
         } else if(aType == TutorialManager.TutorialType.Inspire)
         {
             this.body.transform.localPosition = new Vector3(aHandPosition.x, aHandPosition.y, 0);
-            this.title.text = ELSingleton<LanguageSettings>.Instance.GetString(402);
-            this.message.text = ELSingleton<LanguageSettings>.Instance.GetString(403);
+            this.title.text = ELSingleton<LanguageSettings>.Instance.GetString(LanguageSettings.CONST_TEXT_TUTORIAL_INSPIRE_TITLE);
+            this.message.text = ELSingleton<LanguageSettings>.Instance.GetString(LanguageSettings.CONST_TEXT_TUTORIAL_INSPIRE_MESSAGE);
             this.messagePod.transform.localPosition = new Vector3(MESSAGE_NORMAL_OFFSET_X, MESSAGE_NORMAL_POS_Y, 0);
             this.handPod.transform.localScale = new Vector3(1, handPod.transform.localScale.y, handPod.transform.localScale.z);
             this.isSwipe = false;
@@ -94,8 +94,8 @@ public class TutorialPopUp : ELWindow<TutorialPopUp>, IPointerDownHandler {
         } else if(aType == TutorialManager.TutorialType.Shuffle)
         {
             this.body.transform.localPosition = new Vector3(aHandPosition.x, aHandPosition.y, 0);
-            this.title.text = ELSingleton<LanguageSettings>.Instance.GetString(404);
-            this.message.text = ELSingleton<LanguageSettings>.Instance.GetString(405);
+            this.title.text = ELSingleton<LanguageSettings>.Instance.GetString(LanguageSettings.CONST_TEXT_TUTORIAL_SHUFFLE_TITLE);
+            this.message.text = ELSingleton<LanguageSettings>.Instance.GetString(LanguageSettings.CONST_TEXT_TUTORIAL_SHUFFLE_MESSAGE);
             this.messagePod.transform.localPosition = new Vector3(-MESSAGE_NORMAL_OFFSET_X, MESSAGE_NORMAL_POS_Y, 0);
             this.handPod.transform.localScale = new Vector3(-1, handPod.transform.localScale.y, handPod.transform.localScale.z);
             this.isSwipe = false;
@@ -104,8 +104,8 @@ public class TutorialPopUp : ELWindow<TutorialPopUp>, IPointerDownHandler {
         } else if(aType == TutorialManager.TutorialType.Diploma)
         {
             this.body.transform.localPosition = new Vector3(aHandPosition.x - 50, aHandPosition.y + 50, 0);
-            this.title.text = ELSingleton<LanguageSettings>.Instance.GetString(406);
-            this.message.text = ELSingleton<LanguageSettings>.Instance.GetString(407);
+            this.title.text = ELSingleton<LanguageSettings>.Instance.GetString(LanguageSettings.CONST_TEXT_TUTORIAL_DIPLOMA_TITLE);
+            this.message.text = ELSingleton<LanguageSettings>.Instance.GetString(LanguageSettings.CONST_TEXT_TUTORIAL_DIPLOMA_MESSAGE);
             this.messagePod.transform.localPosition = new Vector3(-MESSAGE_NORMAL_OFFSET_X, MESSAGE_NORMAL_POS_Y, 0);
             this.handPod.transform.localScale = new Vector3(-1, handPod.transform.localScale.y, handPod.transform.localScale.z);
             this.isSwipe = false;
@@ -114,8 +114,8 @@ public class TutorialPopUp : ELWindow<TutorialPopUp>, IPointerDownHandler {
         } else if(aType == TutorialManager.TutorialType.Dictionary)
         {
             this.body.transform.localPosition = new Vector3(aHandPosition.x, aHandPosition.y, 0);
-            this.title.text = ELSingleton<LanguageSettings>.Instance.GetString(408);
-            this.message.text = ELSingleton<LanguageSettings>.Instance.GetString(409);
+            this.title.text = ELSingleton<LanguageSettings>.Instance.GetString(LanguageSettings.CONST_TEXT_TUTORIAL_DICTIONARY_TITLE);
+            this.message.text = ELSingleton<LanguageSettings>.Instance.GetString(LanguageSettings.CONST_TEXT_TUTORIAL_DICTIONARY_MESSAGE);
             // Keeps the current x only until the clamping below replaces it.
             this.messagePod.transform.localPosition = new Vector3(this.messagePod.transform.localPosition.x, MESSAGE_NORMAL_POS_Y, 0);
             this.handPod.transform.localScale = new Vector3(1, handPod.transform.localScale.y, handPod.transform.localScale.z);
@@ -142,8 +142,8 @@ public class TutorialPopUp : ELWindow<TutorialPopUp>, IPointerDownHandler {
         } else if(aType == TutorialManager.TutorialType.Alphabet)
         {
             this.body.transform.localPosition = new Vector3(aHandPosition.x - 160, aHandPosition.y + 210, 0);
-            this.title.text = ELSingleton<LanguageSettings>.Instance.GetString(410);
-            this.message.text = ELSingleton<LanguageSettings>.Instance.GetString(411);
+            this.title.text = ELSingleton<LanguageSettings>.Instance.GetString(LanguageSettings.CONST_TEXT_TUTORIAL_ALPHABET_TITLE);
+            this.message.text = ELSingleton<LanguageSettings>.Instance.GetString(LanguageSettings.CONST_TEXT_TUTORIAL_ALPHABET_MESSAGE);
             this.messagePod.transform.localPosition = new Vector3(MESSAGE_SWIPE_POS_X + 160, MESSAGE_SWIPE_POS_Y - 190, 0);
             this.handPod.transform.localScale = new Vector3(1, handPod.transform.localScale.y, handPod.transform.localScale.z);
             this.isSwipe = true;
@@ -152,8 +152,8 @@ public class TutorialPopUp : ELWindow<TutorialPopUp>, IPointerDownHandler {
         } else if(aType == TutorialManager.TutorialType.Alphabet2)
         {
             this.body.transform.localPosition = new Vector3(aHandPosition.x - 160, aHandPosition.y + 210, 0);
-            this.title.text = ELSingleton<LanguageSettings>.Instance.GetString(410);
-            this.message.text = ELSingleton<LanguageSettings>.Instance.GetString(411);
+            this.title.text = ELSingleton<LanguageSettings>.Instance.GetString(LanguageSettings.CONST_TEXT_TUTORIAL_ALPHABET_TITLE);
+            this.message.text = ELSingleton<LanguageSettings>.Instance.GetString(LanguageSettings.CONST_TEXT_TUTORIAL_ALPHABET_MESSAGE);
             this.messagePod.transform.localPosition = new Vector3(MESSAGE_SWIPE_POS_X + 160, MESSAGE_SWIPE_POS_Y - 190, 0);
             this.handPod.transform.localScale = new Vector3(1, handPod.transform.localScale.y, handPod.transform.localScale.z);
             this.isSwipe = true;
@@ -162,8 +162,8 @@ public class TutorialPopUp : ELWindow<TutorialPopUp>, IPointerDownHandler {
         } else if(aType == TutorialManager.TutorialType.RewardedVideoHint)
         {
             this.body.transform.localPosition = new Vector3(aHandPosition.x, aHandPosition.y, 0);
-            this.title.text = ELSingleton<LanguageSettings>.Instance.GetString(412);
-            this.message.text = ELSingleton<LanguageSettings>.Instance.GetString(413);
+            this.title.text = ELSingleton<LanguageSettings>.Instance.GetString(LanguageSettings.CONST_TEXT_TUTORIAL_REWARDED_VIDEO_HINT_TITLE);
+            this.message.text = ELSingleton<LanguageSettings>.Instance.GetString(LanguageSettings.CONST_TEXT_TUTORIAL_REWARDED_VIDEO_HINT_MESSAGE);
             this.messagePod.transform.localPosition = new Vector3(-MESSAGE_NORMAL_OFFSET_X, MESSAGE_NORMAL_POS_Y, 0);
             this.handPod.transform.localScale = new Vector3(-1, handPod.transform.localScale.y, handPod.transform.localScale.z);
             this.isSwipe = false;
@@ -172,8 +172,8 @@ public class TutorialPopUp : ELWindow<TutorialPopUp>, IPointerDownHandler {
         } else if(aType == TutorialManager.TutorialType.Choice)
         {
             this.body.transform.localPosition = new Vector3(aHandPosition.x, aHandPosition.y, 0);
-            this.title.text = ELSingleton<LanguageSettings>.Instance.GetString(414);
-            this.message.text = ELSingleton<LanguageSettings>.Instance.GetString(415);
+            this.title.text = ELSingleton<LanguageSettings>.Instance.GetString(LanguageSettings.CONST_TEXT_TUTORIAL_CHOICE_TITLE);
+            this.message.text = ELSingleton<LanguageSettings>.Instance.GetString(LanguageSettings.CONST_TEXT_TUTORIAL_CHOICE_MESSAGE);
             this.messagePod.transform.localPosition = new Vector3(MESSAGE_NORMAL_OFFSET_X, MESSAGE_NORMAL_POS_Y, 0);
             this.handPod.transform.localScale = new Vector3(1, handPod.transform.localScale.y, handPod.transform.localScale.z);
             this.isSwipe = false;
@@ -182,8 +182,8 @@ public class TutorialPopUp : ELWindow<TutorialPopUp>, IPointerDownHandler {
         } else if(aType == TutorialManager.TutorialType.Wizard)
         {
             this.body.transform.localPosition = new Vector3(aHandPosition.x, aHandPosition.y, 0);
-            this.title.text = ELSingleton<LanguageSettings>.Instance.GetString(416);
-            this.message.text = ELSingleton<LanguageSettings>.Instance.GetString(417);
+            this.title.text = ELSingleton<LanguageSettings>.Instance.GetString(LanguageSettings.CONST_TEXT_TUTORIAL_WIZARD_TITLE);
+            this.message.text = ELSingleton<LanguageSettings>.Instance.GetString(LanguageSettings.CONST_TEXT_TUTORIAL_WIZARD_MESSAGE);
             this.messagePod.transform.localPosition = new Vector3(MESSAGE_NORMAL_OFFSET_X, MESSAGE_NORMAL_POS_Y, 0);
             this.handPod.transform.localScale = new Vector3(1, handPod.transform.localScale.y, handPod.transform.localScale.z);
             this.isSwipe = false;
@@ -192,8 +192,8 @@ public class TutorialPopUp : ELWindow<TutorialPopUp>, IPointerDownHandler {
         } else if(aType == TutorialManager.TutorialType.Reveal)
         {
             this.body.transform.localPosition = new Vector3(aHandPosition.x, aHandPosition.y, 0);
-            this.title.text = ELSingleton<LanguageSettings>.Instance.GetString(418);
-            this.message.text = ELSingleton<LanguageSettings>.Instance.GetString(419);
+            this.title.text = ELSingleton<LanguageSettings>.Instance.GetString(LanguageSettings.CONST_TEXT_TUTORIAL_REVEAL_TITLE);
+            this.message.text = ELSingleton<LanguageSettings>.Instance.GetString(LanguageSettings.CONST_TEXT_TUTORIAL_REVEAL_MESSAGE);
             this.messagePod.transform.localPosition = new Vector3(MESSAGE_NORMAL_OFFSET_X, MESSAGE_NORMAL_POS_Y, 0);
             this.handPod.transform.localScale = new Vector3(1, handPod.transform.localScale.y, handPod.transform.localScale.z);
             this.isSwipe = false;
