@@ -960,16 +960,16 @@ public class GameWindow : ELWindow<GameWindow>
 			this.timer.current = this.timer.origin;
 			if (this.info.specialLevelIndex < this.info.specialWordsLength.Length)
 			{
-				SingleSpecialWord words = ELSingleton<ApplicationLevelsSettings>.Instance.levelSet.GetSpecialLetterCombo(this.info.specialWordsLength[this.info.specialLevelIndex] + 1);
+				SingleSpecialWord letterCombo = ELSingleton<ApplicationLevelsSettings>.Instance.levelSet.GetSpecialLetterCombo(this.info.specialWordsLength[this.info.specialLevelIndex] + 1);
 				this.board.SetType(this.info.levelTypeCurrent);
 				this.board.SetWordsPuzzle(level.words, ELSingleton<ApplicationLevelsSettings>.Instance.IsCrossMode() ? ELSingleton<LanguageSettings>.Instance.GetString(LanguageString.CROSS_PUZZLE) : levelPack.name, level.completed, level.type, this.info.specialLevelIndex, this.info.specialLevelMax, 0);
 				this.board.RecalculateWords(level.words, level.type, this.info.specialLevelIndex);
-				if (words.words != null && words.words.Length > 0)
+				if (letterCombo.words != null && letterCombo.words.Length > 0)
 				{
-					this.board.SetWord(words.words[0], this.info.specialLevelIndex);
+					this.board.SetWord(letterCombo.words[0], this.info.specialLevelIndex);
 				}
 				this.stump.SetSpecial(true);
-				this.stump.SetLetters(words.letters, true, true);
+				this.stump.SetLetters(letterCombo.letters, true, true);
 			}
 			this.stump.UpdateClock(specialTimeSum, specialTimeSum, false);
 			this.menuButton.Text = string.Empty;
@@ -1012,13 +1012,13 @@ public class GameWindow : ELWindow<GameWindow>
 				this.info.specialLevelNewLetter = 1;
 				if (this.info.specialLevelIndex < this.info.specialWordsLength.Length)
 				{
-					SingleSpecialWord words = ELSingleton<ApplicationLevelsSettings>.Instance.levelSet.GetSpecialLetterCombo(this.info.specialWordsLength[this.info.specialLevelIndex] + 1);
+					SingleSpecialWord letterCombo = ELSingleton<ApplicationLevelsSettings>.Instance.levelSet.GetSpecialLetterCombo(this.info.specialWordsLength[this.info.specialLevelIndex] + 1);
 					this.board.RecalculateWords(level.words, level.type, this.info.specialLevelIndex);
-					if (words.words != null && words.words.Length > 0)
+					if (letterCombo.words != null && letterCombo.words.Length > 0)
 					{
-						this.board.SetWord(words.words[0], this.info.specialLevelIndex);
+						this.board.SetWord(letterCombo.words[0], this.info.specialLevelIndex);
 					}
-					this.stump.SetLetters(words.letters, true, true);
+					this.stump.SetLetters(letterCombo.letters, true, true);
 				}
 			}
 		}
@@ -1047,12 +1047,12 @@ public class GameWindow : ELWindow<GameWindow>
 			}
 			if (this.info.specialLevelIndex < this.info.specialWordsLength.Length)
 			{
-				SingleSpecialWord words = ELSingleton<ApplicationLevelsSettings>.Instance.levelSet.GetSpecialLetterCombo(this.info.specialWordsLength[this.info.specialLevelIndex] + 1);
-				if (words.words != null && words.words.Length > 0)
+				SingleSpecialWord letterCombo = ELSingleton<ApplicationLevelsSettings>.Instance.levelSet.GetSpecialLetterCombo(this.info.specialWordsLength[this.info.specialLevelIndex] + 1);
+				if (letterCombo.words != null && letterCombo.words.Length > 0)
 				{
-					this.board.SetWord(words.words[0], this.info.specialLevelIndex);
+					this.board.SetWord(letterCombo.words[0], this.info.specialLevelIndex);
 				}
-				this.stump.SetLetters(words.letters, true, true);
+				this.stump.SetLetters(letterCombo.letters, true, true);
 			}
 		}
 	}
