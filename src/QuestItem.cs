@@ -73,7 +73,7 @@ public class QuestItem : MonoBehaviour {
         }
 
         coinsText.text = QuestManager.Instance.GetConfigCoins(aQuest.type).ToString();
-        awardText.text = LanguageSettings.Instance.GetString(591);
+        awardText.text = LanguageSettings.Instance.GetString(LanguageSettings.CONST_TEXT_QUEST_MENU_AWARD);
 
         if (aQuest.isReady) {
 			descriptionText.material = descriptionActiveMaterial;
@@ -83,7 +83,7 @@ public class QuestItem : MonoBehaviour {
 		
 		// The string id is 520 plus the quest type's value, so text ids must follow the enum
 		// order. The goal fills {0}.
-		descriptionText.text = string.Format(LanguageSettings.Instance.GetString(520 + (int) aQuest.type), aQuest.goal);
+		descriptionText.text = string.Format(LanguageSettings.Instance.GetString(LanguageSettings.CONST_TEXT_QUEST_DESCRIPTION + (int) aQuest.type), aQuest.goal);
 
 		progressBarImage.gameObject.SetActive(true);
 		progressFillImage.gameObject.SetActive(true);
@@ -94,10 +94,10 @@ public class QuestItem : MonoBehaviour {
 		progressText.gameObject.SetActive(true);
 		progressText.text = aQuest.value + "/" + aQuest.goal;
 		
-		roundNameText.text = LanguageSettings.Instance.GetString(592);
+		roundNameText.text = LanguageSettings.Instance.GetString(LanguageSettings.CONST_TEXT_QUEST_MENU_ROUND);
         
         if (!aQuest.isReady && aQuest.type == QuestManager.QuestType.HighTwentyFives) {
-            extraText.text = string.Format(LanguageSettings.Instance.GetString(593), QuestManager.Instance.HighTwentyFivesDateEnd);
+            extraText.text = string.Format(LanguageSettings.Instance.GetString(LanguageSettings.CONST_TEXT_QUEST_MENU_EXPIRES), QuestManager.Instance.HighTwentyFivesDateEnd);
         } else {
             extraText.text = string.Empty;
         }

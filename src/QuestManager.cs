@@ -420,7 +420,7 @@ public class QuestManager : ELSingleton<QuestManager>
     if (aQuestType != QuestType.None)
     {
       // None has no text and yields an empty string.
-      return ELSingleton<LanguageSettings>.Instance.GetString(540 + (int)aQuestType);
+      return ELSingleton<LanguageSettings>.Instance.GetString(LanguageSettings.CONST_TEXT_QUEST_NOTIFICATION_GENERIC + (int)aQuestType);
     }
     else
     {
@@ -433,7 +433,7 @@ public class QuestManager : ELSingleton<QuestManager>
     if (aQuestType != QuestType.None)
     {
       // The format receives {0} = priority distance and {1} = coin reward.
-      return string.Format(ELSingleton<LanguageSettings>.Instance.GetString(560 +
+      return string.Format(ELSingleton<LanguageSettings>.Instance.GetString(LanguageSettings.CONST_TEXT_QUEST_NOTIFICATION_PRIORITY +
         (int)aQuestType), GetConfigPriority(aQuestType), GetConfigCoins(aQuestType));
     }
     else
@@ -447,8 +447,8 @@ public class QuestManager : ELSingleton<QuestManager>
     if (aQuestType != QuestType.None)
     {
       // String 580 is formatted with the quest's own name string at 500 + value.
-      return string.Format(ELSingleton<LanguageSettings>.Instance.GetString(580),
-                           ELSingleton<LanguageSettings>.Instance.GetString(500 + (int)aQuestType));
+      return string.Format(ELSingleton<LanguageSettings>.Instance.GetString(LanguageSettings.CONST_TEXT_QUEST_NOTIFICATION_AWARD),
+                           ELSingleton<LanguageSettings>.Instance.GetString(LanguageSettings.CONST_TEXT_QUEST_NAME + (int)aQuestType));
     }
     else
     {

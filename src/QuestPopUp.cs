@@ -32,7 +32,7 @@ public class QuestPopUp : CommonPopUp<QuestPopUp> {
         QuestManager.Instance.CheckActive();
         QuestManager.Instance.CheckPriority();
 
-        conferenceText.text = LanguageSettings.Instance.GetString(590); // QUEST WINDOW
+        conferenceText.text = LanguageSettings.Instance.GetString(LanguageSettings.CONST_TEXT_QUEST_MENU_TITLE); // QUEST WINDOW
 
         scrollRect.verticalNormalizedPosition = 1f;
 
