@@ -44,7 +44,7 @@ public class QuestPopUp : CommonPopUp<QuestPopUp> {
 
         // Create items
         for (int i = 0; i < QuestManager.Instance.Quests.Count; i++) {
-            QuestItem questItem = (QuestItem) GameObject.Instantiate(questItemPrefab, content.transform);
+            QuestItem questItem = GameObject.Instantiate(questItemPrefab, content.transform);
             questItem.Set(QuestManager.Instance.Quests[i]);
             questItem.Reset();
         }
@@ -66,13 +66,13 @@ public class QuestPopUp : CommonPopUp<QuestPopUp> {
 
         int	activeCount = 0;
         // Only active children are returned, so only the new items are laid out here.
-        QuestItem[] items = (QuestItem[]) content.transform.GetComponentsInChildren<QuestItem>();
+        QuestItem[] items = content.transform.GetComponentsInChildren<QuestItem>();
         for (int i = 0; i < items.Length; i++) {
             if (items[i].Quest.isActive) {
                 items[i].gameObject.SetActive(true);
                 // Item centres step down by one height from a 5 offset. With a height of 100, they
                 // sit at -55, -155, -255.
-                items[i].transform.localPosition = (Vector2) new Vector2(0f, -activeCount * QuestItem.LEVEL_ITEM_HEIGHT - QuestItem.LEVEL_ITEM_HEIGHT / 2f - 5f);
+                items[i].transform.localPosition = new Vector2(0f, -activeCount * QuestItem.LEVEL_ITEM_HEIGHT - QuestItem.LEVEL_ITEM_HEIGHT / 2f - 5f);
                 activeCount++;
             }
             else {
