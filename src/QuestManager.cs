@@ -166,17 +166,17 @@ public class QuestManager : ELSingleton<QuestManager>
     }
     else
     {
-      int index = -1;
+      int daysSinceStart = -1;
       for (int i = 0; i <= 6; i++)
       {
         if (string.Equals(highTwentyFivesDateStart,
               DateTime.Now.AddDays(-i).ToString("yyyy/MM/dd")))
         {
-          index = i;
+          daysSinceStart = i;
           break;
         }
       }
-      if (index == -1)
+      if (daysSinceStart == -1)
       {
         highTwentyFivesDateStart = DateTime.Now.ToString("yyyy/MM/dd");
         highTwentyFivesDateEnd = DateTime.Now.AddDays(7).ToString("d");
