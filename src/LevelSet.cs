@@ -231,7 +231,7 @@ public class LevelSet
         return currentLevel;
     }
 
-    public void FBApply(LevelInfo fl)
+    public void FBApply(LevelInfo syncedLevel)
     {
         // This uses the same scan as FBGet, but over every level type, to find the local position
         // to compare against.
@@ -256,14 +256,14 @@ public class LevelSet
         // Synced progress is applied only when it is strictly further than the local progress, in
         // world, then pack, then level order. Equal or lower progress leaves local state
         // unchanged, so syncing never removes completions.
-        if (fl.currentWorld > currentLevel.currentWorld ||
-            (fl.currentWorld == currentLevel.currentWorld &&
-            fl.currentLevelPack > currentLevel.currentLevelPack) ||
-            (fl.currentWorld == currentLevel.currentWorld &&
-            fl.currentLevelPack == currentLevel.currentLevelPack &&
-            fl.currentLevel > currentLevel.currentLevel))
+        if (syncedLevel.currentWorld > currentLevel.currentWorld ||
+            (syncedLevel.currentWorld == currentLevel.currentWorld &&
+            syncedLevel.currentLevelPack > currentLevel.currentLevelPack) ||
+            (syncedLevel.currentWorld == currentLevel.currentWorld &&
+            syncedLevel.currentLevelPack == currentLevel.currentLevelPack &&
+            syncedLevel.currentLevel > currentLevel.currentLevel))
         {
-            for (int w = 0; w < fl.currentWorld; w++)
+            for (int w = 0; w < syncedLevel.currentWorld; w++)
             {
                 worlds[w].completed = true;
                 for (int p = 0; p < worlds[w].levelPacks.Count; p++)
@@ -275,26 +275,26 @@ public class LevelSet
                     }
                 }
             }
-            for (int p = 0; p < fl.currentLevelPack; p++)
+            for (int p = 0; p < syncedLevel.currentLevelPack; p++)
             {
-                worlds[fl.currentWorld].levelPacks[p].completed = true;
-                for (int l = 0; l < worlds[fl.currentWorld].levelPacks[p].levels.Count; l++)
+                worlds[syncedLevel.currentWorld].levelPacks[p].completed = true;
+                for (int l = 0; l < worlds[syncedLevel.currentWorld].levelPacks[p].levels.Count; l++)
                 {
-                    worlds[fl.currentWorld].levelPacks[p].levels[l].completed = true;
+                    worlds[syncedLevel.currentWorld].levelPacks[p].levels[l].completed = true;
                 }
             }
 
-            // Levels up to and including fl.currentLevel are completed. The pack, and the world,
+            // Levels up to and including syncedLevel.currentLevel are completed. The pack, and the world,
             // are flagged only when that index is the last level, or the last pack.
-            for (int l = 0; l <= fl.currentLevel; l++)
+            for (int l = 0; l <= syncedLevel.currentLevel; l++)
             {
-                worlds[fl.currentWorld].levelPacks[fl.currentLevelPack].levels[l].completed = true;
-                if(fl.currentLevel == worlds[fl.currentWorld].levelPacks[fl.currentLevelPack].levels.Count - 1)
+                worlds[syncedLevel.currentWorld].levelPacks[syncedLevel.currentLevelPack].levels[l].completed = true;
+                if(syncedLevel.currentLevel == worlds[syncedLevel.currentWorld].levelPacks[syncedLevel.currentLevelPack].levels.Count - 1)
                 {
-                    worlds[fl.currentWorld].levelPacks[fl.currentLevelPack].completed = true;
-                    if(fl.currentLevelPack == worlds[fl.currentWorld].levelPacks.Count - 1)
+                    worlds[syncedLevel.currentWorld].levelPacks[syncedLevel.currentLevelPack].completed = true;
+                    if(syncedLevel.currentLevelPack == worlds[syncedLevel.currentWorld].levelPacks.Count - 1)
                     {
-                        worlds[fl.currentWorld].completed = true;
+                        worlds[syncedLevel.currentWorld].completed = true;
                     }
                 }
             }
@@ -428,22 +428,22 @@ public class LevelSet
                 string levelName = br.ReadString();
 
                 bool found = false;
-                foreach (LevelWorld world2 in worlds)
+                foreach (LevelWorld levelWorld in worlds)
                 {
-                    if (world2.name.Equals(worldName))
+                    if (levelWorld.name.Equals(worldName))
                     {
-                        foreach (LevelPack levelPack2 in world2.levelPacks)
+                        foreach (LevelPack levelPack in levelWorld.levelPacks)
                         {
-                            if (levelPack2.name.Equals(levelPackName))
+                            if (levelPack.name.Equals(levelPackName))
                             {
-                                foreach (Level level2 in levelPack2.levels)
+                                foreach (Level level in levelPack.levels)
                                 {
-                                    if (level2.name.Equals(levelName))
+                                    if (level.name.Equals(levelName))
                                     {
                                         // The first world, pack and level whose names match each
                                         // take the entry. Later entries with the same names are
                                         // never searched.
-                                        level2.Load(br, version);
+                                        level.Load(br, version);
                                         found = true;
                                         break;
                                     }
@@ -634,11 +634,11 @@ public class LevelSet
             }
             currentLevelPack = worlds[currentWorld].levelPacks.Count - 1;
         }
-        LevelInfo levelInfo2 = new LevelInfo();
-        levelInfo2.currentLevel = 0;
-        levelInfo2.currentLevelPack = currentLevelPack;
-        levelInfo2.currentWorld = currentWorld;
-        return levelInfo2;
+        LevelInfo prevPack = new LevelInfo();
+        prevPack.currentLevel = 0;
+        prevPack.currentLevelPack = currentLevelPack;
+        prevPack.currentWorld = currentWorld;
+        return prevPack;
     }
 
     /// <summary>
@@ -665,21 +665,21 @@ public class LevelSet
             }
             currentLevel = worlds[currentWorld].levelPacks[currentLevelPack].levels.Count - 1;
         }
-        LevelInfo levelInfo2 = new LevelInfo();
-        levelInfo2.currentLevel = currentLevel;
-        levelInfo2.currentLevelPack = currentLevelPack;
-        levelInfo2.currentWorld = currentWorld;
+        LevelInfo prevLevel = new LevelInfo();
+        prevLevel.currentLevel = currentLevel;
+        prevLevel.currentLevelPack = currentLevelPack;
+        prevLevel.currentWorld = currentWorld;
 
-        Level level2 = GetLevelData(levelInfo2);
-        if (level2.type != LevelType.Normal && level2.type != LevelType.Crossword)
+        Level level = GetLevelData(prevLevel);
+        if (level.type != LevelType.Normal && level.type != LevelType.Crossword)
         {
-            if (level2.completed)
+            if (level.completed)
             {
-                levelInfo2 = GetPrevLevel(levelInfo2);
+                prevLevel = GetPrevLevel(prevLevel);
             }
         }
 
-        return levelInfo2;
+        return prevLevel;
     }
 
     /// <summary>
@@ -710,21 +710,21 @@ public class LevelSet
                 }
             }
         }
-        LevelInfo levelInfo2 = new LevelInfo();
-        levelInfo2.currentLevel = currentLevel;
-        levelInfo2.currentLevelPack = currentLevelPack;
-        levelInfo2.currentWorld = currentWorld;
+        LevelInfo nextLevel = new LevelInfo();
+        nextLevel.currentLevel = currentLevel;
+        nextLevel.currentLevelPack = currentLevelPack;
+        nextLevel.currentWorld = currentWorld;
 
-        Level level2 = GetLevelData(levelInfo2);
-        if (level2.type != LevelType.Normal && level2.type != LevelType.Crossword)
+        Level level = GetLevelData(nextLevel);
+        if (level.type != LevelType.Normal && level.type != LevelType.Crossword)
         {
-            if (level2.completed)
+            if (level.completed)
             {
-                levelInfo2 = GetNextLevel(levelInfo2);
+                nextLevel = GetNextLevel(nextLevel);
             }
         }
 
-        return levelInfo2;
+        return nextLevel;
     }
 
     /// <summary>
@@ -747,11 +747,11 @@ public class LevelSet
                 currentWorld = 0;
             }
         }
-        LevelInfo levelInfo2 = new LevelInfo();
-        levelInfo2.currentLevel = 0;
-        levelInfo2.currentLevelPack = currentLevelPack;
-        levelInfo2.currentWorld = currentWorld;
-        return levelInfo2;
+        LevelInfo nextPack = new LevelInfo();
+        nextPack.currentLevel = 0;
+        nextPack.currentLevelPack = currentLevelPack;
+        nextPack.currentWorld = currentWorld;
+        return nextPack;
     }
 
     /// <summary>
@@ -1139,10 +1139,10 @@ public class LevelSet
         // does not check the earlier levels.
         if (ELSingleton<ApplicationSettings>.Instance.deploymentSettings.debugLevelPacks)
         {
-            int iL2 = worlds[levelInfo.currentWorld].levelPacks[levelInfo.currentLevelPack].levels.Count - 1;
-            if (!worlds[levelInfo.currentWorld].levelPacks[levelInfo.currentLevelPack].levels[iL2].completed)
+            int lastLevelIndex = worlds[levelInfo.currentWorld].levelPacks[levelInfo.currentLevelPack].levels.Count - 1;
+            if (!worlds[levelInfo.currentWorld].levelPacks[levelInfo.currentLevelPack].levels[lastLevelIndex].completed)
             {
-                result.currentLevel = iL2;
+                result.currentLevel = lastLevelIndex;
                 SetCurrentLevel(result);
                 return true;
             }
@@ -1238,11 +1238,11 @@ public class LevelSet
             {
                 for (int iL = 0; iL < worlds[iW].levelPacks[iP].levels.Count; iL++)
                 {
-                    Level l1 = worlds[iW].levelPacks[iP].levels[iL];
+                    Level level = worlds[iW].levelPacks[iP].levels[iL];
                     int errorLevel = -1;
-                    foreach(SingleWord sw1 in l1.words)
+                    foreach(SingleWord sw1 in level.words)
                     {
-                        foreach(SingleWord sw2 in l1.words)
+                        foreach(SingleWord sw2 in level.words)
                         {
                             if(sw1 != sw2)
                             {
@@ -1257,7 +1257,7 @@ public class LevelSet
                                 {
                                     // The level is reported one-based, so levelNumber 0 is logged
                                     // as level 1.
-                                    errorLevel = l1.levelNumber + 1;
+                                    errorLevel = level.levelNumber + 1;
                                 }
 
                                 if (sw1.isHorizontal == false && sw2.isHorizontal == false
@@ -1266,7 +1266,7 @@ public class LevelSet
                                     && sw1.startLocation.y + sw1.word.Length <= sw2.startLocation.y + sw2.word.Length
                                     )
                                 {
-                                    errorLevel = l1.levelNumber + 1;
+                                    errorLevel = level.levelNumber + 1;
                                 }
                             }
                         }
