@@ -1186,7 +1186,7 @@ public class LevelSet
         UnityEngine.Random.State previousRandomState = UnityEngine.Random.state;
         UnityEngine.Random.InitState(0);
         int configIndex = 0;
-        int levelsGeneratedInSchool = 0;
+        int packsGeneratedInSchool = 0;
         foreach (LevelWorld world in worlds)
         {
             foreach (LevelPack pack in world.levelPacks)
@@ -1196,14 +1196,13 @@ public class LevelSet
                 {
                     level.GenerateCoin2(ELSingleton<ApplicationLiveXmlSettings>.Instance.coinsInLevelsConfig[configIndex], levelIndex++);
                 }
-                // This counts packs, not levels, although the name says levels.
-                levelsGeneratedInSchool++;
+                packsGeneratedInSchool++;
                 // One config entry covers schools packs in a row, then the next entry takes over.
                 // For example, with schools = 5, packs 0 to 4 use entry 0 and pack 5 uses entry 1.
                 // The index is capped at the last entry, which then covers all remaining packs.
-                if (levelsGeneratedInSchool >= ELSingleton<ApplicationLiveXmlSettings>.Instance.coinsInLevelsConfig[configIndex].schools)
+                if (packsGeneratedInSchool >= ELSingleton<ApplicationLiveXmlSettings>.Instance.coinsInLevelsConfig[configIndex].schools)
                 {
-                    levelsGeneratedInSchool = 0;
+                    packsGeneratedInSchool = 0;
                     configIndex++;
                     configIndex = Math.Min(configIndex, ELSingleton<ApplicationLiveXmlSettings>.Instance.coinsInLevelsConfig.Count - 1);
                 }
