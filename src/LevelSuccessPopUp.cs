@@ -29,7 +29,7 @@ public class LevelSuccessPopUp : CommonPopUp<LevelSuccessPopUp> {
         // aProgressText, and hide the progress line.
         if (aLevelTypeCurrent == LevelType.Crossword) {
             title.GetComponent<Image>().sprite = ribbonRed;
-            titleText.text = LanguageSettings.Instance.GetString(302);
+            titleText.text = LanguageSettings.Instance.GetString(LanguageSettings.CONST_TEXT_POP_UP_CROSSY);
             universityText.transform.localPosition = new Vector3(0f, UNIVERSITY_TEXT_CROSSY_POS_Y, 0f);
             universityText.text = aUniversityText;
             progressText.gameObject.SetActive(false);
@@ -43,16 +43,16 @@ public class LevelSuccessPopUp : CommonPopUp<LevelSuccessPopUp> {
             progressText.text = aProgressText;
         }
 
-        scoreText.text = string.Format("{0} {1}", LanguageSettings.Instance.GetString(200), PointsManager.Instance.Points);
+        scoreText.text = string.Format("{0} {1}", LanguageSettings.Instance.GetString(LanguageSettings.CONST_TEXT_GAME_SCORE), PointsManager.Instance.Points);
         // Re-enabled on every show because NextButton disables it.
         nextButton.Enable(0f);
         // Label 300 is used when the next level is a normal level or a crossword. Any other type
         // gets 301.
         if (aLevelTypeNext == LevelType.Normal || aLevelTypeNext == LevelType.Crossword) {
-            nextButton.Text = LanguageSettings.Instance.GetString(300);
+            nextButton.Text = LanguageSettings.Instance.GetString(LanguageSettings.CONST_TEXT_POP_UP_NEXT);
         }
         else {
-            nextButton.Text = LanguageSettings.Instance.GetString(301);
+            nextButton.Text = LanguageSettings.Instance.GetString(LanguageSettings.CONST_TEXT_POP_UP_POP_QUIZ);
         }
 
         // Requires an Animator on this object; IsPerfect selects the perfect variant.

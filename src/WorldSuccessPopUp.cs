@@ -24,7 +24,7 @@ public class WorldSuccessPopUp : CommonPopUp<WorldSuccessPopUp>
 
 		// Localized string 200, a space, then the current points, e.g. with 1200 points: "<string
 		// 200> 1200".
-		scoreText.text = string.Format("{0} {1}", ELSingleton<LanguageSettings>.Instance.GetString(200), ELSingleton<PointsManager>.Instance.Points);
+		scoreText.text = string.Format("{0} {1}", ELSingleton<LanguageSettings>.Instance.GetString(LanguageSettings.CONST_TEXT_GAME_SCORE), ELSingleton<PointsManager>.Instance.Points);
 		nextButton.Enable();
 
 		// The Animator must be on this same object; otherwise animator is null and SetBool throws.
