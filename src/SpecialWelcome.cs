@@ -45,11 +45,11 @@ public class SpecialWelcome : MonoBehaviour {
     			this.icon[0].SetActive(true);
     			this.icon[1].SetActive(false);
     		}
-    		this.message.text = ELSingleton<LanguageSettings>.Instance.GetString(209);
+    		this.message.text = ELSingleton<LanguageSettings>.Instance.GetString(LanguageSettings.CONST_TEXT_GAME_DAILY_BONUS_MESSAGE);
     		if(this.coinText.Length > 0)
     		{
     			// Version 1 shows special * 18 coins. For example, special 5 gives "90 …".
-    			this.coinText[0].text = string.Format("{0} {1}", ELSingleton<ApplicationLiveXmlSettings>.Instance.coinConfig.special * 18, ELSingleton<LanguageSettings>.Instance.GetString(214));
+    			this.coinText[0].text = string.Format("{0} {1}", ELSingleton<ApplicationLiveXmlSettings>.Instance.coinConfig.special * 18, ELSingleton<LanguageSettings>.Instance.GetString(LanguageSettings.CONST_TEXT_GAME_DAILY_BONUS_COIN_TEXT));
     		}
     	}
     	else if (aType == LevelType.SpecialVersion2)
@@ -64,18 +64,18 @@ public class SpecialWelcome : MonoBehaviour {
     			this.icon[0].SetActive(false);
     			this.icon[1].SetActive(true);
     		}
-    		this.message.text = ELSingleton<LanguageSettings>.Instance.GetString(210);
+    		this.message.text = ELSingleton<LanguageSettings>.Instance.GetString(LanguageSettings.CONST_TEXT_GAME_POP_QUIZ_MESSAGE);
     		if(this.coinText.Length > 1)
     		{
     			// The string is chosen by count: 215 when special is 1 or less, 216 otherwise.
-    			this.coinText[1].text = string.Format("{0} {1}", ELSingleton<ApplicationLiveXmlSettings>.Instance.coinConfig.special, ELSingleton<ApplicationLiveXmlSettings>.Instance.coinConfig.special <= 1 ? ELSingleton<LanguageSettings>.Instance.GetString(215) : ELSingleton<LanguageSettings>.Instance.GetString(216));
+    			this.coinText[1].text = string.Format("{0} {1}", ELSingleton<ApplicationLiveXmlSettings>.Instance.coinConfig.special, ELSingleton<ApplicationLiveXmlSettings>.Instance.coinConfig.special <= 1 ? ELSingleton<LanguageSettings>.Instance.GetString(LanguageSettings.CONST_TEXT_GAME_POP_QUIZ_COIN_SINGULAR_TEXT) : ELSingleton<LanguageSettings>.Instance.GetString(LanguageSettings.CONST_TEXT_GAME_POP_QUIZ_COIN_PLURAL_TEXT));
     		}
     	}
     	// The word rows are filled for any type, even one matching neither branch. Row i uses the
     	// number i + 3.
     	for (int i = 0; i < this.wordText0.Length; i++)
     	{
-    		this.wordText0[i].text = string.Format("{0} {1} {2}", ELSingleton<LanguageSettings>.Instance.GetString(211), i+3, ELSingleton<LanguageSettings>.Instance.GetString(212));
+    		this.wordText0[i].text = string.Format("{0} {1} {2}", ELSingleton<LanguageSettings>.Instance.GetString(LanguageSettings.CONST_TEXT_GAME_SPECIAL_LEVEL_WORD_TEXT_0), i+3, ELSingleton<LanguageSettings>.Instance.GetString(LanguageSettings.CONST_TEXT_GAME_SPECIAL_LEVEL_WORD_TEXT_1));
     	}
     	for (int i = 0; i < this.wordText1.Length; i++)
     	{
@@ -84,7 +84,7 @@ public class SpecialWelcome : MonoBehaviour {
     	}
     	for (int i = 0; i < this.wordText2.Length; i++)
     	{
-    		this.wordText2[i].text = ELSingleton<LanguageSettings>.Instance.GetString(213);
+    		this.wordText2[i].text = ELSingleton<LanguageSettings>.Instance.GetString(LanguageSettings.CONST_TEXT_GAME_SPECIAL_LEVEL_WORD_TEXT_2);
     	}
     }
 
