@@ -36,8 +36,8 @@ public class ConferenceItem : MonoBehaviour
   /// </summary>
   public void CheckVisible()
   {
-    Vector3 current = Camera.main.WorldToViewportPoint(gameObject.transform.position);
-    bool isVisibleNext = (current.y >= -0.1f && current.y <= 2.5f);
+    Vector3 viewportPoint = Camera.main.WorldToViewportPoint(gameObject.transform.position);
+    bool isVisibleNext = (viewportPoint.y >= -0.1f && viewportPoint.y <= 2.5f);
     // SetActive is called only on change, so OnEnable does not rerun every frame.
     if (isVisibleNext != isVisible)
     {
@@ -78,13 +78,13 @@ public class ConferenceItem : MonoBehaviour
     // With 4 packs, the height is 4 * ITEM_HEIGHT + 5. The outer frame adds 130 and the inner
     // frame adds 5 more.
     float backFrameHeight = levelWorld.levelPacks.Count * SchoolItem.ITEM_HEIGHT + 5;
-    Vector2 schoolBackFrameInsideSize = backFrame.GetComponent<RectTransform>().sizeDelta;
-    schoolBackFrameInsideSize.y = backFrameHeight + 130f;
-    backFrame.GetComponent<RectTransform>().sizeDelta = schoolBackFrameInsideSize;
+    Vector2 schoolBackFrameSize = backFrame.GetComponent<RectTransform>().sizeDelta;
+    schoolBackFrameSize.y = backFrameHeight + 130f;
+    backFrame.GetComponent<RectTransform>().sizeDelta = schoolBackFrameSize;
   
-    Vector2 schoolBackFrameSize = backFrameInside.GetComponent<RectTransform>().sizeDelta;
-    schoolBackFrameSize.y = backFrameHeight + 5f;
-    backFrameInside.GetComponent<RectTransform>().sizeDelta = schoolBackFrameSize;
+    Vector2 schoolBackFrameInsideSize = backFrameInside.GetComponent<RectTransform>().sizeDelta;
+    schoolBackFrameInsideSize.y = backFrameHeight + 5f;
+    backFrameInside.GetComponent<RectTransform>().sizeDelta = schoolBackFrameInsideSize;
 
     for (int i = 0; i < levelWorld.levelPacks.Count; i++)
     {
