@@ -91,12 +91,12 @@ public class ConferenceWindow : ELWindow<ConferenceWindow>
 	{
 		base.ShowWindow();
 
-		foreach( Transform items in this.content.transform )
+		foreach( Transform child in this.content.transform )
 		{
 			// Destroy only takes effect at the end of the frame, so deactivating first hides old
 			// entries before the new ones are laid out.
-			items.gameObject.SetActive(false);
-			Destroy( items.gameObject );
+			child.gameObject.SetActive(false);
+			Destroy( child.gameObject );
 		}
 
 		coinText.Reset();
@@ -204,9 +204,9 @@ public class ConferenceWindow : ELWindow<ConferenceWindow>
 		ELSingleton<ShareManager>.Instance.Trigger();
 		ELSingleton<RateUsManager>.Instance.Trigger();
 
-		LevelInfo currentLevel = ELSingleton<ApplicationLevelsSettings>.Instance.levelSet.GetNextLevel( ELSingleton<ApplicationLevelsSettings>.Instance.levelSet.GetCurrentLevel() );
+		LevelInfo nextLevel = ELSingleton<ApplicationLevelsSettings>.Instance.levelSet.GetNextLevel( ELSingleton<ApplicationLevelsSettings>.Instance.levelSet.GetCurrentLevel() );
 		// When the next level is world 0, pack 1, level 0, the first pack has just been finished.
-		if ( ( currentLevel.currentWorld == 0 ) && ( currentLevel.currentLevelPack == 1 ) && ( currentLevel.currentLevel == 0 ) )
+		if ( ( nextLevel.currentWorld == 0 ) && ( nextLevel.currentLevelPack == 1 ) && ( nextLevel.currentLevel == 0 ) )
 		{
 			ELSingleton<CrossyPopUp>.Instance.ShowPopUp(0.0f);
 		}
@@ -216,7 +216,7 @@ public class ConferenceWindow : ELWindow<ConferenceWindow>
 			ELSingleton<ThankYouPopUp>.Instance.ShowPopUp(0.0f);
 		}
 		else
-		if ( ( currentLevel.currentWorld == 0 ) && ( currentLevel.currentLevelPack == 2 ) && ( currentLevel.currentLevel == 0 ) && ( FB.IsInitialized == false || FB.IsLoggedIn == false) )
+		if ( ( nextLevel.currentWorld == 0 ) && ( nextLevel.currentLevelPack == 2 ) && ( nextLevel.currentLevel == 0 ) && ( FB.IsInitialized == false || FB.IsLoggedIn == false) )
 		{
 			ELSingleton<FBPopUp>.Instance.ShowPopUp(0.0f);
 		}
