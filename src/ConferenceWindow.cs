@@ -68,9 +68,9 @@ public class ConferenceWindow : ELWindow<ConferenceWindow>
 		}
 
 		// Passing true includes inactive children, so hidden items still get a CheckVisible call
-		// every frame. This local hides the conferenceItems field.
-		ConferenceItem[] conferenceItems = gameObject.GetComponentsInChildren<ConferenceItem>(true);
-		foreach (ConferenceItem item in conferenceItems)
+		// every frame.
+		ConferenceItem[] childItems = gameObject.GetComponentsInChildren<ConferenceItem>(true);
+		foreach (ConferenceItem item in childItems)
 		{
 			if (!item.gameObject.activeInHierarchy)
 			{
