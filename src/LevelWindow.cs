@@ -67,11 +67,11 @@ public class LevelWindow : ELWindow<LevelWindow>
 		// 1 − 0.25 = 0.75. The 1.0f factor forces float division.
 		scrollRect.verticalNormalizedPosition = Mathf.Clamp01( 1.0f - ( 1.0f * levelInfo.currentLevel / school.levels.Count ) );
 
-		foreach ( Transform items in this.content.transform )
+		foreach ( Transform child in this.content.transform )
 		{
 			// Deactivated before Destroy so old rows disappear in this frame.
-			items.gameObject.SetActive(false);
-			Destroy( items.gameObject );
+			child.gameObject.SetActive(false);
+			Destroy( child.gameObject );
 		}
 
 		int count = 0;
@@ -135,10 +135,10 @@ public class LevelWindow : ELWindow<LevelWindow>
 		}
 
 		// Gathers only active buttons. Level rows appear 0.1 s apart and all others appear at
-		// once. This local hides the buttons field.
-		CommonButton[] buttons = this.gameObject.GetComponentsInChildren<CommonButton>();
+		// once.
+		CommonButton[] childButtons = this.gameObject.GetComponentsInChildren<CommonButton>();
 		float delay	= 0.0f;
-		foreach ( CommonButton button in buttons )
+		foreach ( CommonButton button in childButtons )
 		{
 			if ( button.gameObject.activeInHierarchy == true )
 			{
