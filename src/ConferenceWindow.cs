@@ -126,7 +126,7 @@ public class ConferenceWindow : ELWindow<ConferenceWindow>
 			LevelInfo levelInfo	= new LevelInfo();
 			levelInfo.currentWorld			= i;
 
-			ConferenceItem conferenceItem = Instantiate( conferenceItemPrefab, content.transform ) as ConferenceItem;
+			ConferenceItem conferenceItem = Instantiate( conferenceItemPrefab, content.transform );
 
 			conferenceItem.transform.localPosition = new Vector2( rectTransformContent.sizeDelta.x / 2, -pLevelPackY - pMenuItemsBegin );
 			// Prepare returns the height the world entry uses, so entries stack downward without

@@ -116,7 +116,7 @@ public class LevelWindow : ELWindow<LevelWindow>
 			Level level = ELSingleton<ApplicationLevelsSettings>.Instance.levelSet.GetLevelData(levelData);
 			if ((level.type == LevelType.Normal) || (level.type == LevelType.Crossword))
 			{
-				LevelItem levelItem	= Instantiate(levelItemPrefab, content.transform) as LevelItem;
+				LevelItem levelItem	= Instantiate(levelItemPrefab, content.transform);
 				levelItem.Prepare(levelData);
 				// Row y comes from the count of rows placed, so skipped levels leave no gap. Example:
 				// the first row gives −55 and the fourth −355.

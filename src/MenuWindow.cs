@@ -184,7 +184,7 @@ public class MenuWindow : ELWindow<MenuWindow>
         }
         else
         {
-            avatarTexture = ((DownloadHandlerTexture)www.downloadHandler).texture as Texture;
+            avatarTexture = ((DownloadHandlerTexture)www.downloadHandler).texture;
             // The pivot of 0.5, 0.5 centres the sprite on its full downloaded size.
             avatarImage.overrideSprite = Sprite.Create(avatarTexture as Texture2D, new Rect(0, 0, avatarTexture.width, avatarTexture.height), new Vector2(0.5f, 0.5f));
             avatarObject.SetActive(true);
