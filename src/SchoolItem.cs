@@ -49,9 +49,7 @@ public class SchoolItem : MonoBehaviour
     /// </summary>
     public void UpdateAnimation(ConferenceWindow.eConferenceWindowAnimation animation)
     {
-        LevelInfo aLevelInfo = levelInfo;
-        LevelSet aLevelSet = levelSet;
-        isCurrent = aLevelSet.IsPackCurrent(aLevelInfo);
+        isCurrent = levelSet.IsPackCurrent(levelInfo);
 
         if (animation == ConferenceWindow.eConferenceWindowAnimation.CONFERENCE_WINDOW_ANIMATION_SHOOL_COMPLEATE_UNLOCK_SCHOOL)
         {
@@ -63,22 +61,22 @@ public class SchoolItem : MonoBehaviour
 
         if (animation == ConferenceWindow.eConferenceWindowAnimation.CONFERENCE_WINDOW_ANIMATION_SHOOL_COMPLEATE_UNLOCK_SCHOOL)
         {
-            LevelInfo aNewLevel = aLevelSet.GetNextPack(aLevelInfo);
+            LevelInfo aNewLevel = levelSet.GetNextPack(levelInfo);
 
             // A next pack of world 0, pack 0, level 0 is read as wrapping past the end, which only
             // counts as current once the whole game is completed.
-            if (aNewLevel.currentLevel == 0 && aNewLevel.currentLevelPack == 0 && aNewLevel.currentWorld == 0 && aLevelSet.IsGameCompleated())
+            if (aNewLevel.currentLevel == 0 && aNewLevel.currentLevelPack == 0 && aNewLevel.currentWorld == 0 && levelSet.IsGameCompleated())
             {
                 isCurrent = true;
             }
             else
             {
-                isCurrent = aLevelSet.IsPackCurrent(aNewLevel);
+                isCurrent = levelSet.IsPackCurrent(aNewLevel);
             }
         }
         else
         {
-            isCurrent = aLevelSet.IsPackCurrent(aLevelInfo);
+            isCurrent = levelSet.IsPackCurrent(levelInfo);
         }
 
         if (animation == ConferenceWindow.eConferenceWindowAnimation.CONFERENCE_WINDOW_ANIMATION_SHOOL_COMPLEATE_UNLOCK_SCHOOL)
@@ -94,11 +92,9 @@ public class SchoolItem : MonoBehaviour
     {
         levelSet = set;
 
-        LevelSet aSet = levelSet;
         this.levelInfo = levelInfo;
-        LevelInfo aLevelInfo = levelInfo;
 
-        LevelPack aPackData = aSet.GetPackData(aLevelInfo);
+        LevelPack aPackData = levelSet.GetPackData(levelInfo);
         int	aMaximumLevels	=	aPackData.GetLevelsCount(false);
         int    aCurrentLevels  =   aPackData.GetLevelsCount(true);
 
@@ -106,13 +102,13 @@ public class SchoolItem : MonoBehaviour
         // the following animation can move it forward.
         if (animation == ConferenceWindow.eConferenceWindowAnimation.CONFERENCE_WINDOW_ANIMATION_SHOOL_COMPLEATE_START)
         {
-            LevelInfo aNewLevel = aSet.GetNextPack(aLevelInfo);
+            LevelInfo aNewLevel = levelSet.GetNextPack(levelInfo);
 
             if (aNewLevel.currentLevel == 0 &&
                 aNewLevel.currentLevelPack == 0 &&
                 aNewLevel.currentWorld == 0)
             {
-                if (aSet.IsGameCompleated())
+                if (levelSet.IsGameCompleated())
                 {
                     isUnlocked = true;
                     isCurrent = true;
@@ -127,17 +123,17 @@ public class SchoolItem : MonoBehaviour
             }
             else
             {
-                aPackData = aSet.GetPackData(aNewLevel);
-                isUnlocked = aSet.IsPackUnlocked(aNewLevel);
-                isCurrent = aSet.IsPackCurrent(aNewLevel);
+                aPackData = levelSet.GetPackData(aNewLevel);
+                isUnlocked = levelSet.IsPackUnlocked(aNewLevel);
+                isCurrent = levelSet.IsPackCurrent(aNewLevel);
                 isCompleted = aPackData.completed;
             }
         }
         else
         {
-            aPackData = aSet.GetPackData(aLevelInfo);
-            isUnlocked = aSet.IsPackUnlocked(aLevelInfo);
-            isCurrent = aSet.IsPackCurrent(aLevelInfo);
+            aPackData = levelSet.GetPackData(levelInfo);
+            isUnlocked = levelSet.IsPackUnlocked(levelInfo);
+            isCurrent = levelSet.IsPackCurrent(levelInfo);
             isCompleted = aPackData.completed;
         }
 
@@ -168,11 +164,10 @@ public class SchoolItem : MonoBehaviour
 
     public void UpdateTexts()
     {
-        LevelSet aSet = levelSet;
-        LevelPack aPackData = aSet.GetPackData(levelInfo);
+        LevelPack aPackData = levelSet.GetPackData(levelInfo);
 
-        isUnlocked = aSet.IsPackUnlocked(levelInfo);
-        isCurrent = aSet.IsPackCurrent(levelInfo);
+        isUnlocked = levelSet.IsPackUnlocked(levelInfo);
+        isCurrent = levelSet.IsPackCurrent(levelInfo);
         isCompleted = aPackData.completed;
 
         levelName.text = levelSet.GetWorldData(levelInfo).levelPacks[levelInfo.currentLevelPack].name;
