@@ -107,10 +107,10 @@ public class GraphicText : MonoBehaviour {
 	{
 		if(this.index != GO_INDEX && this.index != TIMES_UP_INDEX)
 		{
-			var gooParticles = this.gameObject.GetComponentsInChildren<ParticleSystem>();
-			foreach(var gooParticle in gooParticles)
+			var particleSystems = this.gameObject.GetComponentsInChildren<ParticleSystem>();
+			foreach(var system in particleSystems)
 			{
-				gooParticle.Play();
+				system.Play();
 			}
 		}
 	}
