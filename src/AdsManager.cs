@@ -323,7 +323,7 @@ public class AdsManager: ELSingleton<AdsManager>
                         ELSingleton<LevelWindow>.Instance.coinsPod.ReleaseCoinsRadial((creditsValue > 50) ? 50 : creditsValue, ELSingleton<LevelWindow>.Instance.transform.position, ELSingleton<LevelWindow>.Instance.coinTarget.transform.position, 1, 1.2f, 1.2f, false, 0.0f);
                     }
 
-                    ELSingleton<MessagePopUp>.Instance.ShowPopUp(ELSingleton<LanguageSettings>.Instance.GetString(114));
+                    ELSingleton<MessagePopUp>.Instance.ShowPopUp(ELSingleton<LanguageSettings>.Instance.GetString(LanguageSettings.CONST_TEXT_MENU_OFFER_WALL_COMPLETED));
                 }
             }
         }
