@@ -72,7 +72,7 @@ public class NotificationsManager : ELSingleton<NotificationsManager> {
                     popQuizUsed = true;
                     found = true;
                     time = liveSettings.notificationConfigs[index].timeSpan;
-                    message = ELSingleton<LanguageSettings>.Instance.GetString(140);
+                    message = ELSingleton<LanguageSettings>.Instance.GetString(LanguageSettings.CONST_TEXT_MENU_DAILY_BONUS_NOTIFICATION);
                }
 
                if (found) {
@@ -90,7 +90,7 @@ public class NotificationsManager : ELSingleton<NotificationsManager> {
                return;
           }
           LanguageSettings language = ELSingleton<LanguageSettings>.Instance;
-          string emoji = language.DecodeEncodedNonAsciiCharacters(language.GetString(600 + UnityEngine.Random.Range(0, EMOJI_NUM)));
+          string emoji = language.DecodeEncodedNonAsciiCharacters(language.GetString(LanguageSettings.CONST_TEXT_QUEST_EMOJI + UnityEngine.Random.Range(0, EMOJI_NUM)));
           aMessage = string.Format("{0} {1}", emoji, aMessage);
           NotificationParams notification = new NotificationParams {
                Id = aIndex,
