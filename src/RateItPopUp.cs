@@ -13,7 +13,7 @@ public class RateItPopUp : CommonPopUp<RateItPopUp> {
     /// texts needs at least six entries; 2 and 3 share string 122.
     /// </summary>
     public void ShowPopUp(float aDelay = 0f) {
-        texts[0].text = LanguageSettings.Instance.GetString(120);
+        texts[0].text = LanguageSettings.Instance.GetString(LanguageSettings.CONST_TEXT_MENU_RATE_IT);
         texts[1].text = LanguageSettings.Instance.GetString(121);
         texts[2].text = LanguageSettings.Instance.GetString(122);
         texts[3].text = LanguageSettings.Instance.GetString(122);
