@@ -12,12 +12,12 @@ public class GDPRManager : ELSingleton<GDPRManager>
     /// </summary>
     public bool GDPRAction()
     {
-        string language = PreciseLocale.GetRegion();
+        string region = PreciseLocale.GetRegion();
 		if(!displayed && PlayerPrefs.GetInt("GDPRDisplayed") == 0)
         {
 			for (int i = 0 ; i < eu.Length ; ++i)
 			{
-				if (string.Equals(language, eu[i], System.StringComparison.OrdinalIgnoreCase))
+				if (string.Equals(region, eu[i], System.StringComparison.OrdinalIgnoreCase))
 				{
 					ELSingleton<GDPRPopUp>.Instance.ShowPopUp(0);
 					return true;
