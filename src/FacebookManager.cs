@@ -202,9 +202,9 @@ public class FacebookManager : ELSingleton<FacebookManager>
 
     // exchanges the Facebook access token for the sync server tokens
     private IEnumerator FBGetTokens1Request() {
-		AccessToken aToken = Facebook.Unity.AccessToken.CurrentAccessToken;
+		AccessToken accessToken = Facebook.Unity.AccessToken.CurrentAccessToken;
         WWWForm form = new WWWForm();
-        form.AddField("token",  aToken.TokenString);
+        form.AddField("token",  accessToken.TokenString);
         UnityWebRequest www = UnityWebRequest.Post(ELSingleton<ApplicationSettings>.Instance.deploymentSettings.fbSync + "/login/facebook", form);
         // The requests here turn off chunked transfer so the body is sent with a fixed length.
         www.chunkedTransfer = false;
@@ -301,9 +301,9 @@ public class FacebookManager : ELSingleton<FacebookManager>
     }
 
     private IEnumerator FBSynchroTokenRefreshRequest() {
-		AccessToken aToken = Facebook.Unity.AccessToken.CurrentAccessToken;
+		AccessToken accessToken = Facebook.Unity.AccessToken.CurrentAccessToken;
         WWWForm form = new WWWForm();
-        form.AddField("client_id",  aToken.UserId);
+        form.AddField("client_id",  accessToken.UserId);
         form.AddField("response_type",  "token");
         form.AddField("refresh_token",  loginResponse.refresh_token);
         form.AddField("grant_type",  "refresh_token");
@@ -448,8 +448,8 @@ public class FacebookManager : ELSingleton<FacebookManager>
     private string getHashSha256(string text)
     {
         byte[] bytes = System.Text.Encoding.UTF8.GetBytes(text);
-        System.Security.Cryptography.SHA256Managed sha256hashstring = new System.Security.Cryptography.SHA256Managed();
-        byte[] hash = sha256hashstring.ComputeHash(bytes);
+        System.Security.Cryptography.SHA256Managed sha256 = new System.Security.Cryptography.SHA256Managed();
+        byte[] hash = sha256.ComputeHash(bytes);
         string hashString = string.Empty;
         foreach (byte x in hash)
         {
@@ -470,8 +470,8 @@ public class FacebookManager : ELSingleton<FacebookManager>
     {
         if (FB.IsInitialized && FB.IsLoggedIn)
         {
-			AccessToken aToken = Facebook.Unity.AccessToken.CurrentAccessToken;
-            fbLog += string.Format("\nFB: {0} {1}\n", aToken.UserId, aToken.TokenString);
+			AccessToken accessToken = Facebook.Unity.AccessToken.CurrentAccessToken;
+            fbLog += string.Format("\nFB: {0} {1}\n", accessToken.UserId, accessToken.TokenString);
         }
 		if (ELSingleton<ApplicationSettings>.Instance.deploymentEnviroment != DeploymentEnviroment.Live)
         {
