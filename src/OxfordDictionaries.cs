@@ -111,11 +111,11 @@ public class OxfordDictionaries : MonoBehaviour
     /// </summary>
     public string ParseData(string json)
     {
-        System.Object dict = JSON.Parse(json);
+        System.Object parsed = JSON.Parse(json);
         string definition = string.Empty;
 
-        Dictionary<string, object> dicts = dict as Dictionary<string, object>;
-        List<object> results = dicts["results"] as List<object>;
+        Dictionary<string, object> root = parsed as Dictionary<string, object>;
+        List<object> results = root["results"] as List<object>;
         if (results != null)
         {
             foreach (System.Object result in results)
@@ -151,10 +151,10 @@ public class OxfordDictionaries : MonoBehaviour
                                                 Dictionary<string, object> sense_dicts = sense as Dictionary<string, object>;
                                                 if (sense_dicts != null && sense_dicts.ContainsKey("definitions"))
                                                 {
-                                                    List<object> _definition = sense_dicts["definitions"] as List<object>;
+                                                    List<object> definitions = sense_dicts["definitions"] as List<object>;
                                                     // Only the first string in "definitions" is used;
                                                     // later ones are dropped by the break.
-                                                    foreach (System.Object definitionn in _definition)
+                                                    foreach (System.Object definitionn in definitions)
                                                     {
                                                         string d = definitionn as string;
                                                         if (d != null)
@@ -166,8 +166,8 @@ public class OxfordDictionaries : MonoBehaviour
                                                 }
                                                 else if (sense_dicts != null && sense_dicts.ContainsKey("crossReferenceMarkers"))
                                                 {
-                                                    List<object> _definition = sense_dicts["crossReferenceMarkers"] as List<object>;
-                                                    foreach (System.Object definitionn in _definition)
+                                                    List<object> markers = sense_dicts["crossReferenceMarkers"] as List<object>;
+                                                    foreach (System.Object definitionn in markers)
                                                     {
                                                         string d = definitionn as string;
                                                         if (d != null)
@@ -186,8 +186,8 @@ public class OxfordDictionaries : MonoBehaviour
                                                 if (sense_dicts != null && sense_dicts.ContainsKey("examples"))
                                                 {
                                                     definition += " (e.g. ";
-                                                    List<object> e = sense_dicts["examples"] as List<object>;
-                                                    foreach (System.Object examplee in e)
+                                                    List<object> examples = sense_dicts["examples"] as List<object>;
+                                                    foreach (System.Object examplee in examples)
                                                     {
                                                         Dictionary<string, object> example = examplee as Dictionary<string, object>;
                                                         if (example != null && example.ContainsKey("text"))
@@ -209,8 +209,8 @@ public class OxfordDictionaries : MonoBehaviour
                                                             Dictionary<string, object> subsense = subsensee as Dictionary<string, object>;
                                                             if (subsense != null && subsense.ContainsKey("definitions"))
                                                             {
-                                                                List<object> _definition = subsense["definitions"] as List<object>;
-                                                                foreach (System.Object definitionn in _definition)
+                                                                List<object> definitions = subsense["definitions"] as List<object>;
+                                                                foreach (System.Object definitionn in definitions)
                                                                 {
                                                                     string d = definitionn as string;
                                                                     if (d != null)
@@ -222,8 +222,8 @@ public class OxfordDictionaries : MonoBehaviour
                                                             }
                                                             else if (subsense != null && subsense.ContainsKey("crossReferenceMarkers"))
                                                             {
-                                                                List<object> _definition = subsense["crossReferenceMarkers"] as List<object>;
-                                                                foreach (System.Object definitionn in _definition)
+                                                                List<object> markers = subsense["crossReferenceMarkers"] as List<object>;
+                                                                foreach (System.Object definitionn in markers)
                                                                 {
                                                                     string d = definitionn as string;
                                                                     if (d != null)
@@ -237,8 +237,8 @@ public class OxfordDictionaries : MonoBehaviour
                                                             if (subsense != null && subsense.ContainsKey("examples"))
                                                             {
                                                                 definition += " (e.g. ";
-                                                                List<object> e = subsense["examples"] as List<object>;
-                                                                foreach (System.Object examplee in e)
+                                                                List<object> examples = subsense["examples"] as List<object>;
+                                                                foreach (System.Object examplee in examples)
                                                                 {
                                                                     Dictionary<string, object> example = examplee as Dictionary<string, object>;
                                                                     if (example != null && example.ContainsKey("text"))
