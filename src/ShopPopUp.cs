@@ -152,9 +152,9 @@ public class ShopPopUp : CommonPopUp<ShopPopUp> {
             }
             
             // Content 크기 설정
-            RectTransform rc = this.content.GetComponent<RectTransform>();
+            RectTransform contentRect = this.content.GetComponent<RectTransform>();
             // Only the height is changed; the width set in the layout is kept.
-            rc.sizeDelta = new Vector2(rc.sizeDelta.x, height);
+            contentRect.sizeDelta = new Vector2(contentRect.sizeDelta.x, height);
             
             // The viewport is taken as the grandparent of the content, so rows are centred on its
             // width; this depends on the content sitting two levels under it.
