@@ -183,7 +183,7 @@ public class IapManager : ELSingleton<IapManager>, IStoreListener {
                     ELSingleton<AdsManager>.Instance.TurnOff();
                }
                if (purchaseStarted) {
-                    ELSingleton<MessagePopUp>.Instance.ShowPopUp(ELSingleton<LanguageSettings>.Instance.GetString(110), null, 1f);
+                    ELSingleton<MessagePopUp>.Instance.ShowPopUp(ELSingleton<LanguageSettings>.Instance.GetString(LanguageSettings.CONST_TEXT_MENU_PURCHASE_COMPLETED), null, 1f);
                     ProductMetadata metadata = product.metadata;
                     if (metadata.localizedTitle != null && product.definition.id != null && product.transactionID != null && metadata.isoCurrencyCode != null && decimal.ToDouble(metadata.localizedPrice) != 0d) {
                          double price = decimal.ToDouble(metadata.localizedPrice);
@@ -207,7 +207,7 @@ public class IapManager : ELSingleton<IapManager>, IStoreListener {
                     }
                }
                if (restoreStarted) {
-                    ELSingleton<MessagePopUp>.Instance.ShowPopUp(ELSingleton<LanguageSettings>.Instance.GetString(113), null, 1f);
+                    ELSingleton<MessagePopUp>.Instance.ShowPopUp(ELSingleton<LanguageSettings>.Instance.GetString(LanguageSettings.CONST_TEXT_MENU_RESTORE_COMPLETED), null, 1f);
                }
           }
           purchaseStarted = false;

@@ -16,7 +16,7 @@ public class SharePopUp : CommonPopUp<SharePopUp> {
     public SharePopUp() {}
 
     public void ShowPopUp(float aDelay = 0f) {
-        titleText.text = LanguageSettings.Instance.GetString(130);
+        titleText.text = LanguageSettings.Instance.GetString(LanguageSettings.CONST_TEXT_MENU_SHARE);
         coinsText.text = "+" + ApplicationLiveXmlSettings.Instance.shareConfig.coins.ToString();
 
         // Exactly one button shows: the coins variant while shares still pay.
@@ -45,7 +45,7 @@ public class SharePopUp : CommonPopUp<SharePopUp> {
 
     private void ShareAction() {
         // No share service is wired in; the share message (string 150) is only logged.
-        Debug.Log("Share: " + LanguageSettings.Instance.GetString(150));
+        Debug.Log("Share: " + LanguageSettings.Instance.GetString(LanguageSettings.CONST_TEXT_MENU_SHARE_MESSAGE));
 
         if (ShareManager.Instance.Consume()) {
             int coins = ApplicationLiveXmlSettings.Instance.shareConfig.coins;

@@ -341,7 +341,7 @@ public class ShopPopUp : CommonPopUp<ShopPopUp> {
             base.ShowPopUp(aDelay);
         } else
         {
-            ELSingleton<MessagePopUp>.Instance.ShowPopUp(ELSingleton<LanguageSettings>.Instance.GetString(111), null, 0);
+            ELSingleton<MessagePopUp>.Instance.ShowPopUp(ELSingleton<LanguageSettings>.Instance.GetString(LanguageSettings.CONST_TEXT_MENU_SHOP_NOT_READY), null, 0);
         }
     }
     public void SetPossitionInvoke()
