@@ -117,7 +117,7 @@ public class LevelSet
     /// Returns the index of the first world that is not completed, or -1 when all worlds are
     /// completed.
     /// </summary>
-    public int GetNextWord()
+    public int GetNextWorld()
     {
         for (int i = 0; i < worlds.Count; i++)
         {
